@@ -1,0 +1,154 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+[System.Serializable]
+public class puzzleJump : MonoBehaviour
+{
+    public bool allowJump = false;
+    public int fall = 0;
+    public object jumpAble;
+    public bool blocker = false;
+    public bool inCollision = false;
+    public GameObject blockerObject;
+    public GameObject disableObject;
+    public GameObject disableObject2;
+    public GameObject disableObject3;
+    public GameObject ableObject;
+    public int rand;
+    public AudioClip newBackground;
+    public bool elevatorLended = false;
+    public GameObject caveRoofSmallPlate;
+    public bool loadProcess;
+
+    public virtual void Start()
+    {
+
+    }
+    public virtual void OnTriggerEnter(Collider other)
+    {
+        if (((Object)other.gameObject).name == "Player")
+        {
+            jumpAble = true;
+            inCollision = true;
+        }
+    }
+    public virtual void OnTriggerExit(Collider other)
+    {
+        if (((Object)other.gameObject).name == "Player")
+        {
+            jumpAble = false;
+            inCollision = false;
+        }
+    }
+    public virtual void Update()
+    {
+        bool flag = true;
+        if (Input.GetButtonDown("Jump") && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(jumpAble, true))
+        {
+            jumpAble = false;
+            Invoke("fallShake", 0.3f);
+            Invoke("ableJump", 0.6f);
+        }
+        if ((((fall == 1) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow == flag)))
+        {
+            GameObject.Find("elevatorPuzzleCabin").gameObject.transform.Translate(new Vector3(0, 0, -0.5f) * Time.deltaTime);
+            blockerObject.active = true;
+            if(!loadProcess)
+            {
+                loadProcess = true;
+                SceneManager.LoadSceneAsync(5, LoadSceneMode.Additive);
+            }
+            ((Component)((Transform)GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0)).gameObject.transform.GetChild(1)).gameObject.transform.Translate(new Vector3(0.9f, 0, 0) * Time.deltaTime);
+            StartCoroutine(((mainScript)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).muteMusic());
+        }
+        if ((((fall == 2) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow == flag)))
+        {
+            GameObject.Find("elevatorPuzzleCabin").gameObject.transform.Translate(new Vector3(0, 0, -0.7f) * Time.deltaTime);
+        }
+        if ((((fall == 3) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow == flag)))
+        {
+            GameObject.Find("elevatorPuzzleCabin").gameObject.transform.Translate(new Vector3(0, 0, -0.8f) * Time.deltaTime);
+            ((Component)((Transform)GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0)).gameObject.transform.GetChild(1)).gameObject.transform.Translate(new Vector3(0.3f, 0, 0) * Time.deltaTime);
+            ((Component)((Transform)GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0)).gameObject.transform.GetChild(0)).gameObject.transform.Translate(new Vector3(0.4f, 0, 0) * Time.deltaTime);
+        }
+        if ((((fall >= 4) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow == flag)))
+        {
+            if ((((GameObject.Find("elevatorPuzzleCabin").gameObject.transform.localPosition.y > -45.6f))))
+            {
+                GameObject.Find("elevatorPuzzleCabin").gameObject.transform.Translate(new Vector3(0, 0, -9) * Time.deltaTime);
+                ((Component)((Transform)GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0)).gameObject.transform.GetChild(1)).gameObject.transform.Translate(new Vector3(-0.05f, 0, 0) * Time.deltaTime);
+                ((Component)((Transform)GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0)).gameObject.transform.GetChild(0)).gameObject.transform.Translate(new Vector3(-0.02f, 0, 0) * Time.deltaTime);
+            }
+        }
+        if ((((elevatorLended == flag) && !(GameObject.Find("elevatorPuzzleCabin").gameObject.transform.localEulerAngles.x >= 272))))
+        {
+            GameObject.Find("elevatorPuzzleCabin").gameObject.transform.Rotate(0, Time.deltaTime*(-50), 0);
+        }
+    }
+    public virtual void fallShake()
+    {
+        bool flag = true;
+        if (inCollision == flag)
+        {
+            fall++;
+            if (fall < 4)
+            {
+                ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).start(0.3f);
+                GameObject.Find("elevatorPuzzleCabin").gameObject.GetComponent<AudioSource>().pitch = Random.Range(0.8f, 1.2f);
+                GameObject.Find("elevatorPuzzleCabin").gameObject.GetComponent<AudioSource>().Play();
+            }
+            else
+            {
+                if(blocker == false)
+                {
+                    blocker = true;
+                    ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).start(5);
+                    GameObject.Find("elevatorPuzzleCabin").gameObject.GetComponent<AudioSource>().pitch = Random.Range(0.8f, 1.2f);
+                    GameObject.Find("elevatorPuzzleCabin").gameObject.GetComponent<AudioSource>().Play();
+                    GameObject.Find("jumpCillider").gameObject.GetComponents<AudioSource>()[0].Play();
+                    Invoke("largeFallEnd", 4.8f);
+                }
+            }
+        }
+    }
+    public virtual void ableJump()
+    {
+        jumpAble = true;
+    }
+    public virtual void largeFallEnd()
+    {
+        elevatorLended = true;
+        var oj = GameObject.Find("lampCenterCave1").gameObject.transform.GetChild(0).gameObject.transform.localPosition;
+        oj.z = 0.5f;
+        GameObject.Find("lampCenterCave1").gameObject.transform.GetChild(0).gameObject.transform.localPosition = oj;
+        var wd = GameObject.Find("lampCenterCave2").gameObject.transform.GetChild(0).gameObject.transform.localPosition;
+        wd.z = -0.5f;
+        GameObject.Find("lampCenterCave2").gameObject.transform.GetChild(0).gameObject.transform.localPosition = wd;
+        var gg = GameObject.Find("lampCenterCave3").gameObject.transform.GetChild(0).gameObject.transform.localPosition;
+        gg.z = 0.5f;
+        GameObject.Find("lampCenterCave3").gameObject.transform.GetChild(0).gameObject.transform.localPosition = gg;
+        var jj = GameObject.Find("elevatorPuzzleCabin").gameObject.transform.localPosition;
+        jj.y = -45.6f;
+        GameObject.Find("elevatorPuzzleCabin").gameObject.transform.localPosition = jj;
+        GameObject.Find("jumpCillider").gameObject.GetComponents<AudioSource>()[1].Play();
+        blockerObject.active = false;
+        Invoke("parentNull", 0.2f);
+        Object.Destroy(GameObject.Find("teleportedCoridor").gameObject);
+        Object.Destroy(GameObject.Find("cafeteria").gameObject);
+        Object.Destroy(GameObject.Find("ElevatorTop").gameObject);
+        Object.Destroy(GameObject.Find("classroom").gameObject);
+        Object.Destroy(GameObject.Find("corridor_0").gameObject);
+    }
+    public virtual void musicOn()
+    {
+        GameObject.Find("caveFloor").gameObject.GetComponent<AudioSource>().Play();
+    }
+    public virtual void parentNull()
+    {
+        GameObject.Find("Player").gameObject.transform.parent = GameObject.Find("caveBunker").gameObject.transform;
+        GameObject.Find("Player").gameObject.transform.parent = null;
+        ((Component)((Transform)GameObject.Find("caveRoofSmallPlate").gameObject.transform.GetChild(0)).gameObject.transform.GetChild(0)).gameObject.active = true;
+        GameObject.Find("caveFloor").gameObject.GetComponent<AudioSource>().Play();
+        GameObject.Find("caveRoof").gameObject.GetComponent<AudioSource>().Play();
+    }
+}

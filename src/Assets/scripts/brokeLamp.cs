@@ -1,0 +1,57 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class brokeLamp : MonoBehaviour
+{
+	public bool broken;
+	public bool closWarDoors;
+	
+	public void Start()
+	{
+		Material oldMat = ((Renderer) ((Component) this).gameObject.GetComponent<MeshRenderer>()).material;
+		((Renderer) ((Component) this).gameObject.GetComponent<MeshRenderer>()).material = new Material(oldMat);
+	}
+	
+	public void Update()
+	{
+		System.Boolean isTrue = true;
+		if (closWarDoors == isTrue)
+		{
+			if (GameObject.Find("door1ToWar").gameObject.transform.rotation.y > (float)0)
+			{
+				GameObject.Find("door1ToWar").gameObject.transform.Rotate((float)0, Time.deltaTime * -100, (float)0);
+				GameObject.Find("door2ToWar").gameObject.transform.Rotate((float)0, Time.deltaTime * 100, (float)0);
+			}
+		}
+
+		if (closWarDoors == isTrue)
+		{
+			if (GameObject.Find("door1ToWar").gameObject.transform.rotation.y <= (float)0)
+			{
+				closWarDoors = false;
+				GameObject.Find("loudspeaker_lo1").gameObject.GetComponent<AudioSource>().volume = (float)0;
+				GameObject.Find("loudspeaker_lo2").gameObject.GetComponent<AudioSource>().volume = (float)0;
+				UnityEngine.Object.Destroy(GameObject.Find("library"));
+			}
+		}
+	}
+	
+	public void OnTriggerEnter(Collider other)
+	{
+		if (((UnityEngine.Object) other.gameObject).name == "Player" && !broken)
+		{
+			broken = true;
+			breakIt();
+			closWarDoors = true;
+		}
+	}
+	
+	public void breakIt()
+	{
+		this.gameObject.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.black);
+		((Component) ((Component) this).gameObject.transform.GetChild((int)0)).gameObject.active = true;
+		((Component) ((Component) this).gameObject.transform.GetChild((int)1)).gameObject.active = false;
+		((Component) this).gameObject.GetComponent<AudioSource>().Play();
+	}
+}

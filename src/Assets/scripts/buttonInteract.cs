@@ -1,0 +1,125 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using UnityEngine.UI;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[Serializable]
+public class buttonInteract : MonoBehaviour
+{
+	public buttonInteract()
+	{
+		this.nowAbleUse = true;
+	}
+	
+	public bool isLight;
+	public Collider targetObj;
+	public float distance;
+	public float useDistance;
+	public bool allowUse;
+	public bool nowAbleUse;
+	public bool used;
+	public Text adviceText;
+	public Material newMat;
+	public GameObject[] switchers;
+	
+	public void Start()
+	{
+		System.Boolean isTrue = true;
+		adviceText = ((Text) GameObject.Find("advice").gameObject.GetComponent<Text>());
+		switchers = ((switcherList) GameObject.Find("fakesButtons").gameObject.GetComponent(typeof(switcherList))).switchers;
+		if (isLight == isTrue)
+		{
+			newMat = new Material(((Renderer) ((Component) this).gameObject.GetComponent<MeshRenderer>()).material);
+			((Renderer) ((Component) this).gameObject.GetComponent<MeshRenderer>()).material = newMat;
+			newMat.SetColor("_EmissionColor", Color.black);
+		}
+	}
+	
+	public void Update()
+	{
+		System.Boolean isTrue = true;
+		if (!isLight)
+		{
+			buttonInteract button = (buttonInteract)this;
+			button.targetObj = (Collider)Boo.Lang.Runtime.RuntimeServices.Coerce(((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).targetObj, typeof(Collider));
+			distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
+			if (((UnityEngine.Object) targetObj) == ((UnityEngine.Object) ((Component) this).gameObject.GetComponent<Collider>()) && distance <= useDistance && nowAbleUse == isTrue)
+			{
+				adviceText.text = "E: USE";
+				adviceText.enabled = true;
+				allowUse = true;
+			}
+			else
+			{
+				if (((attributes) ((Component) targetObj).GetComponent(typeof(attributes))) == null || distance > useDistance && ((UnityEngine.Object) targetObj) == ((UnityEngine.Object) ((Component) this).gameObject.GetComponent<Collider>()))
+				{
+					adviceText.enabled = false;
+				}
+			}
+
+			if (((UnityEngine.Object) targetObj) != ((UnityEngine.Object) ((Component) this).gameObject.GetComponent<Collider>()))
+			{
+				allowUse = false;
+			}
+
+			if (Input.GetButtonDown("Interact") && allowUse == isTrue)
+			{
+				adviceText.enabled = false;
+				StartCoroutine(use());
+				StartCoroutine(((doorUnderFloor) GameObject.Find("Door2").gameObject.GetComponent(typeof(doorUnderFloor))).sayEnd());
+			}
+		}
+	}
+	
+	public IEnumerator use()
+	{
+		System.Boolean isTrue = true;
+		allowUse = false;
+		if (nowAbleUse == isTrue)
+		{
+			nowAbleUse = false;
+			System.Int32 startPoint = default(System.Int32);
+			if (!isLight)
+			{
+				if (!used)
+				{
+					((Component) this).gameObject.GetComponent<Animator>().SetFloat("mult", (float)1);
+					startPoint = 0;
+				}
+				else
+				{
+					((Component) this).gameObject.GetComponent<Animator>().SetFloat("mult", (float) - 1);
+					startPoint = 1;
+				}
+
+				((Component) this).gameObject.GetComponent<Animator>().Play("use", 0, (float)startPoint);
+			}
+			else if (!used)
+			{
+				newMat.SetColor("_EmissionColor", Color.red);
+			}
+			else { newMat.SetColor("_EmissionColor", Color.black); }
+
+			randomUse();
+			used = !used;
+			((Component) this).gameObject.GetComponent<AudioSource>().Play();
+			yield return new WaitForSeconds((float)1);
+			nowAbleUse = true;
+		}
+	}
+	
+	public void randomUse()
+	{
+		System.Int32 numToUse = default(System.Int32);
+		for (int i = 0; i < UnityEngine.Random.Range(0, 3); i++)
+		{
+			numToUse = UnityEngine.Random.Range(0, switchers.Length);
+			if (((UnityEngine.Object) switchers[numToUse].gameObject) != ((UnityEngine.Object) ((Component) this).gameObject))
+			{
+				StartCoroutine(((buttonInteract) switchers[numToUse].gameObject.GetComponent(typeof(buttonInteract))).use());
+			}
+		}
+	}
+}

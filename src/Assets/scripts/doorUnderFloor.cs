@@ -1,0 +1,120 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using UnityEngine.UI;
+
+[Serializable]
+public class doorUnderFloor : MonoBehaviour
+{
+	public doorUnderFloor()
+	{
+		this.ableTick = true;
+		this.zeroPos = true;
+	}
+	
+	public bool ableUse;
+	public bool isPushing;
+	public GameObject holder;
+	public float distance;
+	public bool ableTick;
+	public int closeTries;
+	public bool zeroPos;
+	public GameObject blackScreen;
+	public bool firstSay;
+	
+	public void Start()
+	{
+		blackScreen = ((GameObject) GameObject.Find("blackScreen").gameObject);
+	}
+	
+	public void Update()
+	{
+		System.Boolean isTrue = true;
+		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
+		if (Input.GetButtonDown("Vertical") && ableUse == isTrue)
+		{
+			isPushing = true;
+		}
+		if (Input.GetButtonUp("Vertical"))
+		{
+			isPushing = false;
+		}
+		if (isPushing == isTrue && ((holderPull)holder.gameObject.GetComponent(typeof(holderPull))).isHolding == isTrue && ((Component) this).transform.localRotation.y < 0.8f)
+		{
+			if (((Component) this).gameObject.GetComponent<AudioSource>().volume < 0.2f)
+			{
+				((Component) this).gameObject.GetComponent<AudioSource>().volume = ((Component) this).gameObject.GetComponent<AudioSource>().volume + 0.05f * Time.deltaTime;
+			}
+			((Component) this).transform.Rotate(new Vector3(0, 3, 0) * Time.deltaTime);
+		}
+		else if(((Component) this).gameObject.GetComponent<AudioSource>().volume > 0)
+		{
+			((Component) this).gameObject.GetComponent<AudioSource>().volume = ((Component) this).gameObject.GetComponent<AudioSource>().volume - 0.5f * Time.deltaTime;
+		}
+		if (((Component) this).transform.localRotation.y > 0.1f)
+		{
+			zeroPos = false;
+		}
+	}
+	
+	public void OnTriggerStay(Collider other)
+	{
+		if (((UnityEngine.Object) other.gameObject).name == "Player")
+		{
+			ableUse = true;
+		}
+	}
+	
+	public void OnTriggerExit(Collider other)
+	{
+		if (((UnityEngine.Object) other.gameObject).name == "Player")
+		{
+			ableUse = false;
+		}
+	}
+	
+	public IEnumerator sayEnd()
+	{
+		System.Boolean isTrue = true;
+		closeTries = (int)closeTries + (int)1;
+		if (closeTries >= 20 && zeroPos == isTrue && !firstSay)
+		{
+			firstSay = true;
+			yield return new WaitForSeconds((float).5);
+			((UnityEngine.UI.Image) blackScreen.GetComponent<UnityEngine.UI.Image>()).enabled = true;
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).disableMovement(false);
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).isText = true;
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("I think it\'s a metaphor.", 3);
+			yield return new WaitForSeconds((float)4);
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("You can spend your entire life\nsearching the answer.", 4);
+			yield return new WaitForSeconds((float)5);
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("But you won\'t find it.", 3);
+			yield return new WaitForSeconds((float)4);
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("It simply doesn\'t exist.", 3);
+			yield return new WaitForSeconds((float)4);
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("That\'s what the creator of\nthis room wanted to say.", 4);
+			yield return new WaitForSeconds((float)4);
+			((UnityEngine.UI.Image) blackScreen.GetComponent<UnityEngine.UI.Image>()).enabled = false;
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).disableMovement(true);
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).isText = false;
+		}
+		if (closeTries >= 40 && zeroPos == isTrue)
+		{
+			zeroPos = false;
+			yield return new WaitForSeconds((float).5);
+			((UnityEngine.UI.Image) blackScreen.GetComponent<UnityEngine.UI.Image>()).enabled = true;
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).disableMovement(false);
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).isText = true;
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("If it were a game,\nI would restart it.", 4);
+			yield return new WaitForSeconds((float)5);
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("Because I\'ve already understood\nthe author\'s point.", 4);
+			yield return new WaitForSeconds((float)5);
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("And there is definitely no\nsecret ending behind this door.", 4);
+			yield return new WaitForSeconds((float)4);
+			((UnityEngine.UI.Image) blackScreen.GetComponent<UnityEngine.UI.Image>()).enabled = false;
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).disableMovement(true);
+			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).isText = false;
+		}
+		yield break;
+	}
+}
