@@ -48,6 +48,7 @@ public class mainScript : MonoBehaviour {
 	public float fpsNum;
 	public float beforeMenuResX;
 	public float beforeMenuResY;
+	public bool ableCriticalText;
 
 	public mainScript() {
 		deskBellSound = GetComponent<AudioSource>();

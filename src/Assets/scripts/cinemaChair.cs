@@ -108,6 +108,15 @@ public class cinemaChair : MonoBehaviour
 		this.Invoke("retroTeleport", 12F);
 	}
 
+	public virtual void  retroTeleport () 
+	{
+		inPlace = false;
+		cinemaCamera.gameObject.SetActive(false);
+		movieLevel.active = true;
+		GameObject.Find("Player").gameObject.transform.position = movieLevel.transform.position;
+		GameObject.Find("Player").gameObject.GetComponent<mainScript>().playBgMusic(retroBgMusic, 0.2f);
+	}
+
 	public virtual void  makeAbleStand () 
 	{
 		adviceText.text = "E: STAND UP";

@@ -199,7 +199,7 @@ public partial class psyMan : MonoBehaviour
 		yield return new WaitForSeconds(20f);
 		StartCoroutine(psySayWhite("Hurry up. The tram is moving\nwith an insane speed.", 4));
 		((trainMoving)GameObject.Find("Tram_Blue").gameObject.GetComponent(typeof(trainMoving))).ableMove = false;
-		((trainMoving)GameObject.Find("Tram_Blue").gameObject.GetComponent(typeof(trainMoving))).speed = 0f;
+		((trainMoving)GameObject.Find("Tram_Blue").gameObject.GetComponent(typeof(trainMoving))).speed = 0;
 		yield return new WaitForSeconds(4f);
 		((trainMoving)GameObject.Find("Tram_Blue").gameObject.GetComponent(typeof(trainMoving))).ableMove = true;
 	}
