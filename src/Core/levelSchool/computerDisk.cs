@@ -28,7 +28,24 @@ public class computerDisk : MonoBehaviour {
 		}
 	}
 
+	public void Update () {
+		distance = Vector3.Distance (GameObject.Find ("Player").gameObject.transform.position, gameObject.transform.position);
+		target = mainScript.target;
+		if (object.Equals (target, gameObject.name) && !took && distance <= 1.2f) {
+			adviceText.text = "E: TAKE";
+			adviceText.enabled = true;
+			allowTake = true;
+		} else if (allowTake) {
+			adviceText.enabled = false;
+			allowTake = false;
+		}
+		if (Input.GetButtonDown ("Interact") && allowTake)
+			take ();
+	}
+
 	public void take () {
+		adviceText.enabled = false;
+		GameObject.Find ("FloppyDrive").gameObject.GetComponent<diskReader> ().disk_name = diskName;
 		Destroy (gameObject);
 	}
 
