@@ -40,7 +40,7 @@ public class bedRespawn : MonoBehaviour
 		StartCoroutine(animate());
 		yield return new WaitForSeconds(3);
 		StartCoroutine(GameObject.Find("Player").gameObject.GetComponent<mainScript>().upScale());
-		yield return new WaitForSeconds(2);
+		yield return new WaitForSeconds(3.5f);
 		GameObject.Find("Player").gameObject.GetComponent<mainScript>().disableScale();
 	}
 	
