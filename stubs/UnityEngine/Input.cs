@@ -66,7 +66,7 @@ namespace UnityEngine {
 	public static class Application {
 		public static int loadedLevel;
 		public static bool quitCalled;
-		public static void Quit() { quitCalled = true; }
+		public static void Quit() { quitCalled = true; PlayerPrefs.Save(); }
 		public static void LoadLevel(string name) { UnityEngine.SceneManagement.SceneManager.LoadScene(name); }
 		public static void LoadLevel(int index) { UnityEngine.SceneManagement.SceneManager.LoadScene(index); }
 		public static AsyncOperation LoadLevelAsync(string name) { return UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(name); }
