@@ -67,6 +67,7 @@ namespace UnityEngine {
 			Physics.Reset();
 			UnityEngine.SceneManagement.SceneManager.loaded.Clear();
 			UnityEngine.SceneManagement.SceneManager.unloaded.Clear();
+			UnityEngine.SceneManagement.SceneManager.asyncLoadSeconds = 0;
 			Application.quitCalled = false;
 			Application.loadedLevel = 0;
 			AudioListener.pause = false;

@@ -42,10 +42,18 @@ namespace UnityEngine.SceneManagement {
 	public static class SceneManager {
 		public static List<object> loaded = new List<object>();
 		public static List<int> unloaded = new List<int>();
+		// Seconds an asynchronous single load takes before the new scene replaces this one (set by the host; 0: at once).
+		public static float asyncLoadSeconds;
 
 		public static void LoadScene(string name) { Load(name, LoadSceneMode.Single); }
 		public static void LoadScene(int index) { Load(index, LoadSceneMode.Single); }
-		public static AsyncOperation LoadSceneAsync(string name) { return Load(name, LoadSceneMode.Single); }
+		public static AsyncOperation LoadSceneAsync(string name) {
+			if (asyncLoadSeconds <= 0) return Load(name, LoadSceneMode.Single);
+			loaded.Add(name);
+			var op = new AsyncOperation { isDone = false, progress = 0 };
+			PlayerLoop.Later(asyncLoadSeconds, () => { op.isDone = true; op.progress = 1; foreach (var g in GameObject.all) Object.Destroy(g); });
+			return op;
+		}
 		public static AsyncOperation LoadSceneAsync(int index, LoadSceneMode mode) { return Load(index, mode); }
 		public static bool UnloadScene(int index) { unloaded.Add(index); return true; }
 
