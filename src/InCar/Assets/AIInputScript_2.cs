@@ -20,6 +20,7 @@ public class deadlineCollider : UnityEngine.MonoBehaviour {
             }
             UnityEngine.GameObject.Find("Lever").gameObject.GetComponent<leverTrain>().ableUse = false;
             adviceText.enabled = false;
+            StartCoroutine(UnityEngine.GameObject.Find("psy_chair").gameObject.GetComponent<psyMan>().afterTask(UnityEngine.GameObject.Find("Lever").gameObject.GetComponent<leverTrain>().switchStage));
             yield return new UnityEngine.WaitForSeconds(20f);
             UnityEngine.GameObject.Find("Tram_Blue").gameObject.GetComponents<UnityEngine.AudioSource>()[0].Stop();
             UnityEngine.GameObject.Find("Tram_Blue").gameObject.GetComponents<UnityEngine.AudioSource>()[1].Stop();

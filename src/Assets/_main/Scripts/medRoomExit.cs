@@ -32,7 +32,7 @@ public class medRoomExit : MonoBehaviour
         }
         else
         {
-            if((((attributes)GameObject.Find((string)target).gameObject.GetComponent(typeof(attributes)))) != null && !(distance <= 1.4f && (((GameObject)GameObject.Find((string)target).gameObject).name) == (gameObject.name)))
+            if((((attributes)GameObject.Find((string)target).gameObject.GetComponent(typeof(attributes)))) == null || (((GameObject)GameObject.Find((string)target).gameObject).name) == (gameObject.name))
             {
                 adviceText.enabled = false;
                 allowOpen = false;
