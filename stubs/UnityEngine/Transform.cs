@@ -42,7 +42,13 @@ namespace UnityEngine {
 
 		public Quaternion rotation {
 			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
-			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+			set { localRotation = parentTransform == null ? Unit(value) : Quaternion.Inverse(parentTransform.rotation) * Unit(value); }
+		}
+
+		// Unity keeps a transform's rotation a unit quaternion; a zero one (new Quaternion(0,0,0,0)) is no rotation.
+		static Quaternion Unit(Quaternion q) {
+			float n = (float)System.Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+			return n < 1e-5f ? Quaternion.identity : new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }

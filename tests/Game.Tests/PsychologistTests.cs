@@ -1,4 +1,7 @@
+using System;
 using UnityEngine;
+using UnityStandardAssets.Characters.FirstPerson;
+using UnityStandardAssets.ImageEffects;
 using Xunit;
 
 public class PsychologistTests : GameTest {
@@ -7,6 +10,11 @@ public class PsychologistTests : GameTest {
 
 	static GameObject Box(string name, float x, float y, float z, GameObject parent = null, bool trigger = false) {
 		return PlayerRig.Box(name, new Vector3(x, y, z), Vector3.one, trigger, parent);
+	}
+
+	static GameObject With(GameObject g, params Type[] components) {
+		foreach (Type c in components) g.AddComponent(c);
+		return g;
 	}
 
 	static GameObject Off(string name) {
@@ -41,7 +49,6 @@ public class PsychologistTests : GameTest {
 
 	psyMan psy;
 	GameObject head, lever, tram, exitDoor, bus;
-	readonly Material reel1 = new Material(), reel2 = new Material();
 
 	// The psychologist's room (a corridor piece), the trolley problem, the memory and the med room's doors.
 	void Session() {
@@ -49,59 +56,45 @@ public class PsychologistTests : GameTest {
 		var pieces = new GameObject("allPieces");
 		var room = PlayerRig.Child("psyPiece", pieces);
 		PlayerRig.Child("corridorPiece", pieces);
-		GameObject chair = Box("psy_chair", 0, 0.5f, 4, room);
-		chair.AddComponent<Animator>();
-		psy = chair.AddComponent<psyMan>();
-		head = Box("headRotate", 0, 1.28f, 6, room);
-		head.AddComponent<headRotation>();
-		GameObject square = PlayerRig.Box("squareCollider", Vector3.zero, new Vector3(2, 0.2f, 2), true, room);
-		square.AddComponent<AudioSource>();
+		psy = With(Box("psy_chair", 0, 0.5f, 4, room), typeof(Animator), typeof(psyMan)).GetComponent<psyMan>();
+		head = With(Box("headRotate", 0, 1.28f, 6, room), typeof(headRotation));
+		GameObject square = With(PlayerRig.Box("squareCollider", Vector3.zero, new Vector3(2, 0.2f, 2), true, room), typeof(AudioSource), typeof(squareCollider));
+		square.GetComponent<squareCollider>().red = new Material();
 		PlayerRig.Child("squareSound", square).AddComponent<AudioSource>();
-		square.AddComponent<squareCollider>().red = new Material();
 		new GameObject("otherPsyElement");
 		new GameObject("teleport_medRoom");
 		new GameObject("clock1");
 		psy.psySounds = new[] { new AudioClip() };
 		psy.whiteRoom = Off("whiteRoom");
 		psy.trainFab = Off("trainFab");
-		tram = Box("Tram_Blue", 20, 0.5f, -10, psy.trainFab);
-		tram.AddComponent<trainMoving>();
-		tram.AddComponent<Animator>().enabled = false;
-		tram.AddComponent<AudioSource>();
-		tram.AddComponent<AudioSource>();
+		tram = With(Box("Tram_Blue", 20, 0.5f, -10, psy.trainFab), typeof(trainMoving), typeof(Animator), typeof(AudioSource), typeof(AudioSource));
+		tram.GetComponent<Animator>().enabled = false;
 		PlayerRig.Child("Tram_wheel_A", psy.trainFab);
 		PlayerRig.Child("Tram_wheel_B", psy.trainFab);
 		Box("deadline", 20, 0.5f, 15, psy.trainFab, true).AddComponent<deadlineCollider>();
-		lever = Box("Lever", 1, 0.5f, -0.5f, psy.trainFab);
-		lever.AddComponent<Animator>();
-		lever.AddComponent<attributes>();
-		var pull = lever.AddComponent<leverTrain>();
-		pull.reelMat1 = psy.reelMat1 = reel1;
-		pull.reelMat2 = psy.reelMat2 = reel2;
+		lever = With(Box("Lever", 1, 0.5f, -0.5f, psy.trainFab), typeof(Animator), typeof(attributes), typeof(leverTrain));
+		lever.GetComponent<leverTrain>().reelMat1 = psy.reelMat1 = new Material();
+		lever.GetComponent<leverTrain>().reelMat2 = psy.reelMat2 = new Material();
 		psy.memoryArea = Off("memoryArea");
 		PlayerRig.Child("LeavesText", psy.memoryArea).AddComponent<TextMesh>();
-		psy.leavesTellingPF = PlayerRig.Child("leaf", assets);
-		psy.leavesTellingPF.AddComponent<MeshRenderer>();
+		psy.leavesTellingPF = With(PlayerRig.Child("leaf", assets), typeof(MeshRenderer));
 		psy.leavesTextures = new Texture[] { new Texture2D(), new Texture2D() };
 		psy.loveBackground = new AudioClip();
 		new GameObject("knockSound").AddComponent<AudioSource>();
 		GameObject doorPsy = Box("doorPsy", -10, 0.8f, 0);
 		PlayerRig.Child("knock", doorPsy).AddComponent<AudioSource>();
 		doorPsy.AddComponent<psyDoorScript>();
-		GameObject psyDoor = new GameObject("PsyDoor");
-		psyDoor.AddComponent<Animator>();
-		psyDoor.AddComponent<AudioSource>();
+		With(new GameObject("PsyDoor"), typeof(Animator), typeof(AudioSource));
 		new GameObject("door2MedRoom").transform.localPosition = new Vector3(3, 0, 1);
-		bus = new GameObject("bus");
-		bus.AddComponent<Animator>();
-		bus.AddComponent<busMainScript>();
-		new GameObject("lateBlockers");
 		new GameObject("arrowBus2");
-		exitDoor = Box("doorToExitMed", 10, 0.8f, 0);
-		exitDoor.AddComponent<AudioSource>();
-		exitDoor.AddComponent<Animator>();
-		exitDoor.AddComponent<attributes>();
-		exitDoor.AddComponent<medRoomExit>().objectsLate = Off("objectsLate");
+		MedRoomExit(10, 0);
+	}
+
+	GameObject MedRoomExit(float x, float z) {
+		bus = With(new GameObject("bus"), typeof(Animator), typeof(busMainScript));
+		exitDoor = With(Box("doorToExitMed", x, 0.8f, z), typeof(AudioSource), typeof(Animator), typeof(attributes), typeof(medRoomExit));
+		exitDoor.GetComponent<medRoomExit>().objectsLate = Off("objectsLate");
+		return new GameObject("lateBlockers");
 	}
 
 	static void Go(float seconds) { PlayerLoop.Run(seconds, 0.1f); }
@@ -170,5 +163,170 @@ public class PsychologistTests : GameTest {
 		Assert.Equal("tram_way_2", tram.GetComponent<Animator>().state);
 		Assert.Equal(verdict, Said());
 		Assert.Empty(PlayerLoop.errors);
+	}
+
+	pieces_count count;
+	GameObject pieces, teleport;
+
+	static GameObject Piece(string type, GameObject assets) {
+		GameObject piece = PlayerRig.Child(type + "Piece", assets);
+		piece.AddComponent<create_element>().type = type;
+		Box("enterCollider", 0, 0.5f, 0, piece, true).AddComponent<enterCollider>();
+		Box("exitCollider", 3, 0.5f, 0, piece, true).AddComponent<exitCollider>();
+		return piece;
+	}
+
+	void Corridor() {
+		GameObject assets = Off("assets");
+		GameObject note = new GameObject("note2ch");
+		var list = note.AddComponent<spawn_element_list>();
+		list.piece = new[] { Piece("l", assets), Piece("r", assets), Piece("t", assets) };
+		list.l_props = list.r_props = list.t_props = new[] { PlayerRig.Child("prop", assets) };
+		count = note.AddComponent<pieces_count>();
+		count.startElement = Piece("l", assets);
+		pieces = new GameObject("allPieces");
+		new GameObject("medRoom");
+		teleport = new GameObject("teleport_medRoom");
+	}
+
+	static void Enter(Transform piece, int collider) {
+		PlayerRig.player.transform.position = piece.GetChild(collider).position;
+		Run(0.1f);
+	}
+
+	static create_element Plan(Transform piece) { return piece.GetComponent<create_element>(); }
+
+	[Fact]
+	public void CorridorGrowsAheadDropsPiecesBehindAndClearsArrowsOnThePath() {
+		Corridor();
+		GameObject prefabs = Off("prefabs"), arrow = Box("arrowFab", 0, 0, 0, prefabs);
+		PlayerRig.Child("label", arrow).AddComponent<TextMesh>();
+		var area = new GameObject("area").AddComponent<areaArrow>();
+		area.transform.position = new Vector3(50, 0, 0);
+		area.arrow = arrow;
+		area.ruins = new[] { Box("ruinFab", 0, 0, 0, prefabs) };
+		area.arrowsNum = 2;
+		area.ruinsNum = 1;
+		PlayerRig.Box("path", area.transform.position, new Vector3(2, 1, 2), true).AddComponent<deleteOnPath>();
+		GameObject left = Off("leftCorridor"), right = new GameObject("rightCorridor");
+		var med = PlayerRig.Box("medSpawn", Vector3.zero, new Vector3(2, 2, 2), true).AddComponent<medScript>();
+		med.isLeft = true;
+		med.leftCor = left;
+		med.rightCor = right;
+
+		PlayerLoop.Frame();
+		Assert.Equal("WISH 2", area.transform.GetChild(1).GetChild(0).GetComponent<TextMesh>().text);
+		Assert.Equal("ruin", area.transform.GetChild(2).name);
+		Run(0.1f);
+		Assert.Equal(0, area.transform.childCount);
+		Assert.True(left.activeSelf && !right.activeSelf);
+		Transform start = pieces.transform.GetChild(0);
+		Assert.Equal("element_start", start.name);
+		Assert.Equal(new Vector3(-13.9f, 0, -4.67f), start.position);
+		Assert.Equal("prop(Clone)", start.GetChild(2).name);
+
+		Enter(start, 0);
+		Transform next = pieces.transform.GetChild(1);
+		Assert.Equal("element_startChild", next.name);
+		Assert.Equal("prop(Clone)", next.GetChild(2).name);
+		Assert.Equal(-1, Plan(next).plannedOne);
+		Enter(next, 1);
+		Assert.True(start == null);
+		Assert.Equal("medRoom", teleport.transform.parent.name);
+		Assert.Equal(next.TransformPoint(new Vector3(13.9f, 0, 4.67f)), teleport.transform.position);
+
+		Run(1.8f);
+		Assert.Equal(-1, Camera.main.cullingMask);
+		Assert.True(PlayerRig.camera.GetComponent<ColorCorrectionCurves>().enabled);
+		Assert.False(med.gameObject.activeSelf);
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
+	public void NewStartTurnsScriptedAfterTriesAndThePiecesFollowTheScript() {
+		Corridor();
+		Run(0.1f);
+		// Nothing in the game's scripts calls getNewStart; each call adds to the tries until a scripted start.
+		for (int i = 0; i < 5 && count.root != 0; i++) count.getNewStart();
+		Run(0.1f);
+		Transform start = pieces.transform.GetChild(0);
+		Assert.Equal("t_element_l_start", start.name);
+		Assert.Equal(1, pieces.transform.childCount);
+
+		Enter(start, 0);
+		Transform t = pieces.transform.GetChild(1);
+		Assert.Equal(1, count.root);
+		Assert.Equal(new object[] { "t", 1, -1 }, new object[] { Plan(t).type, Plan(t).plannedOne, Plan(t).plannedTwo });
+		Enter(t, 0);
+		Assert.Equal(2, count.root);
+		Transform scripted = pieces.transform.GetChild(2), random = pieces.transform.GetChild(3);
+		Assert.Equal(new object[] { "r", 1, -1 }, new object[] { Plan(scripted).type, Plan(scripted).plannedOne, Plan(scripted).plannedTwo });
+		Assert.Equal(-1, Plan(random).plannedOne);
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
+	public void WakeUpInTheMedRoomThenLeaveWithoutTheSession() {
+		var bed = new GameObject("bed").AddComponent<bedRespawn>();
+		bed.secondFloor = new GameObject("secondFloor");
+		GameObject blockers = MedRoomExit(112.23f, -21);
+		var fpc = PlayerRig.player.GetComponent<FirstPersonController>();
+		Animator body = PlayerRig.player.GetComponent<Animator>();
+		Look(exitDoor);
+
+		Go(5.5f);
+		Assert.Equal(new Vector3(112.23f, 3.78f, -19.64f), PlayerRig.player.transform.position);
+		Assert.Equal("bedRespawn", body.state);
+		Assert.False(fpc.enabled);
+		Assert.Equal(4, fpc.m_WalkSpeed);
+		Assert.Equal(new[] { 4, 11 }, UnityEngine.SceneManagement.SceneManager.unloaded);
+		Assert.True(bed.secondFloor == null);
+		Go(16);
+		Assert.True(fpc.enabled && !body.enabled && PlayerRig.main.crosshair.enabled);
+
+		Look(exitDoor, 112.23f, -20);
+		PlayerLoop.Frame();
+		Assert.Equal("advice: E: EXIT\n", PlayerRig.Seen());
+		Tap("Interact");
+		Assert.Equal("medRoomOpen", exitDoor.GetComponent<Animator>().state);
+		Assert.True(exitDoor.GetComponent<AudioSource>().isPlaying);
+		Assert.False(blockers.activeSelf);
+		Run(1);
+		Assert.Equal("openDoors", bus.GetComponent<Animator>().state);
+		Assert.Equal(Vector3.zero, bus.transform.position);
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
+	public void SkipButtonFadesOutThePropagandaFilm() {
+		GameObject screen = With(new GameObject("screenPropaganda"), typeof(AudioSource), typeof(MeshRenderer), typeof(propagandaFilm));
+		AudioSource film = screen.GetComponent<AudioSource>();
+		film.Play();
+		GameObject button = With(Box("skipButton", 0, 0.8f, 1.2f, new GameObject("skipPanel")), typeof(Animator), typeof(AudioSource), typeof(skipButtonPush));
+		button.GetComponent<skipButtonPush>().useDistance = 2;
+		Look(button);
+		Run(0.2f);
+		Assert.Equal("advice: E: SKIP\n", PlayerRig.Seen());
+
+		Tap("Interact");
+		Assert.Equal("skipButton", button.GetComponent<Animator>().state);
+		Assert.True(button.GetComponent<AudioSource>().isPlaying);
+		Assert.True(film.isPlaying && film.volume < 1);
+		Run(1.1f);
+		Assert.False(film.isPlaying);
+		Assert.Equal(Color.black, screen.GetComponent<Renderer>().material.color);
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Theory]
+	[InlineData("yes", true)]
+	[InlineData("", false)]
+	public void SkipButtonIsGoneWithBothSkipKeysSaved(string milk, bool gone) {
+		PlayerPrefs.SetString("med_root_girl", "yes");
+		PlayerPrefs.SetString("med_root_milk", milk);
+		GameObject panel = new GameObject("skipPanel");
+		Box("skipButton", 0, 0.8f, 1.2f, panel).AddComponent<skipButtonPush>();
+		Run(0.1f);
+		Assert.Equal(gone, panel == null);
 	}
 }
