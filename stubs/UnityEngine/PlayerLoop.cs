@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop: the host's part (the only addition to Unity's API).
-// Frame(dt) runs one frame: Awake/OnEnable on new components, Start, FixedUpdate, Update, trigger and
-// collision messages, due Invoke calls and coroutines, OnGUI, then destroys. Also Time, coroutines
+// Frame(dt) runs one frame: Awake/OnEnable on new components, Start, FixedUpdate, trigger and
+// collision messages, Update, due Invoke calls and coroutines, OnGUI, then destroys. Also Time, coroutines
 // and the yield instructions, as Unity has them.
 using System;
 using System.Collections;
@@ -38,8 +38,8 @@ namespace UnityEngine {
 				Physics.Step(Time.deltaTime);
 				Each("FixedUpdate");
 			}
-			Each("Update");
 			Physics.Messages();
+			Each("Update");
 			foreach (var due in later.Where(p => p.Key <= Time.time).ToList()) {
 				later.Remove(due);
 				Guard("Invoke", due.Value);
