@@ -22,7 +22,8 @@ public class escapeMilkOffice : MonoBehaviour {
 	public void OnTriggerExit(Collider other) {
 		var ns = true;
 		if(other.gameObject.name == "Player" && ableInterract == ns) {
-			GameObject.Find("escapeDoorCollider").gameObject.GetComponent<escapeMilkDoor>().ableInterract = false;
+			var door = GameObject.Find("escapeDoorCollider").gameObject.GetComponent<escapeMilkDoor>();
+			door.ableInterract = door.ableClose = false;
 			adviceText.enabled = false;
 		}
 	}
