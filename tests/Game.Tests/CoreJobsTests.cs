@@ -214,14 +214,15 @@ public class CoreJobsTests : GameTest {
 			PlayerRig.player.transform.position = new Vector3(0, 0, z);
 			PlayerLoop.Run(seconds, step);
 		}
+		StandFor(20, 0.1f, 1 / 60f);
 		StandFor(10, 0.2f, 1 / 60f);
 		Assert.False(baked.activeSelf);
 		Assert.Equal("", PlayerRig.Seen());
 
-		StandFor(20, 0.1f, 1 / 60f);
+		StandFor(20, 0.2f, 1 / 15f);
 		StandFor(10, 0.2f, 1 / 15f);
 		Assert.Equal("black text: God, save my frame rate.\n", PlayerRig.Seen());
-		StandFor(20, 3.6f, 1 / 60f);
+		StandFor(20, 3.6f, 1 / 15f);
 		StandFor(10, 0.2f, 1 / 15f);
 		Assert.Equal("", PlayerRig.Seen());
 
