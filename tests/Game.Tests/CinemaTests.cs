@@ -1,0 +1,249 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Cinema jobs K1–K6: the hall, the '90s film level, the ticket desk and the milk exit.
+public class CinemaTests : GameTest {
+	readonly GameObject wall;
+	GameObject screen, ryas, movieLevel, chairCam, door2, hall;
+	cinemaStart projector;
+
+	public CinemaTests() {
+		wall = PlayerRig.Box("wall", new Vector3(0, 0, 200), new Vector3(1000, 1000, 1), false, new GameObject("walls"));
+		PlayerRig.StandAndLook(Vector3.zero, wall);
+		Run(3.6f); // past the opening's black text
+		PlayerLoop.errors.Clear(); // saveSystem's first-run speedSlider lookup (Core's)
+	}
+
+	static string Seen { get { return PlayerRig.Seen(); } }
+	static AudioSource Music { get { return PlayerRig.main.bgMusic; } }
+	static void Slow(float s) { PlayerLoop.Run(s, 0.25f); }
+
+	// A thing the player uses (attributes, as the scene's interactive things have), at (x, 0, 0).
+	static GameObject Thing(string name, float x, GameObject parent = null) {
+		GameObject g = PlayerRig.Box(name, new Vector3(x, 0, 0), Vector3.one * 0.1f, false, parent);
+		g.AddComponent<attributes>();
+		return g;
+	}
+	static GameObject Obj(string name, bool active = true) {
+		var g = new GameObject(name);
+		g.SetActive(active);
+		return g;
+	}
+	static T With<T>(string name) where T : Component { return Obj(name).AddComponent<T>(); }
+
+	// Stands half a metre in front of a thing and looks at it; Use also presses E.
+	static void Look(GameObject g) {
+		PlayerRig.StandAndLook(g.transform.position + new Vector3(0, -0.5f, -0.56f), g);
+		PlayerLoop.Frame();
+	}
+	static void Use(GameObject g) { Look(g); Tap("Interact"); }
+
+	// The hall: screen, projector with its two reels, the chair, the puzzle door and the gramophone.
+	void Hall() {
+		screen = Obj("screenCinema");
+		screen.AddComponent<MeshRenderer>();
+		screen.AddComponent<AudioSource>();
+		With<AudioSource>("tableWithReels");
+		ryas = Obj("projectorRyas", false);
+		movieLevel = Obj("movieLevel", false);
+		foreach (string film in new[] { "Godzilla", "TopHat" }) {
+			var reel = Thing("collider" + film, film.Length, Obj("reel" + film)).AddComponent<cinemaReel>();
+			reel.elevatorWall = Obj("elevatorWall", false);
+			reel.movieLevel = movieLevel;
+		}
+		projector = Thing("colliderProjector", 12).AddComponent<cinemaStart>();
+		projector.gameObject.AddComponent<AudioSource>();
+		projector.activeObject = ryas;
+		projector.movSeat = new MovieTexture();
+		projector.reel1 = Obj("reel1");
+		projector.reel2 = Obj("reel2");
+		chairCam = Obj("cinemaCamera", false);
+		chairCam.AddComponent<Camera>();
+		chairCam.transform.SetParent(Obj("cameraChairCinema").transform);
+		var puzzle = Thing("doorCinemaPuzzleEvent", 16);
+		puzzle.AddComponent<cinemaDoorPuzzle>();
+		With<AudioSource>("door1CinemaPuzzle");
+		door2 = With<AudioSource>("door2CinemaPuzzle").gameObject;
+		var gram = With<AudioSource>("Gramophone");
+		gram.volume = 0.05f;
+		var off = PlayerRig.Box("cinemaCollider", new Vector3(16, 0, 8), Vector3.one * 2, true).AddComponent<cinemaMusicOff>();
+		hall = off.deleteObject1 = off.deleteObject2 = off.deleteObject3 = Obj("hall");
+		Run(0.1f);
+	}
+
+	// K1: take a reel (E), put it in the projector (E: USE).
+	void Project(string film) {
+		Use(GameObject.Find("collider" + film));
+		Assert.Equal(film, projector.collectedFilm);
+		Look(projector.gameObject);
+		Assert.Equal("advice: E: USE\n", Seen);
+		Tap("Interact");
+	}
+
+	cinemaChair Chair() {
+		var chair = Thing("chairCinema", 14).AddComponent<cinemaChair>();
+		chair.cinemaCamera = chairCam.GetComponent<Camera>();
+		chair.GodzillaMovie = new MovieTexture();
+		chair.countDownIntro = new MovieTexture();
+		chair.projectorRyas = ryas;
+		chair.retroBgMusic = new AudioClip();
+		chair.movieLevel = movieLevel;
+		movieLevel.transform.position = new Vector3(0, -40, 60);
+		Run(0.1f);
+		Use(chair.gameObject);
+		return chair;
+	}
+
+	[Fact]
+	public void ProjectorTakesAReelAndPlaysIt() {
+		Hall();
+		Look(GameObject.Find("colliderGodzilla"));
+		Assert.Equal("advice: E: REALLY BAD AND USELESS \"GODZILLA VS KING-KONG\" MOVIE\n", Seen);
+		Project("Godzilla");
+		Assert.Null(GameObject.Find("reelGodzilla"));
+		Assert.True(GameObject.Find("elevatorWall").activeSelf);
+		Assert.Contains(3, SceneManager.unloaded);
+		Assert.Equal("Godzilla", projector.placedMovie);
+		Assert.True(ryas.activeSelf && projector.movSeat.isPlaying && projector.GetComponent<AudioSource>().isPlaying);
+		Assert.Equal(-36.4f, projector.reel1.transform.position.y);
+		Assert.Equal(Color.white, screen.GetComponent<Renderer>().material.color);
+		Look(GameObject.Find("colliderTopHat"));
+		Assert.Equal("", Seen);
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
+	public void SeatForGodzillaThenStandAndTheFilmOpensThePuzzleDoor() {
+		Hall();
+		Project("Godzilla");
+		cinemaChair chair = Chair();
+		Assert.True(chairCam.activeSelf && chair.GodzillaMovie.isPlaying && screen.GetComponent<AudioSource>().isPlaying);
+		Assert.Same(chair.GodzillaMovie, screen.GetComponent<Renderer>().material.mainTexture);
+		Assert.True(Music.mute);
+		Run(0.6f);
+		Assert.Equal("advice: E: STAND UP\n", Seen);
+		Tap("Interact");
+		Assert.False(chairCam.activeSelf || Music.mute);
+		Slow(66);
+		Assert.True(projector.GetComponent<AudioSource>().mute);
+		Assert.False(ryas.activeSelf);
+		Assert.InRange(door2.transform.eulerAngles.y, 80, 100);
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
+	public void TopHatCountdownTakesThePlayerIntoTheFilm() {
+		Hall();
+		Project("TopHat");
+		Assert.True(movieLevel.activeSelf);
+		movieLevel.SetActive(false);
+		cinemaChair chair = Chair();
+		Assert.Same(chair.countDownIntro, screen.GetComponent<Renderer>().material.mainTexture);
+		Assert.Equal(0, screen.GetComponent<AudioSource>().volume);
+		Slow(12.1f);
+		Assert.True(movieLevel.activeSelf);
+		Assert.False(chairCam.activeSelf);
+		Assert.Equal(movieLevel.transform.position, PlayerRig.player.transform.position);
+		Assert.True(Music.clip == chair.retroBgMusic && Music.isPlaying && !Music.mute);
+	}
+
+	// K3: the tie and helmet on two holders, each with an empty hook to hang one back.
+	void Holders() {
+		var all = new List<GameObject>();
+		foreach (string n in new[] { "Holder1", "Holder2" }) {
+			GameObject holder = Obj(n);
+			foreach (string w in new[] { "_tie", "_helmet" }) all.Add(Thing(n + w, all.Count + 20, holder));
+		}
+		all[1].SetActive(false);
+		all[2].SetActive(false);
+		for (int i = 0; i < 6; i++) {
+			dynamic s = i < 4 ? (object)all[i].AddComponent<takeCinemaPuzzle>() : Thing("showerHolder" + (i - 3), i + 20).AddComponent<takeEmptyCinemaPuzzle>();
+			s.Holder1_tie = all[0];
+			s.Holder1_helmet = all[1];
+			s.Holder2_tie = all[2];
+			s.Holder2_helmet = all[3];
+			if (i < 4) continue;
+			s.Holder1 = i == 4;
+			s.adviceText = PlayerRig.main.adviceText;
+			s.gameObject.AddComponent<AudioSource>();
+		}
+		Run(0.1f);
+	}
+
+	[Fact]
+	public void TieSwappedForHelmetOpensThePuzzleDoorAndTheHallGoesQuiet() {
+		Hall();
+		Holders();
+		Use(GameObject.Find("Holder2_helmet"));
+		Use(GameObject.Find("Holder1_tie"));
+		Assert.NotNull(GameObject.Find("Holder1_helmet"));
+		Assert.Null(GameObject.Find("Holder1_tie"));
+		Look(GameObject.Find("doorCinemaPuzzleEvent"));
+		Assert.Equal("advice: E: OPEN\n", Seen);
+		Tap("Interact");
+		Run(1.2f);
+		Assert.InRange(door2.transform.eulerAngles.y, 80, 82);
+		PlayerRig.player.transform.position = new Vector3(16, 0, 8);
+		Run(2);
+		Assert.Equal(0, door2.transform.eulerAngles.y);
+		Assert.True(door2.GetComponent<AudioSource>().isPlaying);
+		Run(0.5f);
+		Assert.True(GameObject.Find("Gramophone").GetComponent<AudioSource>().volume <= 0);
+		Assert.False(hall.activeSelf);
+	}
+
+	[Fact]
+	public void HelmetKeepsThePuzzleDoorShutUntilHungBackAndTheTieTaken() {
+		Hall();
+		Holders();
+		var door = GameObject.Find("doorCinemaPuzzleEvent").GetComponent<cinemaDoorPuzzle>();
+		Use(GameObject.Find("Holder2_helmet"));
+		Assert.Equal("helmet", door.playerWear);
+		Use(door.gameObject);
+		Run(1);
+		Assert.Equal("", Seen);
+		Assert.Equal(0, door2.transform.eulerAngles.y);
+		Look(GameObject.Find("showerHolder2"));
+		Assert.Equal("advice: E: PUT\n", Seen);
+		Tap("Interact");
+		Assert.Equal("", door.playerWear);
+		Assert.NotNull(GameObject.Find("Holder2_helmet"));
+		Use(GameObject.Find("Holder1_tie"));
+		Assert.Null(GameObject.Find("Holder1_helmet"));
+		Use(door.gameObject);
+		Run(1.2f);
+		Assert.True(door.opened);
+		Assert.InRange(door2.transform.eulerAngles.y, 80, 82);
+	}
+
+	// K4: the ticket man, the tickets in their zone, the door behind the desk, the blinking lamp.
+	monologTextScript Desk() {
+		var man = Thing("ticketMan", 30).AddComponent<monologTextScript>();
+		man.gameObject.AddComponent<AudioSource>();
+		man.violinSounds = new AudioClip[7];
+		man.endViolin = new AudioClip();
+		With<AudioSource>("Gramophone");
+		With<TextMesh>("monologText").gameObject.AddComponent<Animator>();
+		GameObject zone = PlayerRig.Box("ticketCollider", new Vector3(30, -0.6f, -0.56f), new Vector3(2.4f, 1, 1.2f), true);
+		zone.AddComponent<ticketCollider>();
+		With<doorScript>("doorTicket").gameObject.AddComponent<Animator>();
+		foreach (string t in new[] { "ticketMilk", "ticketExit" }) {
+			var ticket = Thing(t, t.Length * 0.6f + 24, zone).AddComponent<takeTicket>();
+			ticket.isMilkTicket = t == "ticketMilk";
+			ticket.ableBuy = true;
+			ticket.defaultSign = With<MeshRenderer>("sign").gameObject;
+			ticket.milkTexture = new Texture();
+			ticket.exitTexture = new Texture();
+			ticket.ticketCollider = zone;
+			ticket.gameObject.AddComponent<Animator>();
+			ticket.gameObject.AddComponent<AudioSource>();
+			With<MeshRenderer>("mesh").transform.SetParent(ticket.transform);
+		}
+		Run(0.1f);
+		return man;
+	}
+
+	static string Anim(string name) { return GameObject.Find(name).GetComponent<Animator>().state; }
+}
