@@ -230,7 +230,7 @@ public class CinemaTests : GameTest {
 		zone.AddComponent<ticketCollider>();
 		With<doorScript>("doorTicket").gameObject.AddComponent<Animator>();
 		foreach (string t in new[] { "ticketMilk", "ticketExit" }) {
-			var ticket = Thing(t, t.Length * 0.6f + 24, zone).AddComponent<takeTicket>();
+			var ticket = Thing(t, t == "ticketMilk" ? 29.4f : 30.6f).AddComponent<takeTicket>();
 			ticket.isMilkTicket = t == "ticketMilk";
 			ticket.ableBuy = true;
 			ticket.defaultSign = With<MeshRenderer>("sign").gameObject;
@@ -246,4 +246,63 @@ public class CinemaTests : GameTest {
 	}
 
 	static string Anim(string name) { return GameObject.Find(name).GetComponent<Animator>().state; }
+
+	[Fact]
+	public void TicketManTalksWhileWatchedThenTheMilkTicketOpensTheDoor() {
+		monologTextScript man = Desk();
+		Material lamp = With<MeshRenderer>("ticketLamp").material;
+		GameObject.Find("ticketLamp").AddComponent<ticketLamp>();
+		Run(0.5f);
+		Assert.Equal(Color.black, lamp.GetColor("_EmissionColor"));
+		Run(1);
+		Assert.Equal(new Color(1, 0.5f, 0, 1), lamp.GetColor("_EmissionColor"));
+		Look(man.gameObject);
+		Run(3);
+		var words = GameObject.Find("monologText").GetComponent<TextMesh>();
+		Assert.Equal("Greetings, dear visitor!", words.text);
+		PlayerRig.StandAndLook(new Vector3(30, -0.5f, -0.56f), wall);
+		Slow(10);
+		Assert.Equal("Greetings, dear visitor!", words.text);
+		Look(man.gameObject);
+		Slow(36);
+		Assert.Equal("So what would you choose?\nDream or opportunity?", words.text);
+		Assert.Same(man.endViolin, man.GetComponent<AudioSource>().clip);
+		Assert.Equal("ticketShow", Anim("ticketMilk"));
+		PlayerRig.player.transform.position = new Vector3(30, -0.5f, -3);
+		Run(0.1f);
+		Assert.Equal("ticketShow2Reverse", Anim("ticketExit"));
+		Look(man.gameObject);
+		Assert.Equal("ticketShow2", Anim("ticketExit"));
+		Use(GameObject.Find("ticketMilk"));
+		Assert.Equal(new object[] { 8 }, SceneManager.loaded);
+		Assert.Null(GameObject.Find("ticketCollider"));
+		Run(1.6f);
+		Assert.Equal("openAnimation", Anim("doorTicket"));
+		Assert.False(GameObject.Find("Gramophone").GetComponent<AudioSource>().isPlaying);
+		Assert.Null(GameObject.Find("ticketMilk"));
+		Assert.Empty(PlayerLoop.errors);
+	}
+
+	[Fact]
+	public void ExitTicketLoadsSevenRefusesTheMilkAndTheExitDoorShutsBehind() {
+		Desk();
+		Transform door = With<AudioSource>("Door_Wood_Exit_Default").transform;
+		door.rotation = Quaternion.Euler(0, 0, -90);
+		PlayerRig.Box("exitDoorClose", new Vector3(40, 0, 6), Vector3.one, true).AddComponent<cinemaExitExitDoorClose>();
+		Use(GameObject.Find("ticketExit"));
+		Assert.Equal(new object[] { 7 }, SceneManager.loaded);
+		Assert.Equal("ticketShowReverse", Anim("ticketMilk"));
+		Run(1.6f);
+		Assert.Equal("openAnimation", Anim("doorTicket"));
+		Look(GameObject.Find("ticketMilk"));
+		Assert.Equal("", Seen);
+		Tap("Interact");
+		Assert.Equal(new object[] { 7 }, SceneManager.loaded);
+		Run(1);
+		Assert.True(door.rotation.z < 0);
+		PlayerRig.player.transform.position = new Vector3(40, 0, 6);
+		Run(1);
+		Assert.True(door.rotation.z >= 0 && door.rotation.z < 0.05f);
+		Assert.True(door.GetComponent<AudioSource>().isPlaying);
+	}
 }
