@@ -12,7 +12,7 @@ public class CinemaTests : GameTest {
 	public CinemaTests() {
 		wall = PlayerRig.Box("wall", new Vector3(0, 0, 200), new Vector3(1000, 1000, 1), false, new GameObject("walls"));
 		PlayerRig.StandAndLook(Vector3.zero, wall);
-		Run(3.6f); // past the opening's black text
+		Slow(4); // past the opening's black text
 		PlayerLoop.errors.Clear(); // saveSystem's first-run speedSlider lookup (Core's)
 	}
 
@@ -304,5 +304,141 @@ public class CinemaTests : GameTest {
 		Run(1);
 		Assert.True(door.rotation.z >= 0 && door.rotation.z < 0.05f);
 		Assert.True(door.GetComponent<AudioSource>().isPlaying);
+	}
+
+	// K5: in the film's '90s town, from the hat shop's "no money" through the shoe-shine to buying.
+	[Theory, InlineData("Bowler_Cap", "GENTLEMAN'S HAT"), InlineData("book", "USEFUL BOOK")]
+	public void NinetiesNoMoneyThenShoesEarnItThenBuyingEndsTheFilm(string buy, string what) {
+		GameObject town = Obj("movieLevel"), shoes = Obj("shoesMovie"), wayBack = Obj("wayBack", false);
+		screen = Obj("screenCinema");
+		screen.AddComponent<MeshRenderer>();
+		screen.AddComponent<AudioSource>();
+		var hat = Thing("Bowler_Cap", 60, town).AddComponent<cinemaLevelHat>();
+		hat.cinemaCamera = With<Camera>("cinemaCamera");
+		hat.cinemaCamera.gameObject.SetActive(false);
+		hat.oldBackground = new AudioClip();
+		(hat.tfw = new MovieTexture()).audioClip.length = 3;
+		hat.movieLevel = town;
+		hat.wallObject = wayBack;
+		hat.lightHall = Obj("lightHall");
+		Obj("mainLight");
+		var ad = Thing("menuAd", 62, town).AddComponent<cinemaLevelMenuAd>();
+		ad.gameObject.AddComponent<MeshRenderer>();
+		ad.newAd = new Material();
+		ad.ableShoes = shoes;
+		shoes.transform.SetParent(town.transform);
+		var box = With<cinemaLevelBox>("cleaningBox");
+		box.transform.position = new Vector3(67, 0, 0);
+		box.cleanedShoesArray = new List<string>();
+		box.book = Thing("book", 70, town);
+		box.book.AddComponent<cinemaLevelBook>().lightHall = hat.lightHall;
+		box.book.SetActive(false);
+		for (int i = 0; i < 10; i++) Thing("shoe" + i, 66 + i * 0.2f, shoes).AddComponent<MeshRenderer>().materials = new[] { new Material(), new Material() };
+		shoes.SetActive(false);
+		Run(0.1f);
+		Use(hat.gameObject);
+		Assert.Equal("retro text: It costs 50 bucks!\n", Seen);
+		Slow(21.5f);
+		Look(ad.gameObject);
+		Assert.Equal("advice: E: CHANGE\n", Seen);
+		Tap("Interact");
+		Assert.Same(ad.newAd, ad.GetComponent<Renderer>().material);
+		Look(Thing("rotateTriggerBox", 64, town));
+		Slow(5);
+		foreach (Transform shoe in shoes.transform) Use(shoe.gameObject);
+		Assert.Equal("retro text: Now I have enough money.\n", Seen);
+		Slow(3.1f);
+		Assert.True(hat.money && box.book.activeSelf);
+		GameObject thing = GameObject.Find(buy);
+		Look(thing);
+		Assert.Equal("advice: E: BUY " + what + "?\n", Seen);
+		Tap("Interact");
+		Slow(4.5f);
+		Assert.Equal("advice: E: BUY " + what + "!\n", Seen);
+		Tap("Interact");
+		Slow(20);
+		Assert.Equal(new object[] { 6 }, SceneManager.loaded);
+		Assert.Null(GameObject.Find("mainLight") ?? GameObject.Find("lightHall"));
+		Assert.True(hat.cinemaCamera.isActiveAndEnabled && hat.tfw.isPlaying);
+		Assert.Same(hat.tfw, screen.GetComponent<Renderer>().material.mainTexture);
+		Slow(3);
+		Assert.False(hat.cinemaCamera.isActiveAndEnabled || town.activeSelf);
+		Assert.True(wayBack.activeSelf && Music.clip == hat.oldBackground && Music.isPlaying);
+	}
+
+	[Fact]
+	public void PhoneRefusesWrongAndLongNumbersClearsOnHashThenCallsTheDate() {
+		var photo = Thing("photoCenter", 80, wall).AddComponent<cinemaLevelPhotoCenter>();
+		photo.adviceText = PlayerRig.main.adviceText;
+		var phone = With<cinemaLevelPhone>("phoneCinema");
+		phone.phone = "";
+		TextMesh shown = phone.phoneText = With<TextMesh>("phoneText");
+		var keys = new Dictionary<char, GameObject>();
+		foreach (char k in "123456789#") {
+			// no attributes: a key still armed would press along with the one looked at
+			keys[k] = PlayerRig.Box("key" + k, new Vector3(82 + keys.Count * 0.3f, 0, 0), Vector3.one * 0.1f, false, wall);
+			keys[k].AddComponent<cinemaLevelPhoneButtons>().variable = k == '#' ? "cage" : k.ToString();
+		}
+		Run(0.1f);
+		Look(photo.gameObject);
+		Assert.Equal("advice: E: PUT\n", Seen);
+		foreach (char k in "51723698") Use(keys[k]);
+		Assert.Equal("517 - 2369", shown.text);
+		Assert.False(phone.called);
+		Look(keys['#']);
+		Assert.Equal("advice: E: CLEAR\n", Seen);
+		Tap("Interact");
+		Assert.Equal("", shown.text);
+		foreach (char k in "5172368") Use(keys[k]);
+		Assert.Equal("Calling", shown.text);
+		Slow(4.1f);
+		Assert.Equal("retro text: *Romantic conversation*\n", Seen);
+		Slow(8);
+		Assert.Equal("retro text: I have to prepare for a date.\n", Seen);
+		Assert.Equal(new Vector3(-10.67f, -38.73f, 66.3f), PlayerRig.player.transform.position);
+	}
+
+	// K6: the milk exit door, the door that shuts behind, the milk at the end.
+	[Fact]
+	public void MilkExitDoorShutsBehindAndTheMilkEndsTheGame() {
+		Obj("frame").transform.position = new Vector3(50, 0, 0);
+		var door = Thing("doorMilkExit", 50, GameObject.Find("frame"));
+		door.AddComponent<AudioSource>();
+		door.AddComponent<doorMilkExitOpen>();
+		Transform wood = With<AudioSource>("Door_Wood_Exit_Default").transform;
+		wood.rotation = Quaternion.Euler(0, 0, -90);
+		var shut = PlayerRig.Box("milkExitDoorClose", new Vector3(50, 0, 6), Vector3.one, true).AddComponent<cinemaMilkExitDoorClose>();
+		shut.finalBackground = new AudioClip();
+		var milk = Thing("milkExitEnding", 52).AddComponent<milkExitEndingCinema>();
+		milk.gameObject.AddComponent<MeshRenderer>();
+		milk.gameObject.AddComponent<AudioSource>();
+		(milk.milkCamera = Obj("milkCamera", false)).AddComponent<Camera>();
+		milk.roofDelete = Obj("roof");
+		Run(0.1f);
+		Look(door);
+		Assert.Equal("advice: E: OPEN\n", Seen);
+		Tap("Interact");
+		Run(0.6f);
+		Assert.True(door.transform.localPosition.x <= -0.78f && door.GetComponent<AudioSource>().isPlaying);
+		PlayerRig.player.transform.position = new Vector3(50, 0, 6);
+		Run(1);
+		Assert.True(wood.rotation.z >= 0 && wood.GetComponent<AudioSource>().isPlaying);
+		Assert.True(Music.clip == shut.finalBackground && Music.volume == 0.4f);
+		Look(milk.gameObject);
+		Assert.Equal("advice: E: TAKE\n", Seen);
+		Tap("Interact");
+		Assert.True(milk.milkCamera.activeSelf && !PlayerRig.main.crosshair.gameObject.activeSelf && !milk.roofDelete.activeSelf);
+		Slow(1);
+		Assert.Equal("black text: Finally my little wish came true.\n", Seen);
+		Slow(8);
+		Assert.Equal("black text: I think I'm happy.\n", Seen);
+		Assert.Equal("yes", PlayerPrefs.GetString("cave_root_milk"));
+		Slow(14);
+		Assert.Equal("credits: Achieving even the smallest goal makes you better.\n", Seen);
+		Slow(68);
+		Assert.Contains("black text: The End.\n", Seen);
+		Assert.Empty(SceneManager.loaded);
+		Slow(10);
+		Assert.Equal(new object[] { 0 }, SceneManager.loaded);
 	}
 }
