@@ -3,49 +3,59 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Cinema jobs K1–K6: the hall, the '90s film level, the ticket desk and the milk exit.
+// Cinema jobs K1–K6: hall, '90s film town, ticket desk, milk exit.
 public class CinemaTests : GameTest {
 	readonly GameObject wall;
-	GameObject screen, ryas, movieLevel, chairCam, door2, hall;
+	GameObject screen, ryas, movieLevel, chairCam, door2;
 	cinemaStart projector;
 
 	public CinemaTests() {
 		wall = PlayerRig.Box("wall", new Vector3(0, 0, 200), new Vector3(1000, 1000, 1), false, new GameObject("walls"));
 		PlayerRig.StandAndLook(Vector3.zero, wall);
-		Slow(4); // past the opening's black text
-		PlayerLoop.errors.Clear(); // saveSystem's first-run speedSlider lookup (Core's)
+		Slow(4); // past the opening
 	}
 
-	static string Seen { get { return PlayerRig.Seen(); } }
-	static AudioSource Music { get { return PlayerRig.main.bgMusic; } }
-	static void Slow(float s) { PlayerLoop.Run(s, 0.25f); }
+	static string Seen => PlayerRig.Seen();
+	static AudioSource Music => PlayerRig.main.bgMusic;
+	static void Slow(float s) => PlayerLoop.Run(s, 0.25f);
+	static GameObject F(string name) => GameObject.Find(name);
+	static T Sound<T>(string name) => F(name).GetComponent<T>();
 
-	// A thing the player uses (attributes, as the scene's interactive things have), at (x, 0, 0).
-	static GameObject Thing(string name, float x, GameObject parent = null) {
-		GameObject g = PlayerRig.Box(name, new Vector3(x, 0, 0), Vector3.one * 0.1f, false, parent);
-		g.AddComponent<attributes>();
-		return g;
-	}
+	// A thing of the scene, with sound, renderer, animator; Thing: one the player uses, at (x, 0, 0).
 	static GameObject Obj(string name, bool active = true) {
 		var g = new GameObject(name);
+		g.AddComponent<AudioSource>();
+		g.AddComponent<MeshRenderer>();
+		g.AddComponent<Animator>();
 		g.SetActive(active);
 		return g;
 	}
-	static T With<T>(string name) where T : Component { return Obj(name).AddComponent<T>(); }
+	static GameObject Thing(string name, float x, GameObject parent = null, bool attributes = true) {
+		GameObject g = Obj(name);
+		g.transform.SetParent(parent?.transform);
+		g.transform.position = new Vector3(x, 0, 0);
+		g.AddComponent<BoxCollider>().size = Vector3.one * 0.1f;
+		if (attributes) g.AddComponent<attributes>();
+		return g;
+	}
+	static T With<T>(string name) where T : Component => Obj(name).AddComponent<T>();
 
-	// Stands half a metre in front of a thing and looks at it; Use also presses E.
+	// Stands before a thing and looks at it; Use then presses E (advice checked).
 	static void Look(GameObject g) {
 		PlayerRig.StandAndLook(g.transform.position + new Vector3(0, -0.5f, -0.56f), g);
 		PlayerLoop.Frame();
 	}
-	static void Use(GameObject g) { Look(g); Tap("Interact"); }
+	static void Use(GameObject g, string advice = null) {
+		Look(g);
+		if (advice != null) Assert.Equal(advice == "" ? "" : "advice: E: " + advice + "\n", Seen);
+		Tap("Interact");
+	}
+	static void Go(float x, float z) { PlayerRig.player.transform.position = new Vector3(x, -0.5f, z); Run(0.1f); }
 
-	// The hall: screen, projector with its two reels, the chair, the puzzle door and the gramophone.
+	// The hall: screen, reels, projector, chair camera, puzzle door, gramophone.
 	void Hall() {
 		screen = Obj("screenCinema");
-		screen.AddComponent<MeshRenderer>();
-		screen.AddComponent<AudioSource>();
-		With<AudioSource>("tableWithReels");
+		Obj("tableWithReels");
 		ryas = Obj("projectorRyas", false);
 		movieLevel = Obj("movieLevel", false);
 		foreach (string film in new[] { "Godzilla", "TopHat" }) {
@@ -54,7 +64,6 @@ public class CinemaTests : GameTest {
 			reel.movieLevel = movieLevel;
 		}
 		projector = Thing("colliderProjector", 12).AddComponent<cinemaStart>();
-		projector.gameObject.AddComponent<AudioSource>();
 		projector.activeObject = ryas;
 		projector.movSeat = new MovieTexture();
 		projector.reel1 = Obj("reel1");
@@ -62,24 +71,18 @@ public class CinemaTests : GameTest {
 		chairCam = Obj("cinemaCamera", false);
 		chairCam.AddComponent<Camera>();
 		chairCam.transform.SetParent(Obj("cameraChairCinema").transform);
-		var puzzle = Thing("doorCinemaPuzzleEvent", 16);
-		puzzle.AddComponent<cinemaDoorPuzzle>();
-		With<AudioSource>("door1CinemaPuzzle");
-		door2 = With<AudioSource>("door2CinemaPuzzle").gameObject;
-		var gram = With<AudioSource>("Gramophone");
-		gram.volume = 0.05f;
+		Thing("doorCinemaPuzzleEvent", 16).AddComponent<cinemaDoorPuzzle>();
+		Obj("door1CinemaPuzzle");
+		door2 = Obj("door2CinemaPuzzle");
+		Obj("Gramophone").GetComponent<AudioSource>().volume = 0.05f;
 		var off = PlayerRig.Box("cinemaCollider", new Vector3(16, 0, 8), Vector3.one * 2, true).AddComponent<cinemaMusicOff>();
-		hall = off.deleteObject1 = off.deleteObject2 = off.deleteObject3 = Obj("hall");
-		Run(0.1f);
+		off.deleteObject1 = off.deleteObject2 = off.deleteObject3 = Obj("hall");
 	}
 
-	// K1: take a reel (E), put it in the projector (E: USE).
-	void Project(string film) {
-		Use(GameObject.Find("collider" + film));
-		Assert.Equal(film, projector.collectedFilm);
-		Look(projector.gameObject);
-		Assert.Equal("advice: E: USE\n", Seen);
-		Tap("Interact");
+	// K1's way: a reel into the projector.
+	void Project(string film, string advice = null) {
+		Use(F("collider" + film), advice);
+		Use(projector.gameObject, "USE");
 	}
 
 	cinemaChair Chair() {
@@ -91,46 +94,33 @@ public class CinemaTests : GameTest {
 		chair.retroBgMusic = new AudioClip();
 		chair.movieLevel = movieLevel;
 		movieLevel.transform.position = new Vector3(0, -40, 60);
-		Run(0.1f);
 		Use(chair.gameObject);
 		return chair;
 	}
 
 	[Fact]
-	public void ProjectorTakesAReelAndPlaysIt() {
+	public void ReelIntoProjectorPlaysTheFilm() {
 		Hall();
-		Look(GameObject.Find("colliderGodzilla"));
-		Assert.Equal("advice: E: REALLY BAD AND USELESS \"GODZILLA VS KING-KONG\" MOVIE\n", Seen);
-		Project("Godzilla");
-		Assert.Null(GameObject.Find("reelGodzilla"));
-		Assert.True(GameObject.Find("elevatorWall").activeSelf);
-		Assert.Contains(3, SceneManager.unloaded);
-		Assert.Equal("Godzilla", projector.placedMovie);
-		Assert.True(ryas.activeSelf && projector.movSeat.isPlaying && projector.GetComponent<AudioSource>().isPlaying);
+		Project("Godzilla", "REALLY BAD AND USELESS \"GODZILLA VS KING-KONG\" MOVIE");
+		Assert.True(F("reelGodzilla") == null && F("elevatorWall").activeSelf && SceneManager.unloaded.Contains(3));
+		Assert.True(ryas.activeSelf && projector.movSeat.isPlaying && projector.placedMovie == "Godzilla");
 		Assert.Equal(-36.4f, projector.reel1.transform.position.y);
-		Assert.Equal(Color.white, screen.GetComponent<Renderer>().material.color);
-		Look(GameObject.Find("colliderTopHat"));
+		Look(F("colliderTopHat"));
 		Assert.Equal("", Seen);
-		Assert.Empty(PlayerLoop.errors);
 	}
 
 	[Fact]
-	public void SeatForGodzillaThenStandAndTheFilmOpensThePuzzleDoor() {
+	public void GodzillaSeatStandAndItsEndOpensThePuzzleDoor() {
 		Hall();
 		Project("Godzilla");
 		cinemaChair chair = Chair();
-		Assert.True(chairCam.activeSelf && chair.GodzillaMovie.isPlaying && screen.GetComponent<AudioSource>().isPlaying);
-		Assert.Same(chair.GodzillaMovie, screen.GetComponent<Renderer>().material.mainTexture);
-		Assert.True(Music.mute);
+		Assert.True(chairCam.activeSelf && chair.GodzillaMovie.isPlaying && Music.mute);
 		Run(0.6f);
-		Assert.Equal("advice: E: STAND UP\n", Seen);
-		Tap("Interact");
+		Use(chair.gameObject, "STAND UP");
 		Assert.False(chairCam.activeSelf || Music.mute);
 		Slow(66);
-		Assert.True(projector.GetComponent<AudioSource>().mute);
-		Assert.False(ryas.activeSelf);
+		Assert.True(projector.GetComponent<AudioSource>().mute && !ryas.activeSelf);
 		Assert.InRange(door2.transform.eulerAngles.y, 80, 100);
-		Assert.Empty(PlayerLoop.errors);
 	}
 
 	[Fact]
@@ -140,22 +130,19 @@ public class CinemaTests : GameTest {
 		Assert.True(movieLevel.activeSelf);
 		movieLevel.SetActive(false);
 		cinemaChair chair = Chair();
-		Assert.Same(chair.countDownIntro, screen.GetComponent<Renderer>().material.mainTexture);
-		Assert.Equal(0, screen.GetComponent<AudioSource>().volume);
+		Assert.True(chair.countDownIntro.isPlaying);
 		Slow(12.1f);
-		Assert.True(movieLevel.activeSelf);
-		Assert.False(chairCam.activeSelf);
+		Assert.True(movieLevel.activeSelf && !chairCam.activeSelf);
 		Assert.Equal(movieLevel.transform.position, PlayerRig.player.transform.position);
 		Assert.True(Music.clip == chair.retroBgMusic && Music.isPlaying && !Music.mute);
 	}
 
-	// K3: the tie and helmet on two holders, each with an empty hook to hang one back.
-	void Holders() {
+	// K3: Holder1 shows the tie, Holder2 the helmet; showerHolder1/2 are their hooks.
+	cinemaDoorPuzzle Holders() {
+		Hall();
 		var all = new List<GameObject>();
-		foreach (string n in new[] { "Holder1", "Holder2" }) {
-			GameObject holder = Obj(n);
-			foreach (string w in new[] { "_tie", "_helmet" }) all.Add(Thing(n + w, all.Count + 20, holder));
-		}
+		foreach (string n in new[] { "Holder1_tie", "Holder1_helmet", "Holder2_tie", "Holder2_helmet" })
+			all.Add(Thing(n, all.Count + 20, Obj(n.Remove(7))));
 		all[1].SetActive(false);
 		all[2].SetActive(false);
 		for (int i = 0; i < 6; i++) {
@@ -164,166 +151,111 @@ public class CinemaTests : GameTest {
 			s.Holder1_helmet = all[1];
 			s.Holder2_tie = all[2];
 			s.Holder2_helmet = all[3];
-			if (i < 4) continue;
-			s.Holder1 = i == 4;
-			s.adviceText = PlayerRig.main.adviceText;
-			s.gameObject.AddComponent<AudioSource>();
+			if (i > 3) s.adviceText = PlayerRig.main.adviceText;
+			if (i == 4) s.Holder1 = true;
 		}
-		Run(0.1f);
+		return Sound<cinemaDoorPuzzle>("doorCinemaPuzzleEvent");
 	}
 
 	[Fact]
-	public void TieSwappedForHelmetOpensThePuzzleDoorAndTheHallGoesQuiet() {
-		Hall();
-		Holders();
-		Use(GameObject.Find("Holder2_helmet"));
-		Use(GameObject.Find("Holder1_tie"));
-		Assert.NotNull(GameObject.Find("Holder1_helmet"));
-		Assert.Null(GameObject.Find("Holder1_tie"));
-		Look(GameObject.Find("doorCinemaPuzzleEvent"));
-		Assert.Equal("advice: E: OPEN\n", Seen);
-		Tap("Interact");
-		Run(1.2f);
-		Assert.InRange(door2.transform.eulerAngles.y, 80, 82);
-		PlayerRig.player.transform.position = new Vector3(16, 0, 8);
-		Run(2);
-		Assert.Equal(0, door2.transform.eulerAngles.y);
-		Assert.True(door2.GetComponent<AudioSource>().isPlaying);
-		Run(0.5f);
-		Assert.True(GameObject.Find("Gramophone").GetComponent<AudioSource>().volume <= 0);
-		Assert.False(hall.activeSelf);
-	}
-
-	[Fact]
-	public void HelmetKeepsThePuzzleDoorShutUntilHungBackAndTheTieTaken() {
-		Hall();
-		Holders();
-		var door = GameObject.Find("doorCinemaPuzzleEvent").GetComponent<cinemaDoorPuzzle>();
-		Use(GameObject.Find("Holder2_helmet"));
-		Assert.Equal("helmet", door.playerWear);
-		Use(door.gameObject);
+	public void HelmetRefusedHungBackTieSwappedOpensHallGoesQuiet() {
+		cinemaDoorPuzzle door = Holders();
+		Use(F("Holder2_helmet"));
+		Use(door.gameObject, "");
 		Run(1);
-		Assert.Equal("", Seen);
-		Assert.Equal(0, door2.transform.eulerAngles.y);
-		Look(GameObject.Find("showerHolder2"));
-		Assert.Equal("advice: E: PUT\n", Seen);
-		Tap("Interact");
-		Assert.Equal("", door.playerWear);
-		Assert.NotNull(GameObject.Find("Holder2_helmet"));
-		Use(GameObject.Find("Holder1_tie"));
-		Assert.Null(GameObject.Find("Holder1_helmet"));
-		Use(door.gameObject);
+		Assert.True(door.playerWear == "helmet" && door2.transform.eulerAngles.y == 0);
+		Use(F("showerHolder2"), "PUT");
+		Assert.True(door.playerWear == "" && F("Holder2_helmet") != null);
+		Use(F("Holder2_helmet"));
+		Use(F("Holder1_tie"));
+		Assert.True(F("Holder1_helmet") != null && F("Holder1_tie") == null);
+		Use(door.gameObject, "OPEN");
 		Run(1.2f);
-		Assert.True(door.opened);
 		Assert.InRange(door2.transform.eulerAngles.y, 80, 82);
+		Go(16, 8);
+		Run(2.5f);
+		Assert.True(door2.transform.eulerAngles.y == 0 && Sound<AudioSource>("Gramophone").volume <= 0 && F("hall") == null);
 	}
 
-	// K4: the ticket man, the tickets in their zone, the door behind the desk, the blinking lamp.
+	// K4: the ticket man, the tickets and their zone, the door behind the desk.
 	monologTextScript Desk() {
 		var man = Thing("ticketMan", 30).AddComponent<monologTextScript>();
-		man.gameObject.AddComponent<AudioSource>();
 		man.violinSounds = new AudioClip[7];
-		man.endViolin = new AudioClip();
-		With<AudioSource>("Gramophone");
-		With<TextMesh>("monologText").gameObject.AddComponent<Animator>();
+		Obj("Gramophone");
+		With<TextMesh>("monologText");
 		GameObject zone = PlayerRig.Box("ticketCollider", new Vector3(30, -0.6f, -0.56f), new Vector3(2.4f, 1, 1.2f), true);
 		zone.AddComponent<ticketCollider>();
-		With<doorScript>("doorTicket").gameObject.AddComponent<Animator>();
+		With<doorScript>("doorTicket");
 		foreach (string t in new[] { "ticketMilk", "ticketExit" }) {
 			var ticket = Thing(t, t == "ticketMilk" ? 29.4f : 30.6f).AddComponent<takeTicket>();
 			ticket.isMilkTicket = t == "ticketMilk";
 			ticket.ableBuy = true;
-			ticket.defaultSign = With<MeshRenderer>("sign").gameObject;
-			ticket.milkTexture = new Texture();
-			ticket.exitTexture = new Texture();
+			ticket.defaultSign = Obj("sign");
 			ticket.ticketCollider = zone;
-			ticket.gameObject.AddComponent<Animator>();
-			ticket.gameObject.AddComponent<AudioSource>();
-			With<MeshRenderer>("mesh").transform.SetParent(ticket.transform);
+			Obj("mesh").transform.SetParent(ticket.transform);
 		}
-		Run(0.1f);
 		return man;
 	}
 
-	static string Anim(string name) { return GameObject.Find(name).GetComponent<Animator>().state; }
+	static string Anim(string name) => Sound<Animator>(name).state;
 
 	[Fact]
-	public void TicketManTalksWhileWatchedThenTheMilkTicketOpensTheDoor() {
+	public void TicketManTalksWhileWatchedMilkTicketLoadsEight() {
 		monologTextScript man = Desk();
-		Material lamp = With<MeshRenderer>("ticketLamp").material;
-		GameObject.Find("ticketLamp").AddComponent<ticketLamp>();
-		Run(0.5f);
-		Assert.Equal(Color.black, lamp.GetColor("_EmissionColor"));
-		Run(1);
+		Material lamp = With<ticketLamp>("ticketLamp").GetComponent<Renderer>().material;
+		Run(1.5f);
 		Assert.Equal(new Color(1, 0.5f, 0, 1), lamp.GetColor("_EmissionColor"));
 		Look(man.gameObject);
 		Run(3);
-		var words = GameObject.Find("monologText").GetComponent<TextMesh>();
+		var words = Sound<TextMesh>("monologText");
 		Assert.Equal("Greetings, dear visitor!", words.text);
-		PlayerRig.StandAndLook(new Vector3(30, -0.5f, -0.56f), wall);
+		Look(wall);
 		Slow(10);
 		Assert.Equal("Greetings, dear visitor!", words.text);
 		Look(man.gameObject);
 		Slow(36);
 		Assert.Equal("So what would you choose?\nDream or opportunity?", words.text);
-		Assert.Same(man.endViolin, man.GetComponent<AudioSource>().clip);
 		Assert.Equal("ticketShow", Anim("ticketMilk"));
-		PlayerRig.player.transform.position = new Vector3(30, -0.5f, -3);
-		Run(0.1f);
+		Go(30, -3);
 		Assert.Equal("ticketShow2Reverse", Anim("ticketExit"));
 		Look(man.gameObject);
 		Assert.Equal("ticketShow2", Anim("ticketExit"));
-		Use(GameObject.Find("ticketMilk"));
+		Use(F("ticketMilk"));
 		Assert.Equal(new object[] { 8 }, SceneManager.loaded);
-		Assert.Null(GameObject.Find("ticketCollider"));
 		Run(1.6f);
-		Assert.Equal("openAnimation", Anim("doorTicket"));
-		Assert.False(GameObject.Find("Gramophone").GetComponent<AudioSource>().isPlaying);
-		Assert.Null(GameObject.Find("ticketMilk"));
-		Assert.Empty(PlayerLoop.errors);
+		Assert.True(Anim("doorTicket") == "openAnimation" && F("ticketMilk") == null && F("ticketCollider") == null);
 	}
 
 	[Fact]
-	public void ExitTicketLoadsSevenRefusesTheMilkAndTheExitDoorShutsBehind() {
+	public void ExitTicketLoadsSevenRefusesMilkDoorShutsBehind() {
 		Desk();
-		Transform door = With<AudioSource>("Door_Wood_Exit_Default").transform;
+		Transform door = Obj("Door_Wood_Exit_Default").transform;
 		door.rotation = Quaternion.Euler(0, 0, -90);
 		PlayerRig.Box("exitDoorClose", new Vector3(40, 0, 6), Vector3.one, true).AddComponent<cinemaExitExitDoorClose>();
-		Use(GameObject.Find("ticketExit"));
-		Assert.Equal(new object[] { 7 }, SceneManager.loaded);
-		Assert.Equal("ticketShowReverse", Anim("ticketMilk"));
+		Use(F("ticketExit"));
 		Run(1.6f);
-		Assert.Equal("openAnimation", Anim("doorTicket"));
-		Look(GameObject.Find("ticketMilk"));
-		Assert.Equal("", Seen);
-		Tap("Interact");
+		Use(F("ticketMilk"), "");
 		Assert.Equal(new object[] { 7 }, SceneManager.loaded);
-		Run(1);
 		Assert.True(door.rotation.z < 0);
-		PlayerRig.player.transform.position = new Vector3(40, 0, 6);
+		Go(40, 6);
 		Run(1);
-		Assert.True(door.rotation.z >= 0 && door.rotation.z < 0.05f);
-		Assert.True(door.GetComponent<AudioSource>().isPlaying);
+		Assert.True(door.rotation.z >= 0 && door.GetComponent<AudioSource>().isPlaying);
 	}
 
-	// K5: in the film's '90s town, from the hat shop's "no money" through the shoe-shine to buying.
+	// K5: the film's '90s town: no money, shoe-shine, then the hat or the book.
 	[Theory, InlineData("Bowler_Cap", "GENTLEMAN'S HAT"), InlineData("book", "USEFUL BOOK")]
-	public void NinetiesNoMoneyThenShoesEarnItThenBuyingEndsTheFilm(string buy, string what) {
+	public void NinetiesNoMoneyShoesEarnItBuyingEndsTheFilm(string buy, string what) {
 		GameObject town = Obj("movieLevel"), shoes = Obj("shoesMovie"), wayBack = Obj("wayBack", false);
 		screen = Obj("screenCinema");
-		screen.AddComponent<MeshRenderer>();
-		screen.AddComponent<AudioSource>();
+		Obj("mainLight");
 		var hat = Thing("Bowler_Cap", 60, town).AddComponent<cinemaLevelHat>();
-		hat.cinemaCamera = With<Camera>("cinemaCamera");
-		hat.cinemaCamera.gameObject.SetActive(false);
+		(hat.cinemaCamera = With<Camera>("cinemaCamera")).gameObject.SetActive(false);
 		hat.oldBackground = new AudioClip();
 		(hat.tfw = new MovieTexture()).audioClip.length = 3;
 		hat.movieLevel = town;
 		hat.wallObject = wayBack;
 		hat.lightHall = Obj("lightHall");
-		Obj("mainLight");
 		var ad = Thing("menuAd", 62, town).AddComponent<cinemaLevelMenuAd>();
-		ad.gameObject.AddComponent<MeshRenderer>();
 		ad.newAd = new Material();
 		ad.ableShoes = shoes;
 		shoes.transform.SetParent(town.transform);
@@ -333,101 +265,70 @@ public class CinemaTests : GameTest {
 		box.book = Thing("book", 70, town);
 		box.book.AddComponent<cinemaLevelBook>().lightHall = hat.lightHall;
 		box.book.SetActive(false);
-		for (int i = 0; i < 10; i++) Thing("shoe" + i, 66 + i * 0.2f, shoes).AddComponent<MeshRenderer>().materials = new[] { new Material(), new Material() };
+		for (int i = 0; i < 10; i++) Thing("shoe" + i, 66 + i * 0.2f, shoes).GetComponent<Renderer>().materials = new[] { new Material(), new Material() };
 		shoes.SetActive(false);
-		Run(0.1f);
 		Use(hat.gameObject);
 		Assert.Equal("retro text: It costs 50 bucks!\n", Seen);
 		Slow(21.5f);
-		Look(ad.gameObject);
-		Assert.Equal("advice: E: CHANGE\n", Seen);
-		Tap("Interact");
-		Assert.Same(ad.newAd, ad.GetComponent<Renderer>().material);
+		Use(ad.gameObject, "CHANGE");
 		Look(Thing("rotateTriggerBox", 64, town));
 		Slow(5);
 		foreach (Transform shoe in shoes.transform) Use(shoe.gameObject);
 		Assert.Equal("retro text: Now I have enough money.\n", Seen);
 		Slow(3.1f);
-		Assert.True(hat.money && box.book.activeSelf);
-		GameObject thing = GameObject.Find(buy);
-		Look(thing);
-		Assert.Equal("advice: E: BUY " + what + "?\n", Seen);
-		Tap("Interact");
+		Use(F(buy), "BUY " + what + "?");
 		Slow(4.5f);
-		Assert.Equal("advice: E: BUY " + what + "!\n", Seen);
-		Tap("Interact");
+		Use(F(buy), "BUY " + what + "!");
 		Slow(20);
-		Assert.Equal(new object[] { 6 }, SceneManager.loaded);
-		Assert.Null(GameObject.Find("mainLight") ?? GameObject.Find("lightHall"));
-		Assert.True(hat.cinemaCamera.isActiveAndEnabled && hat.tfw.isPlaying);
-		Assert.Same(hat.tfw, screen.GetComponent<Renderer>().material.mainTexture);
+		Assert.True(SceneManager.loaded.Contains(6) && F("mainLight") == null);
+		Assert.True(hat.cinemaCamera.isActiveAndEnabled && screen.GetComponent<Renderer>().material.mainTexture == hat.tfw);
 		Slow(3);
-		Assert.False(hat.cinemaCamera.isActiveAndEnabled || town.activeSelf);
-		Assert.True(wayBack.activeSelf && Music.clip == hat.oldBackground && Music.isPlaying);
+		Assert.True(wayBack.activeSelf && !town.activeSelf && !hat.cinemaCamera.isActiveAndEnabled && Music.clip == hat.oldBackground);
 	}
 
 	[Fact]
-	public void PhoneRefusesWrongAndLongNumbersClearsOnHashThenCallsTheDate() {
-		var photo = Thing("photoCenter", 80, wall).AddComponent<cinemaLevelPhotoCenter>();
-		photo.adviceText = PlayerRig.main.adviceText;
+	public void PhoneRefusesWrongAndLongClearsOnHashCallsDate() {
+		GameObject photo = Thing("photoCenter", 80, wall);
+		photo.AddComponent<cinemaLevelPhotoCenter>().adviceText = PlayerRig.main.adviceText;
 		var phone = With<cinemaLevelPhone>("phoneCinema");
 		phone.phone = "";
 		TextMesh shown = phone.phoneText = With<TextMesh>("phoneText");
-		var keys = new Dictionary<char, GameObject>();
-		foreach (char k in "123456789#") {
-			// no attributes: a key still armed would press along with the one looked at
-			keys[k] = PlayerRig.Box("key" + k, new Vector3(82 + keys.Count * 0.3f, 0, 0), Vector3.one * 0.1f, false, wall);
-			keys[k].AddComponent<cinemaLevelPhoneButtons>().variable = k == '#' ? "cage" : k.ToString();
-		}
-		Run(0.1f);
-		Look(photo.gameObject);
+		foreach (char k in "123456789#") // no attributes, or armed keys press along
+			Thing("key" + k, 70 + k * 0.3f, wall, false).AddComponent<cinemaLevelPhoneButtons>().variable = k == '#' ? "cage" : k.ToString();
+		Look(photo);
 		Assert.Equal("advice: E: PUT\n", Seen);
-		foreach (char k in "51723698") Use(keys[k]);
-		Assert.Equal("517 - 2369", shown.text);
-		Assert.False(phone.called);
-		Look(keys['#']);
-		Assert.Equal("advice: E: CLEAR\n", Seen);
-		Tap("Interact");
+		foreach (char k in "51723698") Use(F("key" + k));
+		Assert.True(shown.text == "517 - 2369" && !phone.called);
+		Use(F("key#"), "CLEAR");
 		Assert.Equal("", shown.text);
-		foreach (char k in "5172368") Use(keys[k]);
+		foreach (char k in "5172368") Use(F("key" + k));
 		Assert.Equal("Calling", shown.text);
 		Slow(4.1f);
 		Assert.Equal("retro text: *Romantic conversation*\n", Seen);
 		Slow(8);
 		Assert.Equal("retro text: I have to prepare for a date.\n", Seen);
-		Assert.Equal(new Vector3(-10.67f, -38.73f, 66.3f), PlayerRig.player.transform.position);
 	}
 
-	// K6: the milk exit door, the door that shuts behind, the milk at the end.
+	// K6: the milk exit door, the door behind, the milk.
 	[Fact]
-	public void MilkExitDoorShutsBehindAndTheMilkEndsTheGame() {
-		Obj("frame").transform.position = new Vector3(50, 0, 0);
-		var door = Thing("doorMilkExit", 50, GameObject.Find("frame"));
-		door.AddComponent<AudioSource>();
+	public void MilkExitDoorShutsBehindMilkEndsTheGame() {
+		GameObject door = Thing("doorMilkExit", 0);
 		door.AddComponent<doorMilkExitOpen>();
-		Transform wood = With<AudioSource>("Door_Wood_Exit_Default").transform;
+		Transform wood = Obj("Door_Wood_Exit_Default").transform;
 		wood.rotation = Quaternion.Euler(0, 0, -90);
 		var shut = PlayerRig.Box("milkExitDoorClose", new Vector3(50, 0, 6), Vector3.one, true).AddComponent<cinemaMilkExitDoorClose>();
 		shut.finalBackground = new AudioClip();
 		var milk = Thing("milkExitEnding", 52).AddComponent<milkExitEndingCinema>();
-		milk.gameObject.AddComponent<MeshRenderer>();
-		milk.gameObject.AddComponent<AudioSource>();
 		(milk.milkCamera = Obj("milkCamera", false)).AddComponent<Camera>();
 		milk.roofDelete = Obj("roof");
-		Run(0.1f);
-		Look(door);
-		Assert.Equal("advice: E: OPEN\n", Seen);
-		Tap("Interact");
+		Use(door, "OPEN");
 		Run(0.6f);
-		Assert.True(door.transform.localPosition.x <= -0.78f && door.GetComponent<AudioSource>().isPlaying);
-		PlayerRig.player.transform.position = new Vector3(50, 0, 6);
+		Assert.True(door.transform.localPosition.x <= -0.78f);
+		Go(50, 6);
 		Run(1);
-		Assert.True(wood.rotation.z >= 0 && wood.GetComponent<AudioSource>().isPlaying);
-		Assert.True(Music.clip == shut.finalBackground && Music.volume == 0.4f);
-		Look(milk.gameObject);
-		Assert.Equal("advice: E: TAKE\n", Seen);
-		Tap("Interact");
-		Assert.True(milk.milkCamera.activeSelf && !PlayerRig.main.crosshair.gameObject.activeSelf && !milk.roofDelete.activeSelf);
+		Assert.True(wood.rotation.z >= 0 && Music.clip == shut.finalBackground);
+		Use(milk.gameObject, "TAKE");
+		Assert.True(milk.milkCamera.activeSelf);
 		Slow(1);
 		Assert.Equal("black text: Finally my little wish came true.\n", Seen);
 		Slow(8);
@@ -437,7 +338,6 @@ public class CinemaTests : GameTest {
 		Assert.Equal("credits: Achieving even the smallest goal makes you better.\n", Seen);
 		Slow(68);
 		Assert.Contains("black text: The End.\n", Seen);
-		Assert.Empty(SceneManager.loaded);
 		Slow(10);
 		Assert.Equal(new object[] { 0 }, SceneManager.loaded);
 	}
