@@ -128,11 +128,10 @@ public class CinemaTests : GameTest {
 		Hall();
 		Project("TopHat");
 		Assert.True(movieLevel.activeSelf);
-		movieLevel.SetActive(false);
 		cinemaChair chair = Chair();
-		Assert.True(chair.countDownIntro.isPlaying);
+		Assert.True(chair.countDownIntro.isPlaying && chairCam.activeSelf);
 		Slow(12.1f);
-		Assert.True(movieLevel.activeSelf && !chairCam.activeSelf);
+		Assert.False(chairCam.activeSelf);
 		Assert.Equal(movieLevel.transform.position, PlayerRig.player.transform.position);
 		Assert.True(Music.clip == chair.retroBgMusic && Music.isPlaying && !Music.mute);
 	}
