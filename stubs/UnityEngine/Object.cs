@@ -66,8 +66,8 @@ namespace UnityEngine {
 		public GameObject() : this("New Game Object") {}
 		public GameObject(string name) {
 			this.name = name;
-			all.Add(this);
 			trans = AddComponent<Transform>();
+			all.Add(this);
 		}
 
 		public Transform transform { get { return trans; } }
