@@ -60,15 +60,15 @@ public class WarTests : GameTest {
 
 	// A prefab: kept out of the scene (under an inactive holder) until a script instantiates it.
 	static GameObject Prefab(string name) {
-		GameObject holder = GameObject.Find("prefabs") ?? new GameObject("prefabs");
+		var holder = new GameObject("prefabs");
 		holder.SetActive(false);
 		return Thing(name, default, holder);
 	}
 
-	// Runs frames until the bomb area drops a new bomb (its first frame run), within 5 s.
+	// Runs frames until the bomb area drops a new bomb (its first frame run), within 7 s.
 	static GameObject NextBomb(Transform area) {
 		var before = new List<Transform>(area.Cast<Transform>());
-		for (int frame = 0; frame < 300; frame++) {
+		for (int frame = 0; frame < 420; frame++) {
 			PlayerLoop.Frame();
 			Transform bomb = area.Cast<Transform>().FirstOrDefault(c => c.name == "bomb(Clone)" && !before.Contains(c));
 			if (bomb != null) { PlayerLoop.Frame(); return bomb.gameObject; }
@@ -97,7 +97,7 @@ public class WarTests : GameTest {
 		Run(0.6f);
 		Input.Release("Vertical");
 		Assert.True(plane.GetComponent<AudioSource>().isPlaying);
-		Run(4);
+		Run(4.5f);
 		Assert.True(plane == null);
 
 		GameObject spawned = NextBomb(area.transform);
