@@ -104,7 +104,7 @@ namespace UnityEngine {
 			try { c = (Component)Activator.CreateInstance(type, true); }
 			finally { Component.owner = saved; }
 			components.Add(c);
-			if (PlayerLoop.inFrame && trans != null) PlayerLoop.AwakeNew();
+			if (PlayerLoop.inFrame) PlayerLoop.AwakeNew();
 			return c;
 		}
 
