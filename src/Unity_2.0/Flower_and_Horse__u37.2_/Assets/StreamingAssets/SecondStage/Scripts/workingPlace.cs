@@ -96,6 +96,7 @@
 					GameObject.Find("stampObj").gameObject.transform.localPosition = z3;
 					GameObject.Find("stampObj").gameObject.GetComponent<Animator>().enabled = true;
 					gameObject.active = false;					
+					yield break;
 				}
 			}
 			
