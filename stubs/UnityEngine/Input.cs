@@ -7,7 +7,7 @@ using System.Globalization;
 using System.Linq;
 
 namespace UnityEngine {
-	public enum KeyCode { None, Escape, Space, Return, E, F, Mouse0, Mouse1 }
+	public enum KeyCode { None, Escape }
 
 	public static class Input {
 		static Dictionary<string, int> pressedAt = new Dictionary<string, int>();
@@ -38,15 +38,14 @@ namespace UnityEngine {
 	}
 
 	public struct Resolution {
-		public int width, height, refreshRate;
-		public override string ToString() { return width + " x " + height; }
+		public int width, height;
 	}
 
 	public static class Screen {
 		public static Resolution[] resolutions = {
-			new Resolution { width = 1280, height = 720, refreshRate = 60 },
-			new Resolution { width = 1600, height = 900, refreshRate = 60 },
-			new Resolution { width = 1920, height = 1080, refreshRate = 60 }
+			new Resolution { width = 1280, height = 720 },
+			new Resolution { width = 1600, height = 900 },
+			new Resolution { width = 1920, height = 1080 }
 		};
 		public static int width = 1920, height = 1080;
 		public static bool fullScreen = true;
@@ -60,7 +59,6 @@ namespace UnityEngine {
 		public static int GetQualityLevel() { return level; }
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = Math.Max(0, Math.Min(names.Length - 1, index)); }
 		public static void DecreaseLevel(bool applyExpensiveChanges) { SetQualityLevel(level - 1, true); }
-		public static void IncreaseLevel(bool applyExpensiveChanges) { SetQualityLevel(level + 1, true); }
 	}
 
 	public static class Application {
@@ -98,14 +96,11 @@ namespace UnityEngine {
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteKey(string key) { values.Remove(key); }
-		public static void DeleteAll() { values.Clear(); }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static void SetFloat(string key, float value) { values[key] = value; }
-		public static void SetInt(string key, int value) { values[key] = value; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
 		public static float GetFloat(string key) { return GetFloat(key, 0); }
 		public static float GetFloat(string key, float defaultValue) { return values.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
-		public static int GetInt(string key) { return values.TryGetValue(key, out var v) && v is int i ? i : 0; }
 	}
 }

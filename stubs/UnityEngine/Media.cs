@@ -12,9 +12,9 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		public float volume = 1, pitch = 1, time;
+		public float volume = 1, pitch = 1;
 		public float spatialBlend;
-		public bool mute, loop, playOnAwake = true;
+		public bool mute, loop;
 		public bool isPlaying { get; private set; }
 		float startedAt;
 		public void Play() { isPlaying = true; startedAt = Time.time; Check(); }
@@ -24,7 +24,12 @@ namespace UnityEngine {
 		public AudioClip lastOneShot;
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		void Check() { if (!loop && clip != null) PlayerLoop.Later(clip.length / Math.Max(pitch, 0.01f), () => { if (isPlaying && !loop && Time.time - startedAt >= clip.length / Math.Max(pitch, 0.01f) - 1e-4f) isPlaying = false; }); }
+		// A clip that is not looped stops playing once its length has passed.
+		void Check() {
+			if (loop || clip == null) return;
+			float length = clip.length / Math.Max(pitch, 0.01f);
+			PlayerLoop.Later(length, () => { if (isPlaying && !loop && Time.time - startedAt >= length - 1e-4f) isPlaying = false; });
+		}
 	}
 
 	public static class AudioListener {
@@ -50,7 +55,6 @@ namespace UnityEngine {
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetTrigger(string name) { parameters[name] = true; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { state = state, normalizedTime = (Time.time - stateStart) * speed }; }
 	}
@@ -90,17 +94,13 @@ namespace UnityEngine {
 		public Color GetColor(string name) { return name == "_Color" ? color : properties.TryGetValue(name, out var v) ? (Color)v : Color.black; }
 		public void SetFloat(string name, float value) { properties[name] = value; }
 		public float GetFloat(string name) { return properties.TryGetValue(name, out var v) ? Convert.ToSingle(v) : 0; }
-		public void EnableKeyword(string k) { properties[k] = true; }
-		public void DisableKeyword(string k) { properties[k] = false; }
 	}
 
 	public class Renderer : Component {
 		public bool enabled = true;
 		Material[] mats = { new Material() };
 		public Material material { get { return mats[0]; } set { mats[0] = value; } }
-		public Material sharedMaterial { get { return mats[0]; } set { mats[0] = value; } }
 		public Material[] materials { get { return mats; } set { mats = value; } }
-		public Material[] sharedMaterials { get { return mats; } set { mats = value; } }
 	}
 
 	public class MeshRenderer : Renderer {}
@@ -112,7 +112,6 @@ namespace UnityEngine {
 		public int cullingMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Color backgroundColor = Color.black;
-		public float fieldOfView = 60;
 		public static Camera main { get { return GameObject.all.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); } }
 		public Ray ScreenPointToRay(Vector3 pos) { return new Ray(transform.position, transform.forward); }
 	}
@@ -141,7 +140,6 @@ namespace UnityEngine {
 	}
 
 	public class Font : Object {}
-	public class Sprite : Object {}
 
 	public static class RenderSettings {
 		public static Material skybox;
@@ -154,7 +152,6 @@ namespace UnityEngine {
 	}
 
 	public static class Resources {
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type type) {
 			var o = (Object)Activator.CreateInstance(type == typeof(Object) ? typeof(GameObject) : type);
 			o.name = path;

@@ -94,7 +94,6 @@ namespace UnityEngine {
 				foreach (var g in child.gameObject.Tree()) yield return g;
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type) {
@@ -181,7 +180,6 @@ namespace UnityEngine {
 			go.components.Remove(this);
 		}
 
-		public bool CompareTag(string t) { return go.tag == t; }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public Component GetComponent(string type) { return go.GetComponent(type); }

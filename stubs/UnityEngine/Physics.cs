@@ -46,7 +46,6 @@ namespace UnityEngine {
 
 	public class CharacterController : Collider {
 		public Vector3 velocity;
-		public bool isGrounded;
 
 		public CollisionFlags Move(Vector3 motion) {
 			transform.position += motion;
@@ -73,7 +72,6 @@ namespace UnityEngine {
 		public Collider collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public struct RaycastHit {
@@ -81,7 +79,6 @@ namespace UnityEngine {
 		public Vector3 point;
 		public float distance;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public static class Physics {

@@ -24,10 +24,8 @@ namespace UnityEngine {
 		public static void Frame(float dt = 1 / 60f) {
 			inFrame = true;
 			Time.frameCount++;
-			Time.unscaledDeltaTime = dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += dt;
 			AwakeNew();
 			foreach (var mb in Behaviours().Where(b => b.awoken && b.isActiveAndEnabled && !b.started).ToList()) {
 				if (!mb.isActiveAndEnabled || mb.started) continue;
@@ -60,7 +58,7 @@ namespace UnityEngine {
 			coroutines.Clear();
 			later.Clear();
 			errors.Clear();
-			Time.time = Time.unscaledTime = Time.deltaTime = 0;
+			Time.time = Time.deltaTime = 0;
 			Time.timeScale = 1;
 			Time.frameCount = 0;
 			Input.Reset();
@@ -145,7 +143,7 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		public static float deltaTime, time, unscaledDeltaTime, unscaledTime;
+		public static float deltaTime, time;
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount;
@@ -158,12 +156,9 @@ namespace UnityEngine {
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class WaitForEndOfFrame : YieldInstruction {}
-
 	public class AsyncOperation : YieldInstruction {
 		public bool isDone = true;
 		public float progress = 1;
-		public bool allowSceneActivation = true;
 	}
 
 	public sealed class Coroutine : YieldInstruction {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine {
 	public class RectTransform : Component {
 		public Vector2 sizeDelta = new Vector2(100, 100);
-		public Vector2 anchoredPosition;
 	}
 }
 
@@ -21,7 +20,6 @@ namespace UnityEngine.UI {
 	}
 
 	public class Image : Graphic {
-		public Sprite sprite;
 		public float fillAmount = 1;
 	}
 
