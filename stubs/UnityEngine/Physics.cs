@@ -124,11 +124,12 @@ namespace UnityEngine {
 
 		internal static void Messages() {
 			var live = Live().ToList();
+			var boxes = live.Select(c => c.bounds).ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < live.Count; i++)
 				for (int j = i + 1; j < live.Count; j++) {
 					Collider a = live[i], b = live[j];
-					if (a.gameObject == b.gameObject || !a.bounds.Intersects(b.bounds)) continue;
+					if (a.gameObject == b.gameObject || !boxes[i].Intersects(boxes[j])) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
 					now.Add((a, b));
