@@ -130,7 +130,14 @@ public class CinemaTests : GameTest {
 		Assert.True(movieLevel.activeSelf);
 		cinemaChair chair = Chair();
 		Assert.True(chair.countDownIntro.isPlaying && chairCam.activeSelf);
-		Slow(12.1f);
+		Vector3 seat = PlayerRig.player.transform.position;
+		PlayerLoop.errors.Clear(); // saveSystem's, on a fresh save
+		Input.SetAxis("Vertical", 1); // the seat holds the player through the countdown
+		Slow(6);
+		Input.SetAxis("Vertical", 0);
+		Assert.Equal(seat, PlayerRig.player.transform.position);
+		Assert.Empty(PlayerLoop.errors);
+		Slow(6.1f);
 		Assert.False(chairCam.activeSelf);
 		Assert.Equal(movieLevel.transform.position, PlayerRig.player.transform.position);
 		Assert.True(Music.clip == chair.retroBgMusic && Music.isPlaying && !Music.mute);

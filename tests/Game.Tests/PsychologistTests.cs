@@ -116,8 +116,9 @@ public class PsychologistTests : GameTest {
 	}
 
 	[Fact]
-	public void SessionTrolleyAndMemoryOpenTheWayOutTooLateForTheBus() {
+	public void SessionTrolleyAndMemoryOpenTheWayOutTooLateForTheBusThenTheRoad() {
 		ToTheLever();
+		wanderZone road = RoadTests.Road();
 		Assert.Equal("chair_rotate", psy.GetComponent<Animator>().state);
 		Assert.True(head.GetComponent<headRotation>().ableLook);
 		Assert.True(psy.whiteRoom.activeSelf);
@@ -148,8 +149,10 @@ public class PsychologistTests : GameTest {
 		Assert.Equal("bus", GameObject.Find("lateBlockers").transform.parent.name);
 		Assert.Null(GameObject.Find("arrowBus2"));
 		Assert.True(exitDoor.GetComponent<medRoomExit>().objectsLate.activeSelf);
-		Run(3);
-		Assert.True(bus.transform.position.z > 5);
+		RoadTests.TheRoadBegins();
+		Assert.True(bus.transform.position.z > 190);
+		RoadTests.Walk(1, 0); // walking now counts toward the first drop
+		Assert.InRange(road.distance, 1, 20);
 		Assert.Empty(PlayerLoop.errors);
 	}
 

@@ -18,11 +18,8 @@ public class RoadTests : GameTest {
 	public RoadTests() {
 		var assets = Part("assets", null, O);
 		assets.SetActive(false);
-		var road = Part("road", null, V(87.34993f, 3.031443f, -8.300543f));
-		var ground = Part("wanderZone", road, V(464.6f, 0, 27), V(2000, 1, 2000), Snd);
-		ground.GetComponent<BoxCollider>().center = V(0, -0.5f, 0);
-		zone = ground.AddComponent<wanderZone>();
-		zone.triggerDistance = 20;
+		zone = Road();
+		GameObject ground = zone.gameObject, road = ground.transform.parent.gameObject;
 
 		// The phone rests where phoneFixed puts it, at the size drop gives it.
 		phoneObj = Part("iphone", ground, V(-500, 1.9f, 502), V(0.02f, 0.035f, 0.002f), typeof(Rigidbody), Snd, Snd, typeof(attributes));
@@ -85,10 +82,10 @@ public class RoadTests : GameTest {
 	[Fact]
 	public void R1_WanderingDropsThePhoneItsChatSendsOnToTheMailboxAndTheLetterToTheDepartment() {
 		Run(4);
-		zone.wandering(); // the road's arrival starts it (the scene calls it; no script does)
-		Run(3.1f);
-		Assert.Equal("black text: I guess you shouldn't\ntrust road radio.\n", Seen());
-		Run(2.5f);
+		var bus = Part("bus", null, Z, null, typeof(Animator), typeof(busMainScript)).GetComponent<busMainScript>();
+		bus.isLate = true;
+		bus.StartCoroutine(bus.late()); // the bus missed after the psychologist (P4)
+		TheRoadBegins();
 		Walk(4.2f, 0);
 		Run(7);
 		Assert.True(Still(phoneObj));
@@ -245,6 +242,23 @@ public class RoadTests : GameTest {
 		Assert.True(zone.ableCheck && zone.triggerDistance == 50);
 	}
 
+	// The road where the radio line puts it; its ground is the wander zone.
+	internal static wanderZone Road() {
+		var road = Part("road", null, V(87.34993f, 3.031443f, -8.300543f));
+		var ground = Part("wanderZone", road, V(464.6f, 0, 27), V(2000, 1, 2000), Snd);
+		ground.GetComponent<BoxCollider>().center = V(0, -0.5f, 0);
+		var zone = ground.AddComponent<wanderZone>();
+		zone.triggerDistance = 20;
+		return zone;
+	}
+
+	// The late bus drives off and the road begins 3 s after: the radio line shows, the player is on the road.
+	internal static void TheRoadBegins() {
+		for (int i = 0; i < 300 && Parent?.name != "road"; i++) Run(0.1f);
+		Assert.Equal("black text: I guess you shouldn't\ntrust road radio.\n", Seen());
+		Run(2.5f); // the line's time, the player held
+	}
+
 	static Vector3 V(float x, float y, float z) { return new Vector3(x, y, z); }
 	static Material[] Two() { return new[] { new Material(), new Material() }; }
 
@@ -280,7 +294,7 @@ public class RoadTests : GameTest {
 		Run(0.1f);
 	}
 
-	static void Walk(float seconds, float yaw) {
+	internal static void Walk(float seconds, float yaw) {
 		PlayerRig.player.transform.rotation = Quaternion.Euler(0, yaw, 0);
 		PlayerRig.camera.transform.localRotation = Quaternion.Euler(40, 0, 0);
 		Input.SetAxis("Vertical", 1);

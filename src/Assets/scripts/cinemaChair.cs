@@ -63,6 +63,7 @@ public class cinemaChair : MonoBehaviour
 			GameObject.Find("Player").gameObject.GetComponent<AudioSource>().mute = true;
 			inPlace = true;
 			adviceText.enabled = false;
+			playerNearChair = GameObject.Find("Player").gameObject.transform.position;
 			if(object.Equals(placedMovie, "Godzilla"))
 			{
 				if(!movieStarted)
@@ -74,7 +75,6 @@ public class cinemaChair : MonoBehaviour
 					Invoke("endMovie", 65f);
 				}
 				Invoke("makeAbleStand", 0.5f);
-				playerNearChair = GameObject.Find("Player").gameObject.transform.position;
 			}else if(object.Equals(placedMovie, "TopHat"))
 			gameMovieIntro();
 		}

@@ -21,6 +21,7 @@ public class busMainScript : MonoBehaviour
 				gameObject.transform.Translate(new Vector3(0, 0, 10) * Time.deltaTime);
 				yield return null;
 			}
+			((wanderZone)GameObject.Find("wanderZone").gameObject.GetComponent(typeof(wanderZone))).wandering();
 		}
 	}
 }
