@@ -172,6 +172,7 @@ namespace UnityEngine {
 			c.go = copy;
 			c.awoken = false;
 			if (c is MonoBehaviour mb) mb.started = false;
+			if (c is Renderer r) r.materials = r.materials.Select(m => new Material(m)).ToArray(); // each clone its own
 			return c;
 		}
 

@@ -1,6 +1,7 @@
 // Stand-in for Unity's physics, plainly: colliders are axis-aligned boxes (BoxCollider center/size
 // times scale, any other collider a unit box), Raycast hits the nearest one on the ray, overlapping
-// bounds send trigger and collision messages, a non-kinematic Rigidbody with gravity falls.
+// bounds send trigger and collision messages, a non-kinematic Rigidbody with gravity falls and comes to
+// rest on the top of the first solid collider below it (no bouncing, friction or sideways contact).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,11 +31,15 @@ namespace UnityEngine {
 	public class Rigidbody : Component {
 		public Vector3 velocity;
 		public bool useGravity = true;
-		public bool isKinematic;
+		bool kinematic;
 		public float mass = 1;
+
+		// A kinematic body has no velocity of its own, and forces do not move it.
+		public bool isKinematic { get { return kinematic; } set { kinematic = value; if (value) velocity = Vector3.zero; } }
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode) {
+			if (kinematic) return;
 			if (mode == ForceMode.Force) velocity += force / mass * Time.fixedDeltaTime;
 			else if (mode == ForceMode.Impulse) velocity += force / mass;
 			else velocity += force;
@@ -118,7 +123,18 @@ namespace UnityEngine {
 		internal static void Step(float dt) {
 			foreach (var body in GameObject.all.SelectMany(g => g.components.OfType<Rigidbody>()).Where(r => !r.isKinematic && r.gameObject.activeInHierarchy).ToList()) {
 				if (body.useGravity) body.velocity += gravity * dt;
+				Collider own = body.GetComponent<Collider>();
+				Func<Bounds> box = () => own != null && own.live ? own.bounds : new Bounds(body.transform.position, Vector3.zero);
+				float bottom = box().min.y;
 				body.transform.position += body.velocity * dt;
+				if (body.velocity.y >= 0) continue;
+				// Lands on the highest solid top that its bottom went past in this step.
+				Bounds now = box();
+				var below = Live().Where(c => !c.isTrigger && !c.transform.IsChildOf(body.transform)).Select(c => c.bounds)
+					.Where(b => b.max.y <= bottom + 0.01f && b.max.y >= now.min.y && b.min.x <= now.max.x && b.max.x >= now.min.x && b.min.z <= now.max.z && b.max.z >= now.min.z).ToList();
+				if (below.Count == 0) continue;
+				body.transform.position += new Vector3(0, below.Max(b => b.max.y) - 0.001f - now.min.y, 0);
+				body.velocity.y = 0;
 			}
 		}
 

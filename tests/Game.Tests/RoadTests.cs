@@ -64,7 +64,8 @@ public class RoadTests : GameTest {
 		wp.departamentLine = line;
 		wp.docPF = Part("doc", assets, V(-1.35f, 702.75f, 0.9f), V(0.3f, 0.05f, 0.4f), typeof(Animator), typeof(MeshRenderer), typeof(attributes));
 		wp.docPF.GetComponent<Renderer>().materials = Two();
-		wp.docPF.AddComponent<docScript>();
+		var stamps = wp.docPF.AddComponent<docScript>();
+		stamps.stamp = stamps.stamp2 = new Material();
 		wpObj.SetActive(false);
 		Part("stampObj", null, O, null, typeof(Animator), Snd);
 		lastRoom = Part("lastRoom", null, O);
@@ -111,6 +112,12 @@ public class RoadTests : GameTest {
 		Run(1.5f);
 		Assert.True(dep.activeSelf);
 		Assert.Same(dep.transform, Parent);
+		phone.ablePunch = phone.answerModeF = phone.ableAnswer = true; // as "I will find the milk!" leaves the chat
+		float landed = phoneObj.transform.position.y;
+		Look(phoneObj, V(phoneObj.transform.position.x, Z.y, phoneObj.transform.position.z - 1.2f));
+		Tap("InteractF");
+		Run(0.3f);
+		Assert.True(phoneObj.transform.position.y > landed + 1); // the punched phone flies up
 	}
 
 	[Fact]
@@ -202,7 +209,6 @@ public class RoadTests : GameTest {
 		Tap("Interact");
 		Assert.True(Still(phoneObj));
 		Tap("InteractF");
-		Assert.True(phoneObj.GetComponent<Rigidbody>().velocity.y > 0);
 		Run(4);
 		Assert.Same(line.transform, Parent);
 	}
@@ -336,6 +342,7 @@ public class RoadTests : GameTest {
 		for (; line.activeSelf && n < 20; n++) {
 			Run(0.5f);
 			var lit = belt.transform.GetChild(3);
+			Assert.Equal(new Color(0.4f, 0.4f, 0.4f, 1), lit.GetChild(0).GetChild(2).GetComponent<Renderer>().materials[1].color); // the one in front is lit
 			var pieces = lit.GetChild(1).gameObject;
 			Look(crush ? lit.gameObject : lit.GetChild(0).GetChild(3).gameObject, line.transform.TransformPoint(V(0, 1.25f, -6.42f)));
 			if (!crush) Assert.Equal("advice: E: SEND\n", Seen());
@@ -353,6 +360,7 @@ public class RoadTests : GameTest {
 			var docs = wpObj.activeSelf ? GameObject.Find("docs").transform : null;
 			var doc = docs == null || docs.childCount == 0 ? null : docs.GetChild(docs.childCount - 1).GetComponent<docScript>();
 			if (doc == null || !doc.ableUse) return n;
+			Assert.NotSame(doc.stamp, doc.GetComponent<Renderer>().materials[1]); // each document comes out unstamped
 			Look(doc.gameObject, wpObj.transform.TransformPoint(V(-1.35f, 2.28f, -0.04f)));
 			Assert.Equal("advice: " + (key == "Interact" ? "E: STAMP" : wp.docsMount < 7 ? "F: STAMP" : "F: END IT") + "\n", Seen());
 			Tap(key);

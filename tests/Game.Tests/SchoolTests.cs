@@ -154,7 +154,7 @@ public class SchoolTests : GameTest {
 		Assert.True(office.activeSelf);
 	}
 
-	// The cup with coins; the vending machine's zone, slot, buttons, bottle.
+	// The cup with coins; the vending machine's zone, slot, buttons, bottle, the tray it falls on.
 	void Machine() {
 		coins = Zone<takingCoins>("cupCollider", -5, "Coins").gameObject;
 		Objs(Snd, "cupWithCoins", "switchSound", "VendingMachineSlider");
@@ -164,7 +164,9 @@ public class SchoolTests : GameTest {
 		for (int i = 0; i < 3; i++)
 			buttons[i] = Thing("Vending_Machine_button" + (i + 1), V(0.2f * i, 1.2f, 1.5f), 0.15f, false, Rend, typeof(buttonPush));
 		bottle = Obj("bottleFall", typeof(CapsuleCollider), typeof(Rigidbody));
-		bottle.transform.position = V(0, 5, 1.5f);
+		bottle.transform.position = V(0, 5, 1.9f);
+		bottle.transform.localScale = Vector3.one * 0.2f;
+		Thing("tray", V(0, 0.4f, 1.9f), 0.2f, false);
 		bottle.GetComponent<CapsuleCollider>().enabled = bottle.GetComponent<Rigidbody>().useGravity = false;
 	}
 
@@ -186,7 +188,8 @@ public class SchoolTests : GameTest {
 		Assert.Equal(Color.grey, Lit(buttons[0]));
 		Use(buttons[0]);
 		Assert.True(buttons[0].transform.position.y < 1.2f); // pushed in
-		Wait(3.1f);
+		Wait(6);
+		Assert.Equal(0.6f, bottle.transform.position.y, 2); // landed on the tray
 		Use(bottle);
 		Run(0.5f);
 		Assert.Equal("black text: Unfortunately, it's not milk.\n", Seen());
