@@ -121,6 +121,7 @@ namespace UnityEngine {
 		}
 
 		internal static void Step(float dt) {
+			List<Collider> solid = null; // found once per step, when a body first falls
 			foreach (var body in GameObject.all.SelectMany(g => g.components.OfType<Rigidbody>()).Where(r => !r.isKinematic && r.gameObject.activeInHierarchy).ToList()) {
 				if (body.useGravity) body.velocity += gravity * dt;
 				Collider own = body.GetComponent<Collider>();
@@ -130,7 +131,8 @@ namespace UnityEngine {
 				if (body.velocity.y >= 0) continue;
 				// Lands on the highest solid top that its bottom went past in this step.
 				Bounds now = box();
-				var below = Live().Where(c => !c.isTrigger && !c.transform.IsChildOf(body.transform)).Select(c => c.bounds)
+				solid = solid ?? Live().Where(c => !c.isTrigger).ToList();
+				var below = solid.Where(c => !c.transform.IsChildOf(body.transform)).Select(c => c.bounds)
 					.Where(b => b.max.y <= bottom + 0.01f && b.max.y >= now.min.y && b.min.x <= now.max.x && b.max.x >= now.min.x && b.min.z <= now.max.z && b.max.z >= now.min.z).ToList();
 				if (below.Count == 0) continue;
 				body.transform.position += new Vector3(0, below.Max(b => b.max.y) - 0.001f - now.min.y, 0);
