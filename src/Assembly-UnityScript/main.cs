@@ -50,9 +50,9 @@ public class mainScript : MonoBehaviour {
 	public float beforeMenuResY;
 	public bool ableCriticalText;
 
-	public mainScript() {
-		deskBellSound = GetComponent<AudioSource>();
-		bgMusic = GetComponent<AudioSource>();
+	public void Awake() {
+		deskBellSound = GetComponents<AudioSource>()[2];
+		bgMusic = GetComponents<AudioSource>()[1];
 	}
 
 	public IEnumerator Start() {

@@ -9,7 +9,7 @@ public class screenSettings : MonoBehaviour {
 	public int nowResolution;
 	public FirstPersonController controller;
 
-	public screenSettings() { resolutions = Screen.resolutions; }
+	public virtual void Awake() { resolutions = Screen.resolutions; }
 
 	public virtual void Start() {
 		controller = GameObject.Find("Player").gameObject.GetComponent<FirstPersonController>();

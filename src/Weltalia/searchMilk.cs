@@ -17,8 +17,9 @@ public class searchMilk : MonoBehaviour {
 	public static object target;
 	public bool soundCounterPlayed;
 	public bool soundEraserPlayed;
+	public bool soundBagPlayed;
 
-	public searchMilk() { startEraserAngle = GameObject.Find("eraserMove").transform.rotation.eulerAngles.y; }
+	public virtual void Awake() { startEraserAngle = GameObject.Find("eraserMove").transform.rotation.eulerAngles.y; }
 	
 	public virtual void Start() { adviceText.enabled = false; }
 
@@ -68,7 +69,7 @@ public class searchMilk : MonoBehaviour {
 		//Activate bag
 		if (moveBagAble == acceptableMove)
 		if (!(GameObject.Find("bagActiveSound").transform.rotation.eulerAngles.y >= 190)) {
-			GameObject.Find("bagActiveSound").gameObject.GetComponent<AudioSource>().Play();
+			playSoundBag();
 			GameObject.Find("bagActiveSound").transform.Rotate(0, Time.deltaTime * 70, 0);
 		}
 	}
@@ -83,4 +84,6 @@ public class searchMilk : MonoBehaviour {
     public virtual void playSoundCounter() { if (!soundCounterPlayed) { GameObject.Find("counterDoorOpen").GetComponent<AudioSource>().Play(); soundCounterPlayed = true; } }
 
     public virtual void playSoundEraser() { if (!soundEraserPlayed) { GameObject.Find("eraserMove").GetComponent<AudioSource>().Play(); soundEraserPlayed = true; } }
+
+    public virtual void playSoundBag() { if (!soundBagPlayed) { GameObject.Find("bagActiveSound").GetComponent<AudioSource>().Play(); soundBagPlayed = true; } }
 }

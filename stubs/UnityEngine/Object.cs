@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine {
 	public class Object {
@@ -96,30 +97,37 @@ namespace UnityEngine {
 
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		// As Unity: the constructor may not look up objects or components; one that throws is logged and
+		// leaves the component as far as its constructor got.
 		public Component AddComponent(Type type) {
 			var saved = Component.owner;
 			Component.owner = this;
-			Component c;
-			try { c = (Component)Activator.CreateInstance(type, true); }
-			finally { Component.owner = saved; }
+			var c = (Component)RuntimeHelpers.GetUninitializedObject(type);
+			var ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			try { Component.constructing = true; PlayerLoop.Guard(type.Name + " constructor", () => ctor.Invoke(c, null)); }
+			finally { Component.owner = saved; Component.constructing = false; }
 			components.Add(c);
 			if (PlayerLoop.inFrame) PlayerLoop.AwakeNew();
 			return c;
 		}
 
-		public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
-		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
+		public T GetComponent<T>() { NotConstructing("GetComponent"); return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
+		public Component GetComponent(Type type) { NotConstructing("GetComponent"); return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
 		public Component GetComponent(string type) {
+			NotConstructing("GetComponent");
 			return components.FirstOrDefault(c => {
 				if (c.destroyed) return false;
 				for (Type t = c.GetType(); t != null; t = t.BaseType) if (t.Name == type) return true;
 				return false;
 			});
 		}
-		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
+		public T[] GetComponents<T>() { NotConstructing("GetComponents"); return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>() { return Tree().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null); }
 
-		public static GameObject Find(string name) { return all.FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
+		public static GameObject Find(string name) { NotConstructing("Find"); return all.FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
+		static void NotConstructing(string what) {
+			if (Component.constructing) throw new InvalidOperationException(what + " is not allowed to be called from a MonoBehaviour constructor, call it in Awake or Start instead.");
+		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return all.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 
 		internal override void DestroyNow() {
@@ -157,6 +165,7 @@ namespace UnityEngine {
 
 	public class Component : Object {
 		[ThreadStatic] internal static GameObject owner;
+		[ThreadStatic] internal static bool constructing;
 		GameObject go;
 		internal bool awoken;
 

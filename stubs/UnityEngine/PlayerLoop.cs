@@ -104,7 +104,7 @@ namespace UnityEngine {
 
 		internal static void Later(float seconds, Action action) { later.Add(new KeyValuePair<float, Action>(Time.time + seconds, action)); }
 
-		static void Guard(string what, Action action) {
+		internal static void Guard(string what, Action action) {
 			try { action(); }
 			catch (Exception e) {
 				if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;

@@ -114,10 +114,10 @@ public class CinemaTests : GameTest {
 		Hall();
 		Project("Godzilla");
 		cinemaChair chair = Chair();
-		Assert.True(chairCam.activeSelf && chair.GodzillaMovie.isPlaying && Music.mute);
+		Assert.True(chairCam.activeSelf && chair.GodzillaMovie.isPlaying && PlayerRig.player.GetComponent<AudioSource>().mute);
 		Run(0.6f);
 		Use(chair.gameObject, "STAND UP");
-		Assert.False(chairCam.activeSelf || Music.mute);
+		Assert.False(chairCam.activeSelf || PlayerRig.player.GetComponent<AudioSource>().mute);
 		Slow(66);
 		Assert.True(projector.GetComponent<AudioSource>().mute && !ryas.activeSelf);
 		Assert.InRange(door2.transform.eulerAngles.y, 80, 100);

@@ -9,8 +9,11 @@ public class CoreTests : GameTest {
 		GameObject desk = PlayerRig.Box("desk", new Vector3(0, 0.5f, 3), Vector3.one);
 		PlayerRig.StandAndLook(Vector3.zero, desk);
 		var controller = PlayerRig.player.GetComponent<FirstPersonController>();
+		PlayerRig.main.playtest = false;
 
 		Run(0.5f);
+		AudioSource[] sources = PlayerRig.player.GetComponents<AudioSource>();
+		Assert.True(sources[1].isPlaying && sources[1].loop && !sources[0].isPlaying); // the background music, on its own source
 		Assert.Equal("desk", mainScript.target);
 		Assert.Same(desk.GetComponent<Collider>(), PlayerRig.main.targetObj);
 		Assert.Equal(6, controller.soundStep);

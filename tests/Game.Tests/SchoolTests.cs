@@ -57,17 +57,23 @@ public class SchoolTests : GameTest {
 
 	[Fact]
 	public void S1_NoMilkFoundThenTheDoorOpens() {
+		PlayerLoop.errors.Clear(); // saveSystem's, on a fresh save
 		Objs(Snd, "eraserMove", "counterDoorOpen", "bagActiveSound");
 		GameObject door = Obj("doorThatOpens", Snd, typeof(doorOpen));
+		AudioSource bag = F("bagActiveSound").GetComponent<AudioSource>();
+		bag.clip = new AudioClip(); // a second long
 		float x = -8;
 		foreach (var p in Array.ConvertAll("desk counter shelf".Split(), n => Zone<searchMilk>(n + "EventCollider", x += 4, n))) {
 			Go(p.transform.position.x);
 			Use(p);
 		}
+		Assert.True(bag.isPlaying);
 		Run(1);
 		Assert.Equal("black text: I guess there is no milk.\n", Seen());
+		Assert.False(bag.isPlaying || bag.transform.eulerAngles.y >= 190); // its sound once, as the bag still turns
 		Wait(3.5f);
 		Assert.True(door.transform.localPosition.x <= -0.78f);
+		Assert.Empty(PlayerLoop.errors);
 	}
 
 	// The locked second-floor door, the keys, the corridor they change.
@@ -357,7 +363,7 @@ public class SchoolTests : GameTest {
 		Assert.Equal(-4.3f, player.transform.position.x, 0.1f); // carried by the floor
 		Go(-8);
 		Run(0.1f);
-		Assert.Same(close.newBackground, player.GetComponent<AudioSource>().clip);
+		Assert.Same(close.newBackground, PlayerRig.main.bgMusic.clip);
 		Wait(5);
 		Assert.False(storage.activeSelf);
 	}
