@@ -152,6 +152,7 @@ public class MenuTests : GameTest {
 		Assert.Equal(new Vector2(360, 85), start.GetComponent<RectTransform>().sizeDelta);
 
 		start.GetComponent<pushMenuStartButton>().load();
+		start.GetComponent<pushMenuStartButton>().load(); // pressed again before the scene switches
 		Assert.Equal(new object[] { "Class" }, SceneManager.loaded);
 		Assert.True(sheet.activeSelf);
 		Assert.False(menuCamera.GetComponent<customCursor>().enabled);

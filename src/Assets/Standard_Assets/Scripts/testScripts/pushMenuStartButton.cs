@@ -61,6 +61,7 @@ public class pushMenuStartButton : MonoBehaviour
         bool flag = true;
         if (ableInterract == flag)
         {
+            ableInterract = false;
             StartCoroutine(loadingScreen());
             var async = SceneManager.LoadSceneAsync("Class");
         }
