@@ -216,6 +216,7 @@ public class LibraryTests : GameTest {
 		door1.transform.eulerAngles = new Vector3(0, 110, 0);
 		GameObject.Find("door2ToWar").transform.eulerAngles = new Vector3(0, -110, 0);
 		GameObject.Find("loudspeaker_lo1").GetComponent<AudioSource>().Play();
+		PlayerPrefs.SetFloat("camSpeed", 2); // not a fresh save
 
 		Run(4);
 		PlayerRig.StandAndLook(new Vector3(0, 0, 10), doorLib);
@@ -229,8 +230,9 @@ public class LibraryTests : GameTest {
 		PlayerRig.player.transform.position = closer.transform.position;
 		Run(1);
 		Assert.InRange(doorLib.transform.rotation.z, -0.02f, 0);
-		Assert.Contains(3, UnityEngine.SceneManagement.SceneManager.unloaded);
 		Assert.True(clock == null && closer.deleteObject == null);
+		Run(0.5f);
+		Assert.Equal(new[] { 3 }, UnityEngine.SceneManagement.SceneManager.unloaded); // once
 
 		PlayerRig.player.transform.position = lamp.transform.position;
 		Run(1.5f);
@@ -239,5 +241,6 @@ public class LibraryTests : GameTest {
 		Assert.InRange(door1.transform.rotation.y, -0.02f, 0);
 		Assert.Equal(0, GameObject.Find("loudspeaker_lo1").GetComponent<AudioSource>().volume);
 		Assert.True(library == null);
+		Assert.Empty(PlayerLoop.errors);
 	}
 }

@@ -46,14 +46,14 @@ public class cinemaExitDoor : MonoBehaviour
         if (openDoor == cmz)
             if (GameObject.Find((string)nowDoor).gameObject.transform.rotation.z > -0.5f)
                 GameObject.Find((string)nowDoor).gameObject.transform.Rotate(0, 0, Time.deltaTime * -100);
-        if (GameObject.Find((string)nowDoor).gameObject.transform.rotation.z <= -0.5f) {
+        if (openDoor == cmz && GameObject.Find((string)nowDoor).gameObject.transform.rotation.z <= -0.5f) {
             doorIsClosed = true;
             openDoor = false;
         }
         if (openLibDoor == cmz)
             if (GameObject.Find((string)nowDoor).gameObject.transform.rotation.z < 0.5f)
                 GameObject.Find((string)nowDoor).gameObject.transform.Rotate(0, 0, Time.deltaTime * 100);
-        if (GameObject.Find((string)nowDoor).gameObject.transform.rotation.z >= 0.5f) {
+        if (openLibDoor == cmz && GameObject.Find((string)nowDoor).gameObject.transform.rotation.z >= 0.5f) {
             doorIsClosed = true;
             openLibDoor = false;
         }

@@ -31,10 +31,11 @@ public class closeLibraryDoor : MonoBehaviour {
 			if (GameObject.Find ("Door_Lib").gameObject.transform.rotation.z > 0)
 				GameObject.Find ("Door_Lib").gameObject.transform.Rotate (0, 0, Time.deltaTime * -100);
 		}
-		if (GameObject.Find ("Door_Lib").gameObject.transform.rotation.z <= 0 && played == condition) {
+		if (GameObject.Find ("Door_Lib").gameObject.transform.rotation.z <= 0 && ableClose == condition) {
 			ableClose = false;
 			try {
-				SceneManager.UnloadScene (3);
+				if (!SceneManager.UnloadScene (3))
+					SceneManager.UnloadScene (5);
 			} catch (System.Exception) {
 				SceneManager.UnloadScene (5);
 			}
