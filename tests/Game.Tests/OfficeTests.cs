@@ -95,7 +95,7 @@ public class OfficeTests : GameTest {
 		Thing("mainLight", null, typeof(Animator));
 
 		room.SetActive(false);
-		var office = room.AddComponent<office>();
+		var office = room.AddComponent<office_alot>();
 		office.lights = Thing("officeLights", room);
 		office.lights.SetActive(false);
 		Thing("officeDesk", room, typeof(Animator));
@@ -118,7 +118,9 @@ public class OfficeTests : GameTest {
 		RunUntil(() => screen.mainTexture != frame, 5);
 		Assert.Contains(screen.mainTexture, monitor.frames);
 
-		RunUntil(() => PlayerRig.Seen() == "black text: It's lunch break.\n", 45);
+		var shown = new System.Collections.Generic.HashSet<Texture>();
+		RunUntil(() => { shown.Add(screen.mainTexture); return PlayerRig.Seen() == "black text: It's lunch break.\n"; }, 45);
+		Assert.Equal(monitor.frames.Length, shown.Count); // the last frame too
 		Assert.True(office.lights.activeSelf);
 		Assert.Equal(164, classLight.transform.eulerAngles.y, 1);
 		Assert.False(GameObject.Find("clock1").GetComponent<clockRotation>().ableTimeLaps);

@@ -20,7 +20,7 @@ public class computerTimeLaps : MonoBehaviour {
 	public IEnumerator timeLaps () {
 		bool condition = true;
 		while (ableLaps == condition) {
-			gameObject.GetComponent<Renderer> ().material.mainTexture = frames [Random.Range (0, frames.Length - 1)];
+			gameObject.GetComponent<Renderer> ().material.mainTexture = frames [Random.Range (0, frames.Length)];
 			yield return new WaitForSeconds (interval);
 		}
 	}
