@@ -9,12 +9,12 @@ public class loadComponents : MonoBehaviour
 	
 	void Start()
 	{
-		interval = (timeForLoading / transform.childCount);
-		StartCoroutine(loadComponentsFunc());
-		if(!(transform.parent.GetComponent<loadComponents>() == null))
+		if(!(transform.parent == null) && !(transform.parent.GetComponent<loadComponents>() == null))
 		{
 			timeForLoading = transform.parent.GetComponent<loadComponents>().interval;
 		}
+		interval = (timeForLoading / transform.childCount);
+		StartCoroutine(loadComponentsFunc());
 	}
 	
 	// Update is called once per frame

@@ -169,15 +169,19 @@ public class CoreJobsTests : GameTest {
 		loader.AddComponent<loadComponents>().timeForLoading = 3;
 		GameObject a = PlayerRig.Child("a", loader), b = PlayerRig.Child("b", loader), c = PlayerRig.Child("c", loader);
 		b.AddComponent<denyAutoLoad>();
-		foreach (var g in new[] { a, b, c }) g.SetActive(false);
+		c.AddComponent<loadComponents>(); // a loader inside: its children share the outer one's step
+		GameObject c1 = PlayerRig.Child("c1", c), c2 = PlayerRig.Child("c2", c);
+		foreach (var g in new[] { a, b, c, c1, c2 }) g.SetActive(false);
 		loader.SetActive(true);
 
 		Run(0.5f);
 		Assert.Equal(new[] { true, false, false }, new[] { a.activeSelf, b.activeSelf, c.activeSelf });
 		Run(1.5f);
 		Assert.False(c.activeSelf);
-		Run(1);
-		Assert.Equal(new[] { true, false, true }, new[] { a.activeSelf, b.activeSelf, c.activeSelf });
+		Run(0.3f);
+		Assert.Equal(new[] { true, true, false }, new[] { c.activeSelf, c1.activeSelf, c2.activeSelf });
+		Run(0.7f);
+		Assert.Equal(new[] { true, false, true, true }, new[] { a.activeSelf, b.activeSelf, c.activeSelf, c2.activeSelf });
 	}
 
 	[Fact]
