@@ -57,9 +57,9 @@ public class puzzleJump : MonoBehaviour
             {
                 loadProcess = true;
                 SceneManager.LoadSceneAsync(5, LoadSceneMode.Additive);
+                StartCoroutine(((mainScript)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).muteMusic());
             }
             ((Component)((Transform)GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0)).gameObject.transform.GetChild(1)).gameObject.transform.Translate(new Vector3(0.9f, 0, 0) * Time.deltaTime);
-            StartCoroutine(((mainScript)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).muteMusic());
         }
         if ((((fall == 2) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow == flag)))
         {
