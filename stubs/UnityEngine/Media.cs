@@ -100,7 +100,7 @@ namespace UnityEngine {
 		public bool enabled = true;
 		Material[] mats = { new Material() };
 		public Material material { get { return mats[0]; } set { mats[0] = value; } }
-		public Material[] materials { get { return mats; } set { mats = value; } }
+		public Material[] materials { get { return (Material[])mats.Clone(); } set { mats = value; } } // a copy of the array, as Unity
 	}
 
 	public class MeshRenderer : Renderer {}
