@@ -107,11 +107,15 @@ public class RoadTests : GameTest {
 		Tap("Interact");
 		Run(1.1f);
 		Assert.Equal("black text: Oh no...\n", Seen());
+		Tap("Interact"); // again, still at the letter: the sequence runs once
 		Run(4);
 		Assert.Equal("black text: A letter from the\ndepartment.\n", Seen());
 		Run(1.5f);
 		Assert.True(dep.activeSelf);
 		Assert.Same(dep.transform, Parent);
+		Vector3 arrived = PlayerRig.player.transform.position;
+		Walk(1.5f, 0);
+		Assert.True(Vector3.Distance(arrived, PlayerRig.player.transform.position) > 5);
 		phone.ablePunch = phone.answerModeF = phone.ableAnswer = true; // as "I will find the milk!" leaves the chat
 		float landed = phoneObj.transform.position.y;
 		Look(phoneObj, V(phoneObj.transform.position.x, Z.y, phoneObj.transform.position.z - 1.2f));
@@ -342,7 +346,9 @@ public class RoadTests : GameTest {
 		for (; line.activeSelf && n < 20; n++) {
 			Run(0.5f);
 			var lit = belt.transform.GetChild(3);
-			Assert.Equal(new Color(0.4f, 0.4f, 0.4f, 1), lit.GetChild(0).GetChild(2).GetComponent<Renderer>().materials[1].color); // the one in front is lit
+			var screen = lit.GetChild(0).GetChild(2).GetComponent<Renderer>().materials[1];
+			Assert.Equal(new Color(0.4f, 0.4f, 0.4f, 1), screen.color); // the one in front is lit
+			Assert.Equal("Legacy Shaders/Self-Illumin/Bumped Diffuse", screen.shader.name);
 			var pieces = lit.GetChild(1).gameObject;
 			Look(crush ? lit.gameObject : lit.GetChild(0).GetChild(3).gameObject, line.transform.TransformPoint(V(0, 1.25f, -6.42f)));
 			if (!crush) Assert.Equal("advice: E: SEND\n", Seen());

@@ -35,6 +35,7 @@ public class letterDepartament : MonoBehaviour {
     if ((Input.GetButtonDown("Interact") && (allowUse == b))) {
       StartCoroutine(departament());
       ableOpen = false;
+      allowUse = false;
       adviceText.enabled = false;
     }
   }

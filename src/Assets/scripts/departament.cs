@@ -14,7 +14,9 @@ public class departament : MonoBehaviour
   while (enumerator.MoveNext())
   {
    i = ((Transform)(enumerator.Current));
-   i.gameObject.transform.GetChild(2).gameObject.GetComponent < MeshRenderer > ().materials[1] = new Material(Shader.Find("Legacy Shaders/Self-Illumin/Bumped Diffuse"));
+   var screenMaterials = i.gameObject.transform.GetChild(2).gameObject.GetComponent < MeshRenderer > ().materials;
+   screenMaterials[1] = new Material(Shader.Find("Legacy Shaders/Self-Illumin/Bumped Diffuse"));
+   i.gameObject.transform.GetChild(2).gameObject.GetComponent < MeshRenderer > ().materials = screenMaterials;
    i.gameObject.transform.GetChild(2).gameObject.GetComponent < MeshRenderer > ().materials[1].color = Color.black;
    i.gameObject.transform.GetChild(3).gameObject.GetComponent < MeshRenderer > ().material.color = Color.black;
    i.gameObject.transform.GetChild(0).gameObject.GetComponent < TextMesh > ().text = Random.Range(0, 999).ToString();

@@ -30,6 +30,7 @@ public class mailbox : MonoBehaviour {
       this.gameObject.GetComponent<Animator>().Play("openDoor");
       this.gameObject.GetComponents<AudioSource>()[0].Play();
       ableOpen = false;
+      allowUse = false;
       adviceText.enabled = false;
       this.gameObject.GetComponent<BoxCollider>().enabled = false;
     }

@@ -20,7 +20,9 @@ public class oneMonitorLine : MonoBehaviour
 	}
 	public virtual void  Start ()
 	{
-		gameObject.transform.GetChild(0).gameObject.transform.GetChild(2).gameObject.GetComponent<MeshRenderer>().materials[1] = new Material(Shader.Find("Legacy Shaders/Self-Illumin/Bumped Diffuse"));
+		Material[] screenMaterials = gameObject.transform.GetChild(0).gameObject.transform.GetChild(2).gameObject.GetComponent<MeshRenderer>().materials;
+		screenMaterials[1] = new Material(Shader.Find("Legacy Shaders/Self-Illumin/Bumped Diffuse"));
+		gameObject.transform.GetChild(0).gameObject.transform.GetChild(2).gameObject.GetComponent<MeshRenderer>().materials = screenMaterials;
 		gameObject.transform.GetChild(0).gameObject.transform.GetChild(2).gameObject.GetComponent<MeshRenderer>().materials[1].color = Color.black;
 		gameObject.transform.GetChild(0).gameObject.transform.GetChild(3).gameObject.GetComponent<MeshRenderer>().material.color = Color.black;
 		gameObject.transform.GetChild(0).gameObject.transform.GetChild(0).gameObject.GetComponent<TextMesh>().text = UnityEngine.Random.Range(0, 999).ToString();

@@ -116,6 +116,7 @@
 					GameObject.Find("stampObj").gameObject.transform.localPosition = z4;
 					GameObject.Find("stampObj").gameObject.GetComponent<Animator>().enabled = true;
 					gameObject.active = false;					
+					yield break;
 				}
 			}
 			
@@ -134,6 +135,7 @@
          				Destroy(child.gameObject);
 						}
 					StartCoroutine(veryEnd());
+					yield break;
 				}
 			}
 			
