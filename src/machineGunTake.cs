@@ -34,9 +34,10 @@ public class machineGunTake : MonoBehaviour
 		}
 		else
 		{
-			if(!object.Equals(target, this.gameObject.name))
+			allowTake = false;
+			if(object.Equals(target, this.gameObject.name))
 			{
-				allowTake = false;
+				adviceText.enabled = false;
 			}
 		}
 	

@@ -154,6 +154,13 @@ public class WarTests : GameTest {
 
 		Run(0.5f);
 		Assert.Equal("advice: E: TAKE\n", PlayerRig.Seen());
+		PlayerRig.StandAndLook(new Vector3(0, 0, -3), take); // stepped back, still looking at it
+		Run(0.1f);
+		Tap("Interact");
+		Assert.Equal("", PlayerRig.Seen());
+		Assert.Null(GameObject.Find("MachineGunPivot"));
+		PlayerRig.StandAndLook(Vector3.zero, take);
+		Run(0.1f);
 		Tap("Interact");
 		GameObject pivot = GameObject.Find("MachineGunPivot");
 		Assert.Same(PlayerRig.camera.transform, pivot.transform.parent);
@@ -268,7 +275,11 @@ public class WarTests : GameTest {
 		nuke.whiteScreenObj.SetActive(false);
 		nuke.redScreenObj = PlayerRig.Child("redScreen", PlayerRig.canvas);
 		nuke.crosshair = PlayerRig.main.crosshair;
-		PlayerRig.Child("medRoomSpawn", new GameObject("medRoom")).SetActive(false);
+		var medRoom = new GameObject("medRoom");
+		medRoom.transform.position = new Vector3(40, 0, 40);
+		GameObject bed = PlayerRig.Child("medRoomSpawn", medRoom);
+		bed.AddComponent<bedRespawn>();
+		bed.SetActive(false);
 		new GameObject("disable");
 		new GameObject("NukeBomb").AddComponent<ParticleSystem>().gameObject.AddComponent<Nuke>();
 		Thing("nukeExplodeSound");
@@ -314,6 +325,10 @@ public class WarTests : GameTest {
 		Assert.Equal("black text: Hero's death\n", PlayerRig.Seen());
 		Assert.Equal(Color.white, Camera.main.backgroundColor);
 		Assert.InRange(heart.GetComponent<AudioSource>().volume, 0.5f, 0.99f);
+		Wait(10.5f);
+		Assert.Equal(medRoom.transform.position, PlayerRig.player.transform.position); // moved into the med room
+		Wait(22);
+		Assert.True(PlayerRig.main.crosshair.enabled && PlayerRig.player.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>().enabled); // the wake-up gives control back
 	}
 
 	[Fact]

@@ -71,6 +71,7 @@ public class nukeExplode : MonoBehaviour {
 		
 		medRoom.transform.GetChild(0).gameObject.active = true;
 		GameObject.Find("Player").gameObject.transform.parent = medRoom.transform.GetChild(0).gameObject.transform;
+		GameObject.Find("Player").gameObject.transform.localPosition = Vector3.zero;
 		GameObject.Find("Player").gameObject.transform.parent = null;
 		disable.active = false;
 		whiteScreen.color = Color.black;
@@ -82,5 +83,7 @@ public class nukeExplode : MonoBehaviour {
 		ableWhite = true;
 		yield return new WaitForSeconds(5);
 		whiteScreenObj.active = false;
+		ableWhite = false;
+		whiteScreen.color = color;
 	}
 }
