@@ -33,7 +33,7 @@ public class holderPull : MonoBehaviour {
 			adviceText.text = "HOLD E: USE";
 			adviceText.enabled = true;
 			allowUse = true;
-		} else if (((attributes) targetObj.GetComponent(typeof(attributes))) != null && (!(distance <= useDistance) && targetObj == gameObject.GetComponent<Collider>()))
+		} else if (targetObj != null && ((attributes) targetObj.GetComponent(typeof(attributes))) != null && (!(distance <= useDistance) && targetObj == gameObject.GetComponent<Collider>()))
 			adviceText.enabled = false;
 
 		if (targetObj != gameObject.GetComponent<Collider>()) {

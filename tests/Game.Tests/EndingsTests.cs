@@ -154,7 +154,11 @@ public class EndingsTests : GameTest {
 		take.closeDoor = Go("closeDoor", An);
 		take.wanderZone = Go("wanderZone");
 		take.lampObj = lamp;
+		Player.rotation = Quaternion.Euler(0, 180, 0); // nothing looked at yet
+		PlayerLoop.Frame();
+		PlayerLoop.errors.Clear(); // saveSystem's, on a fresh save
 		Opening();
+		Assert.Empty(PlayerLoop.errors);
 		Look(new Vector3(0, 0, 0.5f), door);
 
 		for (int i = 0; i < 2; i++) {
@@ -255,6 +259,7 @@ public class EndingsTests : GameTest {
 	[Fact]
 	public void TwentyAndFortyFlipsBringTheirLinesWhileTheDoorNeverMoved() {
 		SwitchRoom();
+		PlayerLoop.errors.Clear(); // saveSystem's, on a fresh save
 		Flip(19);
 		See("advice: E: USE");
 		Flip(1);
@@ -265,6 +270,7 @@ public class EndingsTests : GameTest {
 		See("black text: If it were a game,\nI would restart it.");
 		Wait(14);
 		See("advice: E: USE");
+		Assert.Empty(PlayerLoop.errors);
 	}
 
 	static GameObject Trophy(string num, float x) {

@@ -38,7 +38,7 @@ public class doorOut : MonoBehaviour {
       adviceText.enabled = true;
       allowUse = true;
     } else {
-      if ((((attributes)(targetObj.GetComponent(typeof(attributes)))) == null) || ((distance > pushDestance) && (targetObj == this.gameObject.GetComponent<Collider>()))) {
+      if ((targetObj == null) || (((attributes)(targetObj.GetComponent(typeof(attributes)))) == null) || ((distance > pushDestance) && (targetObj == this.gameObject.GetComponent<Collider>()))) {
         adviceText.enabled = false;
         allowUse = false;
       }

@@ -53,7 +53,7 @@ public class buttonInteract : MonoBehaviour
 			}
 			else
 			{
-				if (((attributes) ((Component) targetObj).GetComponent(typeof(attributes))) == null || distance > useDistance && ((UnityEngine.Object) targetObj) == ((UnityEngine.Object) ((Component) this).gameObject.GetComponent<Collider>()))
+				if (((UnityEngine.Object) targetObj) == null || ((attributes) ((Component) targetObj).GetComponent(typeof(attributes))) == null || distance > useDistance && ((UnityEngine.Object) targetObj) == ((UnityEngine.Object) ((Component) this).gameObject.GetComponent<Collider>()))
 				{
 					adviceText.enabled = false;
 				}

@@ -63,7 +63,7 @@ public class lampOff : MonoBehaviour
 			adviceText.enabled = true;
 			allowUse = true;
 		}
-		else if (((attributes)targetObj.GetComponent(typeof(attributes))) == null || (!(distance <= pushDestance) && targetObj == gameObject.GetComponent<Collider>()))
+		else if (targetObj == null || ((attributes)targetObj.GetComponent(typeof(attributes))) == null || (!(distance <= pushDestance) && targetObj == gameObject.GetComponent<Collider>()))
 		{
 			adviceText.enabled = false;
 			allowUse = false;
