@@ -312,17 +312,24 @@ public class EndingsTests : GameTest {
 		See("");
 	}
 
-	[Fact]
-	public void SearchingATurnedPhotoShowsItOnTheCriticalTextAndSwapsTheDoors() {
+	// A note turned over in the scene, read on the critical text.
+	static Text TurnedNote(string name) {
 		Text critical = PlayerRig.Child("criticalText", PlayerRig.canvas).AddComponent<Text>();
 		critical.text = "CRITICAL";
 		PlayerRig.player.AddComponent<mainCamera>().criticalText = critical;
-		GameObject note = Thing("photoNote", new Vector3(0, 0.8f, 0.5f), 0.3f, false);
+		GameObject note = Thing(name, new Vector3(0, 0.8f, 0.5f), 0.3f, false, Mr);
 		note.transform.rotation = Quaternion.Euler(0, 180, 0);
 		var search = note.AddComponent<noteRotate>();
 		search.adviceText = PlayerRig.main.adviceText;
-		search.ableTurn = true; // turned over in the scene
+		search.ableTurn = true;
 		search.startRotation = 0.5f;
+		return critical;
+	}
+
+	[Fact]
+	public void SearchingATurnedPhotoShowsItOnTheCriticalTextAndSwapsTheDoors() {
+		Text critical = TurnedNote("photoNote");
+		GameObject note = GameObject.Find("photoNote");
 		Animator closing = Go("doorArea", An, typeof(door)).GetComponent<Animator>(), opening = Go("doorArea 1", An, typeof(door)).GetComponent<Animator>();
 		closing.GetComponent<door>().isOpened = true;
 		Player.position = new Vector3(5, 0, 0);
@@ -335,6 +342,21 @@ public class EndingsTests : GameTest {
 		Run(10);
 		Assert.False(critical.enabled);
 		Assert.Equal("CRITICAL", critical.text);
+	}
+
+	[Fact]
+	public void SearchingTheTurnedWellNoteHidesItAndClosesTheWell() {
+		Text critical = TurnedNote("wellNote");
+		Animator well = Go("wellArea", An, typeof(door)).GetComponent<Animator>();
+		well.GetComponent<door>().isOpened = true;
+		Player.position = new Vector3(0, 0, -1.5f);
+		Opening();
+		Look(Vector3.zero, GameObject.Find("wellNote"));
+		See("advice: E: SEARCH");
+		Tap("Interact");
+		Assert.StartsWith("Did you see how", critical.text);
+		Run(10.2f);
+		Assert.True(GameObject.Find("wellNote") == null && !well.GetBool("isOpened"));
 	}
 
 	[Fact]

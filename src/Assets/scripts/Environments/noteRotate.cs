@@ -82,7 +82,7 @@ public class noteRotate : MonoBehaviour {
 		if(GameObject.Find("Player").gameObject.GetComponent<mainCamera>().checkMonsterHealth(GameObject.Find("Player").gameObject) == false && GameObject.Find("Player").gameObject.GetComponent<mainScript>().ableCriticalText == true) 
 			GameObject.Find("Player").gameObject.GetComponent<mainCamera>().ableCriticalBlink = true;
 		
-		if((this.gameObject.transform.eulerAngles.y < (360 - startRotation*180)) && (this.gameObject.transform.eulerAngles.y > (startRotation*180))  && (ableTurn == true) && this.gameObject.name == "wellNote") {
+		if((this.gameObject.transform.eulerAngles.y < (360 - startRotation*180)) && (this.gameObject.transform.eulerAngles.y > (startRotation*180))  && (ableTurn == false) && this.gameObject.name == "wellNote") {
 			GameObject.Find("wellNote").gameObject.active = false;
 			GameObject.Find("wellArea").gameObject.GetComponent<door>().closeIt();
 		}
