@@ -226,6 +226,7 @@ public class CinemaTests : GameTest {
 		Assert.Equal("ticketShow2Reverse", Anim("ticketExit"));
 		Look(man.gameObject);
 		Assert.Equal("ticketShow2", Anim("ticketExit"));
+		Look(F("ticketExit")); // looked at, then the milk ticket taken: only that one
 		Use(F("ticketMilk"));
 		Assert.Equal(new object[] { 8 }, SceneManager.loaded);
 		Run(1.6f);

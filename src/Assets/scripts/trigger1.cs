@@ -30,6 +30,8 @@ public class takeTicket : MonoBehaviour {
 			ableTake=false;
 			adviceText.enabled=false;
 		}
+		if(!object.Equals(target, this.gameObject.name))
+			ableTake=false;
 		if(Input.GetButtonDown("Interact")&&ableTake==true){
 			if(isMilkTicket == true){
 				SceneManager.LoadSceneAsync(8,LoadSceneMode.Additive);
