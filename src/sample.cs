@@ -54,7 +54,7 @@ public class holderPull : MonoBehaviour {
 			unHold = false;
 		}
 
-		if (Input.GetButtonUp("Interact")) {
+		if (Input.GetButtonUp("Interact") && isHolding) {
 			hold(false);
 			isHolding = false;
 		}
