@@ -113,7 +113,8 @@ public class buttonInteract : MonoBehaviour
 	public void randomUse()
 	{
 		System.Int32 numToUse = default(System.Int32);
-		for (int i = 0; i < UnityEngine.Random.Range(0, 3); i++)
+		System.Int32 numUses = UnityEngine.Random.Range(0, 3);
+		for (int i = 0; i < numUses; i++)
 		{
 			numToUse = UnityEngine.Random.Range(0, switchers.Length);
 			if (((UnityEngine.Object) switchers[numToUse].gameObject) != ((UnityEngine.Object) ((Component) this).gameObject))
