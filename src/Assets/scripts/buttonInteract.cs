@@ -53,7 +53,7 @@ public class buttonInteract : MonoBehaviour
 			}
 			else
 			{
-				if (((attributes) ((Component) targetObj).GetComponent(typeof(attributes))) == null || distance > useDistance && ((UnityEngine.Object) targetObj) == ((UnityEngine.Object) ((Component) this).gameObject.GetComponent<Collider>()))
+				if (((UnityEngine.Object) targetObj) == null || ((attributes) ((Component) targetObj).GetComponent(typeof(attributes))) == null || distance > useDistance && ((UnityEngine.Object) targetObj) == ((UnityEngine.Object) ((Component) this).gameObject.GetComponent<Collider>()))
 				{
 					adviceText.enabled = false;
 				}
@@ -113,7 +113,8 @@ public class buttonInteract : MonoBehaviour
 	public void randomUse()
 	{
 		System.Int32 numToUse = default(System.Int32);
-		for (int i = 0; i < UnityEngine.Random.Range(0, 3); i++)
+		System.Int32 numUses = UnityEngine.Random.Range(0, 3);
+		for (int i = 0; i < numUses; i++)
 		{
 			numToUse = UnityEngine.Random.Range(0, switchers.Length);
 			if (((UnityEngine.Object) switchers[numToUse].gameObject) != ((UnityEngine.Object) ((Component) this).gameObject))
