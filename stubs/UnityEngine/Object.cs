@@ -104,8 +104,8 @@ namespace UnityEngine {
 			Component.owner = this;
 			var c = (Component)RuntimeHelpers.GetUninitializedObject(type);
 			var ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-			try { Component.constructing = true; PlayerLoop.Guard(type.Name + " constructor", () => ctor.Invoke(c, null)); }
-			finally { Component.owner = saved; Component.constructing = false; }
+			try { PlayerLoop.Guard(type.Name + " constructor", () => ctor.Invoke(c, null)); }
+			finally { Component.owner = saved; }
 			components.Add(c);
 			if (PlayerLoop.inFrame) PlayerLoop.AwakeNew();
 			return c;
@@ -126,7 +126,7 @@ namespace UnityEngine {
 
 		public static GameObject Find(string name) { NotConstructing("Find"); return all.FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
 		static void NotConstructing(string what) {
-			if (Component.constructing) throw new InvalidOperationException(what + " is not allowed to be called from a MonoBehaviour constructor, call it in Awake or Start instead.");
+			if (Component.owner != null) throw new InvalidOperationException(what + " is not allowed to be called from a MonoBehaviour constructor, call it in Awake or Start instead.");
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return all.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 
@@ -164,8 +164,7 @@ namespace UnityEngine {
 	}
 
 	public class Component : Object {
-		[ThreadStatic] internal static GameObject owner;
-		[ThreadStatic] internal static bool constructing;
+		[ThreadStatic] internal static GameObject owner; // set while a component's constructor runs
 		GameObject go;
 		internal bool awoken;
 
