@@ -26,7 +26,7 @@ public class keyboardAgree : MonoBehaviour
 		);
 		target = mainScript.target;
 		
-		if(distance <= 0.7f && GameObject.Find((string)target).gameObject.name == this.gameObject.name && ableAgree == true)
+		if(distance <= 0.7f && target != null && GameObject.Find((string)target).gameObject.name == this.gameObject.name && ableAgree == true)
 		{
 			adviceText.text = "E: AGREE";
 			adviceText.enabled = true;

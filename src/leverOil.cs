@@ -27,7 +27,7 @@ public class leverOil : MonoBehaviour
 		);
 		target = mainScript.target;
 		
-		if(distance <= 1.4f && GameObject.Find((string)target).gameObject.name == this.gameObject.name && used == false)
+		if(distance <= 1.4f && target != null && GameObject.Find((string)target).gameObject.name == this.gameObject.name && used == false)
 		{
 			adviceText.text = "E: EXTRACT OIL";
 			adviceText.enabled = true;
@@ -35,7 +35,7 @@ public class leverOil : MonoBehaviour
 		}
 		else
 		{
-			if(!(GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null))
+			if(target != null && !(GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null))
 			{
 				if(!(distance <= 1.4f))
 				{

@@ -26,7 +26,7 @@ public class machineGunTake : MonoBehaviour
 		);
 		target = mainScript.target;
 		
-		if(distance <= 1.5f && GameObject.Find((string)target).gameObject.name == this.gameObject.name)
+		if(distance <= 1.5f && target != null && GameObject.Find((string)target).gameObject.name == this.gameObject.name)
 		{
 			adviceText.text = "E: TAKE";
 			adviceText.enabled = true;

@@ -101,6 +101,7 @@ public class CinemaTests : GameTest {
 	[Fact]
 	public void ReelIntoProjectorPlaysTheFilm() {
 		Hall();
+		PauseAndBack();
 		Project("Godzilla", "REALLY BAD AND USELESS \"GODZILLA VS KING-KONG\" MOVIE");
 		Assert.True(F("reelGodzilla") == null && F("elevatorWall").activeSelf && SceneManager.unloaded.Contains(3));
 		Assert.True(ryas.activeSelf && projector.movSeat.isPlaying && projector.placedMovie == "Godzilla");
@@ -118,6 +119,7 @@ public class CinemaTests : GameTest {
 		Run(0.6f);
 		Use(chair.gameObject, "STAND UP");
 		Assert.False(chairCam.activeSelf || PlayerRig.player.GetComponent<AudioSource>().mute);
+		PauseAndBack();
 		Slow(66);
 		Assert.True(projector.GetComponent<AudioSource>().mute && !ryas.activeSelf);
 		Assert.InRange(door2.transform.eulerAngles.y, 80, 100);
@@ -166,6 +168,7 @@ public class CinemaTests : GameTest {
 	[Fact]
 	public void HelmetRefusedHungBackTieSwappedOpensHallGoesQuiet() {
 		cinemaDoorPuzzle door = Holders();
+		PauseAndBack();
 		Use(F("Holder2_helmet"));
 		Use(door.gameObject, "");
 		Run(1);
@@ -208,6 +211,7 @@ public class CinemaTests : GameTest {
 	[Fact]
 	public void TicketManTalksWhileWatchedMilkTicketLoadsEight() {
 		monologTextScript man = Desk();
+		PauseAndBack();
 		Material lamp = With<ticketLamp>("ticketLamp").GetComponent<Renderer>().material;
 		Run(1.5f);
 		Assert.Equal(new Color(1, 0.5f, 0, 1), lamp.GetColor("_EmissionColor"));
@@ -283,6 +287,7 @@ public class CinemaTests : GameTest {
 		foreach (Transform shoe in shoes.transform) Use(shoe.gameObject);
 		Assert.Equal("retro text: Now I have enough money.\n", Seen);
 		Slow(3.1f);
+		PauseAndBack();
 		Use(F(buy), "BUY " + what + "?");
 		Slow(4.5f);
 		Use(F(buy), "BUY " + what + "!");
@@ -302,6 +307,7 @@ public class CinemaTests : GameTest {
 		TextMesh shown = phone.phoneText = With<TextMesh>("phoneText");
 		foreach (char k in "123456789#") // no attributes, or armed keys press along
 			Thing("key" + k, 70 + k * 0.3f, wall, false).AddComponent<levelCinemaLevelPhoto>().variable = k == '#' ? "cage" : k.ToString();
+		PauseAndBack();
 		Look(photo);
 		Assert.Equal("advice: E: PUT\n", Seen);
 		foreach (char k in "51723698") Use(F("key" + k));
@@ -328,6 +334,7 @@ public class CinemaTests : GameTest {
 		var milk = Thing("milkExitEnding", 52).AddComponent<milkExitEndingCinema>();
 		(milk.milkCamera = Obj("milkCamera", false)).AddComponent<Camera>();
 		milk.roofDelete = Obj("roof");
+		PauseAndBack();
 		Use(door, "OPEN");
 		Run(0.6f);
 		Assert.True(door.transform.localPosition.x <= -0.78f);

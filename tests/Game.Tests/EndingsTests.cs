@@ -50,6 +50,7 @@ public class EndingsTests : GameTest {
 		button.AddComponent<exitLiftButton>().blockCollider = Go("blockCollider");
 		Look(Vector3.zero, button);
 		See("advice: E: PUSH");
+		PauseAndBack();
 		Tap("Interact");
 		Run(14.5f);
 		See("black text: I guess this is the way out.");
@@ -287,6 +288,10 @@ public class EndingsTests : GameTest {
 	public void TakingATrophyStoresItsAchievementAndTheLastOfSixteenGivesWaste() {
 		for (int i = 1; i < 17; i++) if (i != 5) SteamUserStats.SetAchievement("ACHIEVEMENT_" + i);
 		GameObject taken = Trophy("3", -1), trophy = Trophy("5", 0);
+		PlayerPrefs.SetFloat("camSpeed", 2); // not a fresh save
+		Player.rotation = Quaternion.Euler(0, 180, 0); // nothing looked at yet
+		PlayerLoop.Frame();
+		Assert.Empty(PlayerLoop.errors);
 		Look(Vector3.zero, trophy);
 		Assert.True(taken == null);
 		See("advice: E: TAKE");
@@ -355,6 +360,7 @@ public class EndingsTests : GameTest {
 		See("advice: E: SEARCH");
 		Tap("Interact");
 		Assert.StartsWith("Did you see how", critical.text);
+		PauseAndBack();
 		Run(10.2f);
 		Assert.True(GameObject.Find("wellNote") == null && !well.GetBool("isOpened"));
 	}

@@ -28,4 +28,12 @@ public abstract class GameTest : IDisposable {
 		Input.Release(button);
 		PlayerLoop.Frame();
 	}
+
+	// Pause clears the view's target: the level's scripts take that without an error.
+	protected static void PauseAndBack() {
+		PlayerLoop.errors.Clear();
+		Tap("Pause");
+		Tap("Pause");
+		Assert.Empty(PlayerLoop.errors);
+	}
 }

@@ -82,6 +82,7 @@ public class LibraryTests : GameTest {
 		Assert.True(disk == null);
 		Look(drive.gameObject);
 		Assert.Equal("advice: E: INSERT DISK\n", PlayerRig.Seen());
+		PauseAndBack();
 		Tap("Interact");
 		Assert.Equal("", PlayerRig.Seen());
 	}
@@ -90,6 +91,7 @@ public class LibraryTests : GameTest {
 		RunUntil(() => screen.text == "PRESS ANY KEY\nTO AGREE" && keyboard.ableAgree, 20);
 		Look(keyboard.gameObject);
 		Assert.Equal("advice: E: AGREE\n", PlayerRig.Seen());
+		PauseAndBack();
 		Tap("Interact");
 	}
 
@@ -222,6 +224,7 @@ public class LibraryTests : GameTest {
 		PlayerRig.StandAndLook(new Vector3(0, 0, 10), doorLib);
 		Run(0.1f);
 		Assert.Equal("advice: E: OPEN\n", PlayerRig.Seen());
+		PauseAndBack();
 		Tap("Interact");
 		Assert.True(doorLib.GetComponent<AudioSource>().isPlaying);
 		Run(1);

@@ -55,6 +55,7 @@ public class OfficeTests : GameTest {
 
 	void OpenFridge() {
 		Run(4);
+		PauseAndBack();
 		Look(atFridge, fridge);
 		Assert.Equal("advice: E: OPEN\n", PlayerRig.Seen());
 		Tap("Interact");

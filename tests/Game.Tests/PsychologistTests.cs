@@ -36,6 +36,7 @@ public class PsychologistTests : GameTest {
 		Look(door);
 		Run(0.2f);
 		Assert.Equal("advice: E: KNOCK THE DOOR\n", PlayerRig.Seen());
+		PauseAndBack();
 
 		Tap("Interact");
 		Assert.True(knock.isPlaying);
@@ -110,6 +111,7 @@ public class PsychologistTests : GameTest {
 		Look(lever);
 		PlayerLoop.Frame();
 		Assert.Equal("advice: E: PULL\n", PlayerRig.Seen());
+		PauseAndBack();
 		Tap("Interact");
 		Look(head);
 		Go(0.6f);
@@ -144,6 +146,7 @@ public class PsychologistTests : GameTest {
 		Look(exitDoor, 9);
 		PlayerLoop.Frame();
 		Assert.Equal("advice: E: EXIT\n", PlayerRig.Seen());
+		PauseAndBack();
 		Tap("Interact");
 		Assert.Equal("closeDoors", bus.GetComponent<Animator>().state);
 		Assert.Equal("bus", GameObject.Find("lateBlockers").transform.parent.name);
@@ -329,7 +332,9 @@ public class PsychologistTests : GameTest {
 		PlayerPrefs.SetString("med_root_milk", milk);
 		GameObject panel = new GameObject("skipPanel");
 		Box("skipButton", 0, 0.8f, 1.2f, panel).AddComponent<skipButtonPush>();
+		PlayerRig.player.transform.rotation = Quaternion.Euler(0, 180, 0); // nothing looked at yet
 		Run(0.1f);
 		Assert.Equal(gone, panel == null);
+		Assert.Empty(PlayerLoop.errors);
 	}
 }

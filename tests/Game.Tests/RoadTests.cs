@@ -83,6 +83,7 @@ public class RoadTests : GameTest {
 	[Fact]
 	public void R1_WanderingDropsThePhoneItsChatSendsOnToTheMailboxAndTheLetterToTheDepartment() {
 		Run(4);
+		PauseAndBack();
 		var bus = Part("bus", null, Z, null, typeof(Animator), typeof(busMainScript)).GetComponent<busMainScript>();
 		bus.isLate = true;
 		bus.StartCoroutine(bus.late()); // the bus missed after the psychologist (P4)
@@ -168,6 +169,7 @@ public class RoadTests : GameTest {
 		wp.visitStage = 5;
 		wpObj.SetActive(true); // as the line's last round does
 		Run(0.6f);
+		PauseAndBack();
 		Look(GameObject.Find("doc(Clone)"), wpObj.transform.TransformPoint(V(-1.35f, 2.28f, -0.04f)));
 		Tap("Interact");
 		Assert.Equal("advice: F: STAMP\n", Seen());

@@ -148,6 +148,7 @@ public class SchoolTests : GameTest {
 		PlayerRig.StandAndLook(Vector3.zero, desk.gameObject);
 		Run(0.1f);
 		Assert.Equal("advice: E: STAY IN CLASS\n", Seen());
+		PauseAndBack();
 		Wait(3);
 		Assert.Contains("black text: Break is over.", Seen());
 		Wait(3);
@@ -247,6 +248,7 @@ public class SchoolTests : GameTest {
 	[Fact]
 	public void S5_ClockCodeOpensTheElevator() {
 		Panel();
+		PauseAndBack();
 		string code = "";
 		for (int i = 1; i <= 3; i++) code += Math.Round(F("clock" + i + "_long").transform.localEulerAngles.z / 30);
 		foreach (char c in code) Push(c.ToString());
@@ -339,6 +341,7 @@ public class SchoolTests : GameTest {
 		Objs(null, "filmRoom", "cafeteria", "ElevatorPuzzle", "teleportedCoridor", "caveBunker");
 		GameObject top = Elevator("ElevatorTop", typeof(ElevatorTopTeleport), 0), bunker = Elevator("ElevatorBunker", typeof(ElevatorBunkerTeleport), 6);
 		Use(Thing("elevatorCallButton", V(0, 0.9f, 0.7f), 0.1f, false, Snd, typeof(elevatorButton)));
+		PauseAndBack();
 		Wait(3.1f);
 		Assert.Equal("OpenDoors", top.GetComponent<Animation>().last);
 		Ride(top, 10, 62.55f);
@@ -358,6 +361,7 @@ public class SchoolTests : GameTest {
 		var close = Thing("secretRoomDoorway", V(-8, 0, 0), 2, true, typeof(closeSecretRoom)).GetComponent<closeSecretRoom>();
 		close.disableObject = storage;
 		close.newBackground = new AudioClip();
+		PauseAndBack();
 		Use(button.gameObject);
 		Wait(4.5f);
 		Assert.Equal(-4.3f, player.transform.position.x, 0.1f); // carried by the floor

@@ -154,6 +154,7 @@ public class WarTests : GameTest {
 
 		Run(0.5f);
 		Assert.Equal("advice: E: TAKE\n", PlayerRig.Seen());
+		PauseAndBack();
 		PlayerRig.StandAndLook(new Vector3(0, 0, -3), take); // stepped back, still looking at it
 		Run(0.1f);
 		Tap("Interact");
@@ -290,6 +291,7 @@ public class WarTests : GameTest {
 
 		Wait(4);
 		Assert.Equal("advice: E: EXTRACT OIL\n", PlayerRig.Seen());
+		PauseAndBack();
 		Tap("Interact");
 		Wait(1);
 		Assert.Equal(95, GameObject.Find("leverArmOil").transform.eulerAngles.z, 2);

@@ -22,12 +22,12 @@ public class letterDepartament : MonoBehaviour {
     var b = true;
     distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
     target = mainScript.target;
-    if (((distance <= 1.8f) && ((GameObject.Find(((string)(target))).gameObject.name == this.gameObject.name) && (ableOpen == b)))) {
+    if (((distance <= 1.8f) && (target != null) && ((GameObject.Find(((string)(target))).gameObject.name == this.gameObject.name) && (ableOpen == b)))) {
       adviceText.text = "E: TAKE";
       adviceText.enabled = true;
       allowUse = true;
     } else {
-      if (((((attributes)(GameObject.Find(((string)(target))).gameObject.GetComponent(typeof(attributes)))) == null) || ((distance > 1.8f) && ((GameObject.Find(((string)(target))).gameObject.name == this.gameObject.name))))) {
+      if ((target == null) || ((((attributes)(GameObject.Find(((string)(target))).gameObject.GetComponent(typeof(attributes)))) == null) || ((distance > 1.8f) && ((GameObject.Find(((string)(target))).gameObject.name == this.gameObject.name))))) {
         adviceText.enabled = false;
         allowUse = false;
       }

@@ -52,7 +52,7 @@ public class cinemaChair : MonoBehaviour
 			ableSeat = true;
 			adviceText.text = "E: SEAT";
 			adviceText.enabled = true;
-		}else if(GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || distance > 1.5f && object.Equals(target, gameObject.name))
+		}else if(target == null || GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || distance > 1.5f && object.Equals(target, gameObject.name))
 		{
 			ableSeat = false;
 			adviceText.enabled = false;

@@ -32,7 +32,7 @@ public class cinemaDoorPuzzle : MonoBehaviour
 			adviceText.text = "E: OPEN";
 			adviceText.enabled = true;
 			ableOpen = true;
-		}else if(GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || distance > 1.6f && object.Equals(target, gameObject.name))
+		}else if(target == null || GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || distance > 1.6f && object.Equals(target, gameObject.name))
 		{
 			ableOpen = false;
 			adviceText.enabled = false;

@@ -29,7 +29,7 @@ public class cinemaExitDoor : MonoBehaviour
             adviceText.enabled = true;
             ableOpen = true;
         }
-        else if (GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || distance > 2.3f && object.Equals(target, gameObject.name)) {
+        else if (target == null || GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || distance > 2.3f && object.Equals(target, gameObject.name)) {
             ableOpen = false;
             adviceText.enabled = false;
         }

@@ -38,7 +38,7 @@ public class cinemaLevelBook : MonoBehaviour
 			else if(state == 2)
 			adviceText.text = "E: BUY USEFUL BOOK!";
 			adviceText.enabled = true;
-		}else if(GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || distance > 1 && object.Equals(target, gameObject.name))
+		}else if(target == null || GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || distance > 1 && object.Equals(target, gameObject.name))
 		{
 			ableBuy = false;
 			adviceText.enabled = false;

@@ -34,7 +34,7 @@ public class cinemaReel : MonoBehaviour {
 				targetFilm = "TopHat";
 			}
 			adviceText.enabled = true;
-		} else if ((attributes)GameObject.Find (target as string).gameObject.GetComponent (typeof(attributes)) == null || (distance > 1.2f && object.Equals (target, gameObject.name))) {
+		} else if (target == null || (attributes)GameObject.Find (target as string).gameObject.GetComponent (typeof(attributes)) == null || (distance > 1.2f && object.Equals (target, gameObject.name))) {
 			abletake = false;
 			adviceText.enabled = false;
 		}

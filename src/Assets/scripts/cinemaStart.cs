@@ -34,7 +34,7 @@ public class cinemaStart : MonoBehaviour {
 			ableSet = true;
 			adviceText.text = "E: USE";
 			adviceText.enabled = true;
-		} else if ((attributes)GameObject.Find (target as string).gameObject.GetComponent (typeof(attributes)) == null || (distance > 1.5 && object.Equals (target, gameObject.name))) {
+		} else if (target == null || (attributes)GameObject.Find (target as string).gameObject.GetComponent (typeof(attributes)) == null || (distance > 1.5 && object.Equals (target, gameObject.name))) {
 			ableSet = false;
 			adviceText.enabled = false;
 		}

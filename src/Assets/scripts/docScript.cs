@@ -22,14 +22,14 @@ public class docScript : MonoBehaviour
  {
   var w = true;
   target = mainScript.target;
-  if (GameObject.Find(System.Convert.ToString(target)).gameObject.name == gameObject.name && ableUse == w)
+  if (target != null && GameObject.Find(System.Convert.ToString(target)).gameObject.name == gameObject.name && ableUse == w)
   {
    if (GameObject.Find("workingPlace").gameObject.GetComponent < workingPlace > ().visitStage != 5) adviceText.text = "E: STAMP"; else if (GameObject.Find("workingPlace").gameObject.GetComponent < workingPlace > ().docsMount < 7) adviceText.text = "F: STAMP"; else adviceText.text = "F: END IT";
    adviceText.enabled = true;
    allowUse = true;
   } else
   {
-   if (GameObject.Find(System.Convert.ToString(target)).gameObject.GetComponent("attributes") == null && (GameObject.Find(System.Convert.ToString(target)).gameObject.name != gameObject.name)) allowUse = false;
+   if (target == null || GameObject.Find(System.Convert.ToString(target)).gameObject.GetComponent("attributes") == null && (GameObject.Find(System.Convert.ToString(target)).gameObject.name != gameObject.name)) allowUse = false;
   }
 
   if (Input.GetButtonDown("Interact") && allowUse == w && GameObject.Find("workingPlace").gameObject.GetComponent < workingPlace > ().visitStage != 5)

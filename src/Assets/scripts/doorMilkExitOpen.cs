@@ -24,7 +24,7 @@ public class doorMilkExitOpen : MonoBehaviour
 			adviceText.text = "E: OPEN"; 
 			adviceText.enabled = true;
 		}
-		else if (GameObject.Find((string)target).gameObject.GetComponent(typeof(attributes)) == null || distance > 1.4f && object.Equals(target, gameObject.name))
+		else if (target == null || GameObject.Find((string)target).gameObject.GetComponent(typeof(attributes)) == null || distance > 1.4f && object.Equals(target, gameObject.name))
 		{
 			ableOpen = false;
 			adviceText.enabled = false;

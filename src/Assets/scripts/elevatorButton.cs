@@ -17,13 +17,13 @@ public class elevatorButton : MonoBehaviour
 	{
 		distance = Vector3.Distance (GameObject.Find ("Player").gameObject.transform.position, gameObject.transform.position);
 		target = mainScript.target;
-		if (distance <= 1.2f && GameObject.Find((string)target).gameObject.name == gameObject.name && !pressed)
+		if (distance <= 1.2f && target != null && GameObject.Find((string)target).gameObject.name == gameObject.name && !pressed)
 		{
 			adviceText.text = "E: PUSH"; 
 			adviceText.enabled = true;
 			allowPress = true;
 		}
-		else if ((GameObject.Find((string)target).gameObject.GetComponent(typeof(attributes)) == null) || distance > 1.2f && GameObject.Find((string)target).gameObject.name == gameObject.name)
+		else if (target == null || (GameObject.Find((string)target).gameObject.GetComponent(typeof(attributes)) == null) || distance > 1.2f && GameObject.Find((string)target).gameObject.name == gameObject.name)
 		{
 			adviceText.enabled = false;
 			allowPress = false;

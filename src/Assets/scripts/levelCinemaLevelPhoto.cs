@@ -27,7 +27,7 @@ public class levelCinemaLevelPhoto : MonoBehaviour {
 			else
 				adviceText.text = "E: PRESS";
 			adviceText.enabled = true;
-		} else if ((attributes)GameObject.Find (target as string).gameObject.GetComponent (typeof(attributes)) == null || (distance > 0.8f && object.Equals (target, gameObject.name))) {
+		} else if (target == null || (attributes)GameObject.Find (target as string).gameObject.GetComponent (typeof(attributes)) == null || (distance > 0.8f && object.Equals (target, gameObject.name))) {
 			ablePress = false;
 			adviceText.enabled = false;
 		}

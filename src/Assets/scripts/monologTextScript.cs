@@ -38,7 +38,7 @@ public class monologTextScript : MonoBehaviour
 		System.Boolean isTrue = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
 		target = mainScript.target;
-		if (((UnityEngine.Object) GameObject.Find((string)Boo.Lang.Runtime.RuntimeServices.Coerce(target, typeof(string))).gameObject).name == ((UnityEngine.Object) this.gameObject).name && distance <= (float)2.2)
+		if (target != null && ((UnityEngine.Object) GameObject.Find((string)Boo.Lang.Runtime.RuntimeServices.Coerce(target, typeof(string))).gameObject).name == ((UnityEngine.Object) this.gameObject).name && distance <= (float)2.2)
 		{
 			if (firstPhrase == isTrue)
 			{

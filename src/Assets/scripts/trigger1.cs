@@ -26,7 +26,7 @@ public class takeTicket : MonoBehaviour {
 			ableTake=true;
 			adviceText.text="E: TAKE";
 			adviceText.enabled=true;
-		}else if(GameObject.Find((string)target).gameObject.GetComponent(typeof(attributes)) == null || distance >1.5f && object.Equals(target, this.gameObject.name)){
+		}else if(target == null || GameObject.Find((string)target).gameObject.GetComponent(typeof(attributes)) == null || distance >1.5f && object.Equals(target, this.gameObject.name)){
 			ableTake=false;
 			adviceText.enabled=false;
 		}

@@ -28,7 +28,7 @@ public class trophy3d : MonoBehaviour {
 			allowUse=true;
 			adviceText.text="E: TAKE";
 			adviceText.enabled=true;
-		}else if(targetObj.GetComponent(typeof(attributes))== null || distance >useDistance && targetObj==this.gameObject.GetComponent<Collider>()){
+		}else if(targetObj == null || targetObj.GetComponent(typeof(attributes))== null || distance >useDistance && targetObj==this.gameObject.GetComponent<Collider>()){
 			adviceText.enabled=false;
 		}
 		if(targetObj!=this.gameObject.GetComponent<Collider>()){

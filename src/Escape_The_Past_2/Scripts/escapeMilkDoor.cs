@@ -39,7 +39,7 @@ public class escapeMilkDoor : MonoBehaviour {
 			adviceText.enabled = true;
 		}
 
-		else if(GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || distance > 1.5f && Equals(target, gameObject.name)) {
+		else if(target == null || GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || distance > 1.5f && Equals(target, gameObject.name)) {
 			ableClose = false;
 			adviceText.enabled = false;
 		}

@@ -38,7 +38,7 @@ public class exitLiftButton : MonoBehaviour {
 			adviceText.enabled = ns;
 		}
 
-		else if(GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || distance > 1.3f && Equals(target, gameObject.name)) {
+		else if(target == null || GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || distance > 1.3f && Equals(target, gameObject.name)) {
 			ablePush = false;
 			adviceText.enabled = false;
 		}

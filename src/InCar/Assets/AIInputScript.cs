@@ -23,7 +23,7 @@ public class leverTrain : UnityEngine.MonoBehaviour {
             if (!(targetName is string)) {
                 targetName = Boo.Lang.Runtime.RuntimeServices.Coerce(targetName, typeof(string));
             }
-            if (UnityEngine.GameObject.Find((string)targetName).gameObject.name == gameObject.name && ableUse) {
+            if (target != null && UnityEngine.GameObject.Find((string)targetName).gameObject.name == gameObject.name && ableUse) {
                 adviceText.text = "E: PULL";
                 adviceText.enabled = true;
                 allowSwitch = true;
@@ -35,7 +35,7 @@ public class leverTrain : UnityEngine.MonoBehaviour {
             if (!(lookedAtName is string)) {
                 lookedAtName = Boo.Lang.Runtime.RuntimeServices.Coerce(lookedAtName, typeof(string));
             }
-            bool hide = UnityEngine.GameObject.Find((string)lookedAtName).gameObject.GetComponent<attributes>() == null;
+            bool hide = target == null || UnityEngine.GameObject.Find((string)lookedAtName).gameObject.GetComponent<attributes>() == null;
             if (!hide && !(distance <= 1.5f)) {
                 object currentName = target;
                 if (!(currentName is string)) {

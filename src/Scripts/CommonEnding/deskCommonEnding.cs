@@ -61,7 +61,7 @@ public class deskCommonEnding : MonoBehaviour
 		{
 			object a = target;
 			if (!(a is string)) a = Boo.Lang.Runtime.RuntimeServices.Coerce(a, typeof(string));
-			if (((attributes)(object)GameObject.Find((string)a).gameObject.GetComponent(typeof(attributes)) == null || !(distance <= 1.2f) && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, gameObject.name)))
+			if (target == null || ((attributes)(object)GameObject.Find((string)a).gameObject.GetComponent(typeof(attributes)) == null || !(distance <= 1.2f) && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, gameObject.name)))
 			{
 				ableSeat = false;
 				adviceText.enabled = false;

@@ -28,7 +28,7 @@ public class numPanel : MonoBehaviour {
 	public void Update () {
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
 		target = mainScript.target;
-		if (distance <= 1.2f && GameObject.Find((string)target).gameObject.transform.IsChildOf(this.transform) && !won) {
+		if (distance <= 1.2f && target != null && GameObject.Find((string)target).gameObject.transform.IsChildOf(this.transform) && !won) {
 			aText();
 			if (Input.GetButtonDown("Interact")) {
 				switch (target as string) {
@@ -83,7 +83,7 @@ public class numPanel : MonoBehaviour {
 				}
 			}
 		} else {
-			if (GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || distance > 1.2f && Equals(target, nowTarget))
+			if (target == null || GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || distance > 1.2f && Equals(target, nowTarget))
 				adviceText.enabled = false;
 		}
 	}

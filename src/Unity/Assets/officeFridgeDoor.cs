@@ -41,7 +41,7 @@ public class officeFridgeDoor : MonoBehaviour {
 			adviceText.text = "E: OPEN";
 			adviceText.enabled = true;
 		} else {
-			if (GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null
+			if (target == null || GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null
 			|| distance > 1.15f && Equals(target, this.gameObject.name)) {
 				ableOpen = false;
 				adviceText.enabled = false;

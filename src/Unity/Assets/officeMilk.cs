@@ -28,7 +28,7 @@ public class officeMilk : MonoBehaviour {
 			adviceText.text = "E: TAKE";
 			adviceText.enabled = true;
 		} else {
-			if (GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null
+			if (target == null || GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null
 			|| distance > 1.15f && Equals(target, this.gameObject.name)) {
 				ableTake = false;
 				adviceText.enabled = false;

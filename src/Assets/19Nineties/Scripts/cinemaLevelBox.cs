@@ -25,13 +25,13 @@ public class cinemaLevelBox : MonoBehaviour
 		var ye = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 		target = mainScript.target;
-		if(GameObject.Find((string)target).gameObject.transform.parent.ToString() == "shoesMovie (UnityEngine.Transform)" && !(distance > 2) && ableAdvice == ye)
+		if(target != null && GameObject.Find((string)target).gameObject.transform.parent.ToString() == "shoesMovie (UnityEngine.Transform)" && !(distance > 2) && ableAdvice == ye)
 		{
 			ableClean = true;
 			adviceText.text = "E: CLEAN";
 			adviceText.enabled = true;
 		}
-		else if(GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || !(distance <= 2) 
+		else if(target == null || GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || !(distance <= 2) 
 		&& GameObject.Find((string)target).gameObject.transform.parent.ToString() == "shoesMovie (UnityEngine.Transform)")
 		{
 			ableClean = false;

@@ -50,7 +50,7 @@ public partial class cinemaLevelHat : MonoBehaviour
 			}
 			adviceText.enabled = true;
 		}
-		else if(GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || !(distance <= 1) && object.Equals(target, gameObject.name))
+		else if(target == null || GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || !(distance <= 1) && object.Equals(target, gameObject.name))
 		{
 			ableBuy = false;
 			adviceText.enabled = false;

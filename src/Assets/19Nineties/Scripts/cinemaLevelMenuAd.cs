@@ -30,7 +30,7 @@ public class cinemaLevelMenuAd : MonoBehaviour
 			adviceText.text = "E: CHANGE";
 			adviceText.enabled = true;
 		}
-		else if(GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || !(distance <= 1.3f) && object.Equals(target, gameObject.name))
+		else if(target == null || GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null || !(distance <= 1.3f) && object.Equals(target, gameObject.name))
 		{
 			ableChange = false;
 			adviceText.enabled = false;

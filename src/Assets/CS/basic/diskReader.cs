@@ -49,7 +49,7 @@ public class diskReader : MonoBehaviour
             object nearName = target;
             if (!((nearName is System.String)))
                 nearName = RuntimeServices.Coerce(nearName, typeof(string));
-            if (GameObject.Find((string)nearName).gameObject.name == this.gameObject.name && !working && disk_name != string.Empty)
+            if (target != null && GameObject.Find((string)nearName).gameObject.name == this.gameObject.name && !working && disk_name != string.Empty)
             {
                 adviceText.text = "E: INSERT DISK";
                 adviceText.enabled = true;

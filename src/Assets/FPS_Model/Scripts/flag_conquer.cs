@@ -88,11 +88,11 @@ public partial class flagConquer : MonoBehaviour
 		distance = Vector3.Distance (GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 		target = mainScript.target;
 
-		if (distance <= 2.5f && GameObject.Find((String)target).gameObject.name == gameObject.name && chanched == false && isChanging == false && ablePush == true) {
+		if (distance <= 2.5f && target != null && GameObject.Find((String)target).gameObject.name == gameObject.name && chanched == false && isChanging == false && ablePush == true) {
 			adviceText.text = "HOLD E: CONQUER";
 			adviceText.enabled = true;
 			allowChange = true;
-		} else if (GameObject.Find((String)target).gameObject.GetComponent (typeof(attributes)) == null
+		} else if (target == null || GameObject.Find((String)target).gameObject.GetComponent (typeof(attributes)) == null
 			|| (distance > 2.5f && GameObject.Find((String)target).gameObject.name == gameObject.name)) {
 			adviceText.enabled = false;
 			allowChange = false;

@@ -47,7 +47,7 @@ public class milkExitEndingCinema : MonoBehaviour {
 			adviceText.enabled = true;
 		}
 		
-		else if(GameObject.Find(System.Convert.ToString(target)).gameObject.GetComponent("attributes") == null || distance > 0.8f && object.Equals(target, this.gameObject.name)) {
+		else if(target == null || GameObject.Find(System.Convert.ToString(target)).gameObject.GetComponent("attributes") == null || distance > 0.8f && object.Equals(target, this.gameObject.name)) {
 			ableTake = false;
 			adviceText.enabled = false;
 		}

@@ -50,7 +50,7 @@ public class noteRotate : MonoBehaviour {
 			}
 		}
 		 
-		else if(!(GameObject.Find(System.Convert.ToString(target)).gameObject.GetComponent("attributes") == null) || distance > 1 && object.Equals(target, this.gameObject.name)) {
+		else if(target == null || !(GameObject.Find(System.Convert.ToString(target)).gameObject.GetComponent("attributes") == null) || distance > 1 && object.Equals(target, this.gameObject.name)) {
 			adviceText.enabled = false;
 			ableSearch = false;
 		}

@@ -65,7 +65,7 @@ public class iphone : MonoBehaviour
 			object a = target;
 			if (!(a is string))
 				a = RuntimeServices.Coerce(a, typeof(string));
-			if (GameObject.Find((string)a).gameObject.name == gameObject.gameObject.name
+			if (target != null && GameObject.Find((string)a).gameObject.name == gameObject.gameObject.name
 				&& ableAnswer == flag)
 			{
 				if (!answerModeF)
@@ -82,7 +82,7 @@ public class iphone : MonoBehaviour
 			object b = target;
 			if (!(b is string))
 				b = RuntimeServices.Coerce(b, typeof(string));
-			bool hide = GameObject.Find((string)b).gameObject.GetComponent(typeof(attributes)) == null;
+			bool hide = target == null || GameObject.Find((string)b).gameObject.GetComponent(typeof(attributes)) == null;
 			if (!hide && !(distance <= 2.5f))
 			{
 				object c = target;

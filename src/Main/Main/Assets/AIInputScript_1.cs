@@ -15,7 +15,7 @@ public class psyDoorScript : UnityEngine.MonoBehaviour {
             if (!(targetName is string)) {
                 targetName = Boo.Lang.Runtime.RuntimeServices.Coerce(targetName, typeof(string));
             }
-            if (UnityEngine.GameObject.Find((string)targetName).gameObject.name == gameObject.name && !opened) {
+            if (target != null && UnityEngine.GameObject.Find((string)targetName).gameObject.name == gameObject.name && !opened) {
                 adviceText.text = "E: KNOCK THE DOOR";
                 adviceText.enabled = true;
                 allowOpen = true;
@@ -27,7 +27,7 @@ public class psyDoorScript : UnityEngine.MonoBehaviour {
             if (!(lookedAtName is string)) {
                 lookedAtName = Boo.Lang.Runtime.RuntimeServices.Coerce(lookedAtName, typeof(string));
             }
-            bool hide = UnityEngine.GameObject.Find((string)lookedAtName).gameObject.GetComponent<attributes>() == null;
+            bool hide = target == null || UnityEngine.GameObject.Find((string)lookedAtName).gameObject.GetComponent<attributes>() == null;
             if (!hide && !(distance <= 1.4f)) {
                 object currentName = target;
                 if (!(currentName is string)) {

@@ -28,7 +28,7 @@ public class secretButtonPush : MonoBehaviour {
 			adviceText.text = "E: PRESS";
 			adviceText.enabled = true;
 			allow = true;
-		}else if((GameObject.Find((string)target).gameObject.GetComponent<attributes>()==null) || ((distance > 1.6f) && object.Equals(target, gameObject.name))){
+		}else if(target == null || (GameObject.Find((string)target).gameObject.GetComponent<attributes>()==null) || ((distance > 1.6f) && object.Equals(target, gameObject.name))){
 			allow = false;
 			adviceText.enabled = false;
 		}

@@ -26,7 +26,7 @@ public class skipButtonPush : MonoBehaviour {
 			adviceText.text = "E: SKIP";
 			adviceText.enabled = true;
 			allowUse = true;
-		}else if((targetObj.GetComponent<attributes>()==null) || ((distance > useDistance) && targetObj == gameObject.GetComponent<Collider>())){
+		}else if(targetObj == null || (targetObj.GetComponent<attributes>()==null) || ((distance > useDistance) && targetObj == gameObject.GetComponent<Collider>())){
 			adviceText.enabled = false;
 		}
 		if(targetObj != gameObject.GetComponent<Collider>()){

@@ -25,7 +25,7 @@ public class takeCinemaPuzzle : MonoBehaviour {
 			adviceText.text = "E: TAKE";
 			adviceText.enabled = true;
 			ableTake = true;
-		}else if((GameObject.Find((string)target).gameObject.GetComponent<attributes>()==null) || ((distance > 1.6f) && object.Equals(target, gameObject.name))){
+		}else if(target == null || (GameObject.Find((string)target).gameObject.GetComponent<attributes>()==null) || ((distance > 1.6f) && object.Equals(target, gameObject.name))){
 			ableTake = false;
 			adviceText.enabled = false;
 		}
