@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class levelCinemaLevelPhoto : MonoBehaviour {
+public class cinemaLevelPhoneButtons : MonoBehaviour {
 
 	public Text adviceText;
 	public object target;

@@ -3,7 +3,7 @@ using System.Collections;
 using UnityStandardAssets.Characters.FirstPerson;
 
 [System.Serializable]
-public class office_alot : MonoBehaviour {
+public class office : MonoBehaviour {
 
 	public FirstPersonController controller;
 

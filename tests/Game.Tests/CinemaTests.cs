@@ -306,7 +306,7 @@ public class CinemaTests : GameTest {
 		phone.phone = "";
 		TextMesh shown = phone.phoneText = With<TextMesh>("phoneText");
 		foreach (char k in "123456789#") // no attributes, or armed keys press along
-			Thing("key" + k, 70 + k * 0.3f, wall, false).AddComponent<levelCinemaLevelPhoto>().variable = k == '#' ? "cage" : k.ToString();
+			Thing("key" + k, 70 + k * 0.3f, wall, false).AddComponent<cinemaLevelPhoneButtons>().variable = k == '#' ? "cage" : k.ToString();
 		PauseAndBack();
 		Look(photo);
 		Assert.Equal("advice: E: PUT\n", Seen);

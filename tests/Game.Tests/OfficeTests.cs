@@ -96,7 +96,7 @@ public class OfficeTests : GameTest {
 		Thing("mainLight", null, typeof(Animator));
 
 		room.SetActive(false);
-		var office = room.AddComponent<office_alot>();
+		var office = room.AddComponent<office>();
 		office.lights = Thing("officeLights", room);
 		office.lights.SetActive(false);
 		Thing("officeDesk", room, typeof(Animator));
