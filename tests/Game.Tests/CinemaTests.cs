@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Cinema jobs K1–K6: hall, '90s film town, ticket desk, milk exit.
+// Cinema: hall, '90s film town, ticket desk, milk exit.
 public class CinemaTests : GameTest {
 	readonly GameObject wall;
 	GameObject screen, ryas, movieLevel, chairCam, door2;
@@ -79,7 +79,7 @@ public class CinemaTests : GameTest {
 		off.deleteObject1 = off.deleteObject2 = off.deleteObject3 = Obj("hall");
 	}
 
-	// K1's way: a reel into the projector.
+	// A reel into the projector.
 	void Project(string film, string advice = null) {
 		Use(F("collider" + film), advice);
 		Use(projector.gameObject, "USE");
@@ -145,7 +145,7 @@ public class CinemaTests : GameTest {
 		Assert.True(Music.clip == chair.retroBgMusic && Music.isPlaying && !Music.mute);
 	}
 
-	// K3: Holder1 shows the tie, Holder2 the helmet; showerHolder1/2 are their hooks.
+	// Holder1 shows the tie, Holder2 the helmet; showerHolder1/2 are their hooks.
 	cinemaDoorPuzzle Holders() {
 		Hall();
 		var all = new List<GameObject>();
@@ -186,7 +186,7 @@ public class CinemaTests : GameTest {
 		Assert.True(door2.transform.eulerAngles.y == 0 && Sound<AudioSource>("Gramophone").volume <= 0 && F("hall") == null);
 	}
 
-	// K4: the ticket man, the tickets and their zone, the door behind the desk.
+	// The ticket man, the tickets and their zone, the door behind the desk.
 	monologTextScript Desk() {
 		var man = Thing("ticketMan", 30).AddComponent<monologTextScript>();
 		man.violinSounds = new AudioClip[7];
@@ -253,7 +253,7 @@ public class CinemaTests : GameTest {
 		Assert.True(door.rotation.z >= 0 && door.GetComponent<AudioSource>().isPlaying);
 	}
 
-	// K5: the film's '90s town: no money, shoe-shine, then the hat or the book.
+	// The film's '90s town: no money, shoe-shine, then the hat or the book.
 	[Theory, InlineData("Bowler_Cap", "GENTLEMAN'S HAT"), InlineData("book", "USEFUL BOOK")]
 	public void NinetiesNoMoneyShoesEarnItBuyingEndsTheFilm(string buy, string what) {
 		GameObject town = Obj("movieLevel"), shoes = Obj("shoesMovie"), wayBack = Obj("wayBack", false);
@@ -322,7 +322,7 @@ public class CinemaTests : GameTest {
 		Assert.Equal("retro text: I have to prepare for a date.\n", Seen);
 	}
 
-	// K6: the milk exit door, the door behind, the milk.
+	// The milk exit door, the door behind, the milk.
 	[Fact]
 	public void MilkExitDoorShutsBehindMilkEndsTheGame() {
 		GameObject door = Thing("doorMilkExit", 0);

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
 
-// Core jobs C2-C6: pause, resolution scaling, pause-menu settings, save system, scene helpers.
+// Core: pause, resolution scaling, pause-menu settings, save system, scene helpers.
 public class CoreJobsTests : GameTest {
 	static FirstPersonController Controller { get { return PlayerRig.player.GetComponent<FirstPersonController>(); } }
 	static saveSystem Save { get { return PlayerRig.player.GetComponent<saveSystem>(); } }

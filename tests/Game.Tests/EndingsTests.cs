@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using Type = System.Type;
 
-// Jobs E1-E8: cave, god room, other endings.
+// Cave, god room, other endings.
 public class EndingsTests : GameTest {
 	static readonly Type Au = typeof(AudioSource), An = typeof(Animator), At = typeof(attributes), Mr = typeof(MeshRenderer);
 

@@ -96,7 +96,7 @@ public class LibraryTests : GameTest {
 	}
 
 	[Fact]
-	public void L1_DiskInsertedRunsLessonsPrintsDiplomaThenWarAlert() {
+	public void DiskInsertedRunsLessonsPrintsDiplomaThenWarAlert() {
 		TakeAndInsert(schoolDisk);
 		Assert.Equal("school", drive.disk_name);
 		RunUntil(() => screen.text.StartsWith("SCHOOL OS\n"), 5);
@@ -150,7 +150,7 @@ public class LibraryTests : GameTest {
 	}
 
 	[Fact]
-	public void L2_BinHasNoTrashUntilTheDiplomaIsTaken() {
+	public void BinHasNoTrashUntilTheDiplomaIsTaken() {
 		var bin = Part("trashBin", 4).AddComponent<trashBin>();
 		bin.OSdisk = prefab;
 		var diploma = Part("diplomaDisk", 6).AddComponent<computerDisk>();
@@ -176,7 +176,7 @@ public class LibraryTests : GameTest {
 	}
 
 	[Fact]
-	public void L3_SkipModeOpensWarDoorsAndSmallDoorAndSwapsInTheWarDisk() {
+	public void SkipModeOpensWarDoorsAndSmallDoorAndSwapsInTheWarDisk() {
 		PlayerPrefs.SetString("med_root_girl", "yes");
 		PlayerPrefs.SetString("med_root_milk", "yes");
 		Run(2);
@@ -201,7 +201,7 @@ public class LibraryTests : GameTest {
 	}
 
 	[Fact]
-	public void L4_LibraryDoorOpensShutsBehindAndBrokenLampClosesWarDoors() {
+	public void LibraryDoorOpensShutsBehindAndBrokenLampClosesWarDoors() {
 		var doorLib = PlayerRig.Box("Door_Lib", new Vector3(0, 0.8f, 12), new Vector3(1, 2, 0.1f));
 		doorLib.AddComponent<AudioSource>();
 		doorLib.AddComponent<cinemaExitDoor>();

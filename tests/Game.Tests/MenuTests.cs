@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Main menu (M1–M5): the menu's objects as its scene has them; Unity calls the buttons' UI events.
+// Main menu: the menu's objects as its scene has them; Unity calls the buttons' UI events.
 public class MenuTests : GameTest {
 	static readonly string[] progress = { "med_root_war", "med_root_girl", "med_root_milk", "cave_root_milk", "cave_root_exit",
 		"office_root_milk", "office_root_door", "other_coaster", "other_stuck", "start_keys" };

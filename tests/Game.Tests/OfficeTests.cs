@@ -79,7 +79,7 @@ public class OfficeTests : GameTest {
 	}
 
 	[Fact]
-	public void O1_DeskTimeLapseBringsTheOfficeLunchBreakThenControlAndTheDoor() {
+	public void DeskTimeLapseBringsTheOfficeLunchBreakThenControlAndTheDoor() {
 		var bell = PlayerRig.Box("schoolBell", new Vector3(-10, 0, 4), Vector3.one * 2, true);
 		bell.AddComponent<AudioSource>();
 		bell.AddComponent<schoolBellCollider>();
@@ -139,7 +139,7 @@ public class OfficeTests : GameTest {
 	}
 
 	[Fact]
-	public void O2_MilkFromTheOpenFridgeEndsWithItsAbsolutelyLate() {
+	public void MilkFromTheOpenFridgeEndsWithItsAbsolutelyLate() {
 		OpenFridge();
 		Run(1);
 		Assert.Equal("black text: Maybe it's not too late?\n", PlayerRig.Seen());
@@ -163,7 +163,7 @@ public class OfficeTests : GameTest {
 	}
 
 	[Fact]
-	public void O3_ClosingTheOfficeDoorEndsWithLeaveThisDream() {
+	public void ClosingTheOfficeDoorEndsWithLeaveThisDream() {
 		OpenFridge();
 		Run(4);
 		Look(inZone, exitDoor);

@@ -81,12 +81,12 @@ public class RoadTests : GameTest {
 	}
 
 	[Fact]
-	public void R1_WanderingDropsThePhoneItsChatSendsOnToTheMailboxAndTheLetterToTheDepartment() {
+	public void WanderingDropsThePhoneItsChatSendsOnToTheMailboxAndTheLetterToTheDepartment() {
 		Run(4);
 		PauseAndBack();
 		var bus = Part("bus", null, Z, null, typeof(Animator), typeof(busMainScript)).GetComponent<busMainScript>();
 		bus.isLate = true;
-		bus.StartCoroutine(bus.late()); // the bus missed after the psychologist (P4)
+		bus.StartCoroutine(bus.late()); // the bus missed after the psychologist
 		TheRoadBegins();
 		Walk(4.2f, 0);
 		Run(7);
@@ -126,7 +126,7 @@ public class RoadTests : GameTest {
 	}
 
 	[Fact]
-	public void R2_EachSentFormLightsTheNextMonitorThenOhJeezSendsBackToTheRoad() {
+	public void EachSentFormLightsTheNextMonitorThenOhJeezSendsBackToTheRoad() {
 		Run(4);
 		dep.SetActive(true); // as the letter does
 		var forms = dep.transform.GetChild(0);
@@ -151,7 +151,7 @@ public class RoadTests : GameTest {
 	}
 
 	[Fact]
-	public void R3_TenSentMonitorsOnTheLineThenTheDeskAndTheClockSpeedsUp() {
+	public void TenSentMonitorsOnTheLineThenTheDeskAndTheClockSpeedsUp() {
 		Run(4);
 		Reply(4, "I'll send it.", "Of course you will"); // after "But you forgot to send the form #745"
 		Run(2);
@@ -164,7 +164,7 @@ public class RoadTests : GameTest {
 	}
 
 	[Fact]
-	public void R4_LastDeskRoundTakesSevenFStampsThenThatsBetterEndsTheRoad() {
+	public void LastDeskRoundTakesSevenFStampsThenThatsBetterEndsTheRoad() {
 		Run(4);
 		wp.visitStage = 5;
 		wpObj.SetActive(true); // as the line's last round does

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// School jobs S1-S8: each room as the scene has it; the player walks in, looks, presses.
+// School: each room as the scene has it; the player walks in, looks, presses.
 public class SchoolTests : GameTest {
 	static readonly Type Snd = typeof(AudioSource), Rend = typeof(Renderer), Anim = typeof(Animation);
 	static GameObject player => PlayerRig.player;
@@ -56,7 +56,7 @@ public class SchoolTests : GameTest {
 	static Vector3 V(float x, float y, float z) => new Vector3(x, y, z);
 
 	[Fact]
-	public void S1_NoMilkFoundThenTheDoorOpens() {
+	public void NoMilkFoundThenTheDoorOpens() {
 		PlayerLoop.errors.Clear(); // saveSystem's, on a fresh save
 		Objs(Snd, "eraserMove", "counterDoorOpen", "bagActiveSound");
 		GameObject door = Obj("doorThatOpens", Snd, typeof(doorOpen));
@@ -93,7 +93,7 @@ public class SchoolTests : GameTest {
 	}
 
 	[Fact]
-	public void S2_SecondFloorDoorWithoutKeysThenWithThem() {
+	public void SecondFloorDoorWithoutKeysThenWithThem() {
 		secondFloorDoor locked = KeysRoom();
 		var first = Zone<secondFloorFirstDoor>("doorSecondFloorFirstActiveCollision", 12, "firstDoorHandle");
 		first.gotKeys = true;
@@ -134,7 +134,7 @@ public class SchoolTests : GameTest {
 	}
 
 	[Fact]
-	public void S3_BellThenStayInClassLeadsToTheOffice() {
+	public void BellThenStayInClassLeadsToTheOffice() {
 		Thing("schoolBell", Vector3.zero, 3, true, Snd, typeof(schoolBellCollider));
 		var desk = Thing("deskEndingCollider", V(0, 0.3f, 1.1f), 0.4f, false, typeof(deskCommonEnding)).GetComponent<deskCommonEnding>();
 		desk.classRoom = Obj("classRoom");
@@ -188,7 +188,7 @@ public class SchoolTests : GameTest {
 	static Color Lit(GameObject button) => button.GetComponent<Renderer>().material.GetColor("_EmissionColor");
 
 	[Fact]
-	public void S4_CoinButtonOneBottleIsNotMilk() {
+	public void CoinButtonOneBottleIsNotMilk() {
 		Machine();
 		Thing("takeVendingCollision", Vector3.zero, 4, true, Snd, typeof(takeMachineLoot));
 		InsertCoin();
@@ -246,7 +246,7 @@ public class SchoolTests : GameTest {
 	static void Push(params string[] keys) { foreach (var k in keys) Use(F("button_" + k)); }
 
 	[Fact]
-	public void S5_ClockCodeOpensTheElevator() {
+	public void ClockCodeOpensTheElevator() {
 		Panel();
 		PauseAndBack();
 		string code = "";
@@ -289,7 +289,7 @@ public class SchoolTests : GameTest {
 	static bool Shaking() => PlayerRig.camera.transform.localPosition != V(0, 0.8f, 0);
 
 	[Fact]
-	public void S6_FourJumpsDropTheCabinToTheCave() {
+	public void FourJumpsDropTheCabinToTheCave() {
 		GameObject cabin = Cabin();
 		Run(0.1f);
 		for (int i = 0; i < 4; i++) {
@@ -337,7 +337,7 @@ public class SchoolTests : GameTest {
 	}
 
 	[Fact]
-	public void S7_ElevatorsRideUp() {
+	public void ElevatorsRideUp() {
 		Objs(null, "filmRoom", "cafeteria", "ElevatorPuzzle", "teleportedCoridor", "caveBunker");
 		GameObject top = Elevator("ElevatorTop", typeof(ElevatorTopTeleport), 0), bunker = Elevator("ElevatorBunker", typeof(ElevatorBunkerTeleport), 6);
 		Use(Thing("elevatorCallButton", V(0, 0.9f, 0.7f), 0.1f, false, Snd, typeof(elevatorButton)));
@@ -351,7 +351,7 @@ public class SchoolTests : GameTest {
 	}
 
 	[Fact]
-	public void S8_SecretFloorSlidesAndSeals() {
+	public void SecretFloorSlidesAndSeals() {
 		GameObject floor = new GameObject("secretFloorMove"), storage = Obj("storage");
 		floor.AddComponent<AudioSource>();
 		Obj("invisibleWall", typeof(BoxCollider));
