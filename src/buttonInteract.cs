@@ -27,12 +27,12 @@ public class buttonInteract : MonoBehaviour
 	public void Start()
 	{
 		System.Boolean isTrue = true;
-		adviceText = ((Text) GameObject.Find("advice").gameObject.GetComponent<Text>());
+		adviceText = GameObject.Find("advice").gameObject.GetComponent<Text>();
 		switchers = ((switcherList) GameObject.Find("fakesButtons").gameObject.GetComponent(typeof(switcherList))).switchers;
 		if (isLight == isTrue)
 		{
-			newMat = new Material(((Renderer) ((Component) this).gameObject.GetComponent<MeshRenderer>()).material);
-			((Renderer) ((Component) this).gameObject.GetComponent<MeshRenderer>()).material = newMat;
+			newMat = new Material(this.gameObject.GetComponent<MeshRenderer>().material);
+			this.gameObject.GetComponent<MeshRenderer>().material = newMat;
 			newMat.SetColor("_EmissionColor", Color.black);
 		}
 	}
@@ -45,7 +45,7 @@ public class buttonInteract : MonoBehaviour
 			buttonInteract button = (buttonInteract)this;
 			button.targetObj = (Collider)Boo.Lang.Runtime.RuntimeServices.Coerce(((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).targetObj, typeof(Collider));
 			distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
-			if (((UnityEngine.Object) targetObj) == ((UnityEngine.Object) ((Component) this).gameObject.GetComponent<Collider>()) && distance <= useDistance && nowAbleUse == isTrue)
+			if (targetObj == this.gameObject.GetComponent<Collider>() && distance <= useDistance && nowAbleUse == isTrue)
 			{
 				adviceText.text = "E: USE";
 				adviceText.enabled = true;
@@ -53,13 +53,13 @@ public class buttonInteract : MonoBehaviour
 			}
 			else
 			{
-				if (((UnityEngine.Object) targetObj) == null || ((attributes) ((Component) targetObj).GetComponent(typeof(attributes))) == null || distance > useDistance && ((UnityEngine.Object) targetObj) == ((UnityEngine.Object) ((Component) this).gameObject.GetComponent<Collider>()))
+				if (targetObj == null || ((attributes) targetObj.GetComponent(typeof(attributes))) == null || distance > useDistance && targetObj == this.gameObject.GetComponent<Collider>())
 				{
 					adviceText.enabled = false;
 				}
 			}
 
-			if (((UnityEngine.Object) targetObj) != ((UnityEngine.Object) ((Component) this).gameObject.GetComponent<Collider>()))
+			if (targetObj != this.gameObject.GetComponent<Collider>())
 			{
 				allowUse = false;
 			}
@@ -85,16 +85,16 @@ public class buttonInteract : MonoBehaviour
 			{
 				if (!used)
 				{
-					((Component) this).gameObject.GetComponent<Animator>().SetFloat("mult", (float)1);
+					this.gameObject.GetComponent<Animator>().SetFloat("mult", (float)1);
 					startPoint = 0;
 				}
 				else
 				{
-					((Component) this).gameObject.GetComponent<Animator>().SetFloat("mult", (float) - 1);
+					this.gameObject.GetComponent<Animator>().SetFloat("mult", (float) - 1);
 					startPoint = 1;
 				}
 
-				((Component) this).gameObject.GetComponent<Animator>().Play("use", 0, (float)startPoint);
+				this.gameObject.GetComponent<Animator>().Play("use", 0, (float)startPoint);
 			}
 			else if (!used)
 			{
@@ -104,7 +104,7 @@ public class buttonInteract : MonoBehaviour
 
 			randomUse();
 			used = !used;
-			((Component) this).gameObject.GetComponent<AudioSource>().Play();
+			this.gameObject.GetComponent<AudioSource>().Play();
 			yield return new WaitForSeconds((float)1);
 			nowAbleUse = true;
 		}
@@ -117,7 +117,7 @@ public class buttonInteract : MonoBehaviour
 		for (int i = 0; i < numUses; i++)
 		{
 			numToUse = UnityEngine.Random.Range(0, switchers.Length);
-			if (((UnityEngine.Object) switchers[numToUse].gameObject) != ((UnityEngine.Object) ((Component) this).gameObject))
+			if (switchers[numToUse].gameObject != this.gameObject)
 			{
 				StartCoroutine(((buttonInteract) switchers[numToUse].gameObject.GetComponent(typeof(buttonInteract))).use());
 			}

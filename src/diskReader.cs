@@ -67,7 +67,7 @@ public class diskReader : MonoBehaviour
                 if (!((targetName is System.String)))
                     targetName = RuntimeServices.Coerce(targetName, typeof(string));
                 bool hideAdvice = true;
-                if (!(GameObject.Find((string)targetName).gameObject.GetComponent<attributes>() == (UnityEngine.Object)null))
+                if (!(GameObject.Find((string)targetName).gameObject.GetComponent<attributes>() == null))
                 {
                     if (distance <= 1.2f)
                     {

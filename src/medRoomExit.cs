@@ -15,7 +15,7 @@ public class medRoomExit : MonoBehaviour
 
     public virtual void Start ()
     {
-        adviceText = ((Text)GameObject.Find("advice").gameObject.GetComponent<Text>());
+        adviceText = GameObject.Find("advice").gameObject.GetComponent<Text>();
         ((busMainScript)GameObject.Find("bus").gameObject.GetComponent(typeof(busMainScript))).defaultopenDoors();
     }
 
@@ -24,7 +24,7 @@ public class medRoomExit : MonoBehaviour
         var isTrue = true;
         distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
         target = (mainScript.target);
-        if ( distance <= 1.4f && target != null && (((GameObject)GameObject.Find((string)target).gameObject).name) == (gameObject.name) && !opened )
+        if ( distance <= 1.4f && target != null && (GameObject.Find((string)target).gameObject.name) == (gameObject.name) && !opened )
         {
             adviceText.text = "E: EXIT";
             adviceText.enabled = true;
@@ -32,7 +32,7 @@ public class medRoomExit : MonoBehaviour
         }
         else
         {
-            if(target == null || (((attributes)GameObject.Find((string)target).gameObject.GetComponent(typeof(attributes)))) == null || (((GameObject)GameObject.Find((string)target).gameObject).name) == (gameObject.name))
+            if(target == null || (((attributes)GameObject.Find((string)target).gameObject.GetComponent(typeof(attributes)))) == null || (GameObject.Find((string)target).gameObject.name) == (gameObject.name))
             {
                 adviceText.enabled = false;
                 allowOpen = false;

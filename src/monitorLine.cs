@@ -35,7 +35,7 @@ public class monitorLine : MonoBehaviour
 			(GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript)) as mainScript).teleport(workingPlaceObj.gameObject, new Vector3(- 1.35f, 2.28f, - 0.04f), new Vector3(0, 0, 0));
 			visitStage++;
 			clearChild();
-			((GameObject)transform.parent.gameObject).active = false;
+			transform.parent.gameObject.active = false;
 			yield break;
 		}
 		if (visitStage == 1 ) {
@@ -48,7 +48,7 @@ public class monitorLine : MonoBehaviour
 				(GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript)) as mainScript).teleport(workingPlaceObj.gameObject, new Vector3(- 1.35f, 2.28f, - 0.04f), new Vector3(0, 0, 0));
 				visitStage++;
 				clearChild();
-				((GameObject)transform.parent.gameObject).active = false;
+				transform.parent.gameObject.active = false;
 				yield break;
 			}
 		}
@@ -63,7 +63,7 @@ public class monitorLine : MonoBehaviour
 				(GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript)) as mainScript).teleport(workingPlaceObj.gameObject, new Vector3(- 1.35f, 2.28f, - 0.04f), new Vector3(0, 0, 0));
 				visitStage++;
 				clearChild();
-				((GameObject)transform.parent.gameObject).active = false;
+				transform.parent.gameObject.active = false;
 				yield break;
 			}
 		}
@@ -78,7 +78,7 @@ public class monitorLine : MonoBehaviour
 				(GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript)) as mainScript).teleport(workingPlaceObj.gameObject, new Vector3(- 1.35f, 2.28f, - 0.04f), new Vector3(0, 0, 0));
 				visitStage++;
 				clearChild();
-				((GameObject)transform.parent.gameObject).active = false;
+				transform.parent.gameObject.active = false;
 				yield break;
 			}
 		}
@@ -89,11 +89,11 @@ public class monitorLine : MonoBehaviour
 				(GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript)) as mainScript).teleport(workingPlaceObj.gameObject, new Vector3(- 1.35f, 2.28f, - 0.04f), new Vector3(0, 0, 0));
 				visitStage++;
 				clearChild();
-				((GameObject)transform.parent.gameObject).active = false;
+				transform.parent.gameObject.active = false;
 				yield break;
 			}
 		}
-		var newMonitor = (Instantiate(monitorPF) as GameObject);
+		var newMonitor = Instantiate(monitorPF);
 		newMonitor.gameObject.transform.parent = gameObject.transform;
 		newMonitor.gameObject.transform.localPosition = new Vector3(0, 0, - 8);
 		newMonitor.gameObject.transform.eulerAngles = new Vector3(0, 90, 0);
@@ -140,7 +140,7 @@ public class monitorLine : MonoBehaviour
 		var targetZ = 6;
 		for (int i = 0; i < 7; i++)
 		{
-			GameObject newMonitor = (Instantiate(monitorPF) as GameObject);
+			GameObject newMonitor = Instantiate(monitorPF);
 			newMonitor.gameObject.transform.parent = gameObject.transform;
 			newMonitor.gameObject.transform.localPosition = new Vector3(0, 0, targetZ);
 			newMonitor.gameObject.transform.eulerAngles = new Vector3(0, 90, 0);

@@ -12,7 +12,7 @@ public class pieces_count : MonoBehaviour
     public virtual void Start ()
     {
         randomStart();
-        controller = ((UnityStandardAssets.Characters.FirstPerson.FirstPersonController)GameObject.Find("Player").gameObject.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>());
+        controller = GameObject.Find("Player").gameObject.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
     }
 
     public virtual void Update ()
@@ -105,7 +105,7 @@ public class pieces_count : MonoBehaviour
                 Object.Destroy(a.gameObject);
             }
 
-            GameObject newObj = ((GameObject)Object.Instantiate(startElement, new Vector3(0,0,0), new Quaternion(0,0,0,0)));
+            GameObject newObj = Object.Instantiate(startElement, new Vector3(0,0,0), new Quaternion(0,0,0,0));
             newObj.transform.parent = (GameObject.Find("teleport_medRoom").gameObject.transform);
             newObj.transform.localPosition = new Vector3(-13.9f,0,-4.67f);
             print(newObj.transform.localRotation.y);
@@ -139,7 +139,7 @@ public class pieces_count : MonoBehaviour
 
             var rand = Random.Range(0, 3);
 
-            GameObject newObj = ((GameObject)Object.Instantiate(((spawn_element_list)gameObject.GetComponent(typeof(spawn_element_list))).piece[rand], new Vector3(0,0,0), new Quaternion(0,0,0,0)));
+            GameObject newObj = Object.Instantiate(((spawn_element_list)gameObject.GetComponent(typeof(spawn_element_list))).piece[rand], new Vector3(0,0,0), new Quaternion(0,0,0,0));
             newObj.transform.parent = (GameObject.Find("teleport_medRoom").gameObject.transform);
             newObj.transform.localPosition = new Vector3(-13.9f,0,-4.67f);
             var nf = newObj.transform.localRotation;
