@@ -28,30 +28,29 @@ public class VendingMachine : MonoBehaviour
 	
 	public void OnTriggerStay (Collider other)
 	{
-		bool isTrue = true;
 		if (other.gameObject.name == "Player" && pressed == false) {
 			nowCollider = this.gameObject.name;
 
-			if (Equals (this.gameObject.name, nowCollider) && Equals (target, "coinsInnerCollision") && insert == false && gotCoins == isTrue) {
+			if (Equals (this.gameObject.name, nowCollider) && Equals (target, "coinsInnerCollision") && insert == false && gotCoins) {
 				adviceText.text = "E: INSERT";
 				allow = true;
 				adviceText.enabled = true;
 			}
-			else if (Equals (this.gameObject.name, nowCollider) && Equals (target, "Vending_Machine_button1") && insert == isTrue) {
+			else if (Equals (this.gameObject.name, nowCollider) && Equals (target, "Vending_Machine_button1") && insert) {
 				adviceText.text = "E: GET THE DRINK";
 				allowPress1 = true;
 				allowPress2 = false;
 				allowPress3 = false;
 				adviceText.enabled = true;
 			}
-			else if (Equals (this.gameObject.name, nowCollider) && Equals (target, "Vending_Machine_button2") && insert == isTrue) {
+			else if (Equals (this.gameObject.name, nowCollider) && Equals (target, "Vending_Machine_button2") && insert) {
 				adviceText.text = "E: GET THE CANDY";
 				allowPress2 = true;
 				allowPress1 = false;
 				allowPress3 = false;
 				adviceText.enabled = true;
 			}
-			else if (Equals (this.gameObject.name, nowCollider) && Equals (target, "Vending_Machine_button3") && insert == isTrue) {
+			else if (Equals (this.gameObject.name, nowCollider) && Equals (target, "Vending_Machine_button3") && insert) {
 				adviceText.text = "E: GET THE SENSE OF LIFE";
 				allowPress3 = true;
 				allowPress1 = false;
@@ -78,27 +77,26 @@ public class VendingMachine : MonoBehaviour
 	
 	public void Update ()
 	{
-		bool isTrue = true;
 		target = mainScript.target;
 		
 		if (Input.GetButtonDown ("Interact")) {
-			if (Equals (allow, true) && insert == false && adviceText.enabled == isTrue) {
+			if (Equals (allow, true) && insert == false && adviceText.enabled) {
 				GameObject.Find ("coinsInnerCollision").gameObject.GetComponent<AudioSource> ().Play ();
 				StartCoroutine (powerOnMachine ());
 				adviceText.enabled = false;
 				allow = false;
 			}
-			if (Equals (allowPress1, true) && insert == isTrue && pressed == false && adviceText.enabled == isTrue) {
+			if (Equals (allowPress1, true) && insert && pressed == false && adviceText.enabled) {
 				adviceText.enabled = false;
 				GameObject.Find ("Vending_Machine_button1").gameObject.GetComponent<buttonPush> ().pushButton ();
 				StartCoroutine (drop ("bottleFall"));
 			}
-			if (Equals (allowPress2, true) && insert == isTrue && pressed == false && adviceText.enabled == isTrue) {
+			if (Equals (allowPress2, true) && insert && pressed == false && adviceText.enabled) {
 				adviceText.enabled = false;
 				GameObject.Find ("Vending_Machine_button2").gameObject.GetComponent<buttonPush> ().pushButton ();
 				StartCoroutine (drop ("barFall"));
 			}
-			if (Equals (allowPress3, true) && insert == isTrue && pressed == false && adviceText.enabled == isTrue) {
+			if (Equals (allowPress3, true) && insert && pressed == false && adviceText.enabled) {
 				GameObject.Find ("Vending_Machine_button3").gameObject.GetComponent<buttonPush> ().pushButton ();
 				StartCoroutine (dropSenseOfLife ());
 				adviceText.enabled = false;
@@ -136,14 +134,13 @@ public class VendingMachine : MonoBehaviour
 	}
 	
 	public IEnumerator dropSenseOfLife () {
-		bool isTrue = true;
 		yield return new WaitForSeconds (1);
 		GameObject.Find ("VendingMachineSlider").gameObject.GetComponent<AudioSource> ().Play ();
 		GameObject.Find ("Vending_Machine_button1").gameObject.GetComponent<Renderer> ().material.SetColor ("_EmissionColor", Color.black);
 		GameObject.Find ("Vending_Machine_button2").gameObject.GetComponent<Renderer> ().material.SetColor ("_EmissionColor", Color.black);
 		GameObject.Find ("Vending_Machine_button3").gameObject.GetComponent<Renderer> ().material.SetColor ("_EmissionColor", Color.black);
 		yield return new WaitForSeconds (6);
-		if (GameObject.Find ("SenseOfLifeCollision").gameObject.GetComponent<senseOfLife> ().checkInZone () == isTrue)
+		if (GameObject.Find ("SenseOfLifeCollision").gameObject.GetComponent<senseOfLife> ().checkInZone ())
 			GameObject.Find ("Player").gameObject.GetComponent<mainScript> ().showBlackText ("Maybe it's broken?", 2.5f);
 	}
 }

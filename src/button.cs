@@ -19,10 +19,9 @@ public class button : MonoBehaviour
 
  public virtual void Update()
  {
-  var w = true;
   distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
   targetObj = (Collider)GameObject.Find("Player").gameObject.GetComponent<mainScript>().targetObj;
-  if ((distance <= pushDestance && targetObj == gameObject.GetComponent < Collider > ()) && ableOpen == w)
+  if ((distance <= pushDestance && targetObj == gameObject.GetComponent < Collider > ()) && ableOpen)
   {
    adviceText.text = "E: SEND";
    adviceText.enabled = true;
@@ -32,7 +31,7 @@ public class button : MonoBehaviour
    if (targetObj.GetComponent("attributes") == null || (distance > pushDestance && targetObj == gameObject.GetComponent < Collider > ())) allowUse = false;
   }
 
-  if (Input.GetButtonDown("Interact") && allowUse == w)
+  if (Input.GetButtonDown("Interact") && allowUse)
   {
    ableOpen = false;
    allowUse = false;
@@ -43,7 +42,6 @@ public class button : MonoBehaviour
 
  public virtual IEnumerator send()
  {
-  var w = true;
   try
   {
    gameObject.GetComponent<AudioSource>().Play();
@@ -54,7 +52,7 @@ public class button : MonoBehaviour
   gameObject.transform.parent.gameObject.GetComponent < Animator > ().Play("send");
   yield return new WaitForSeconds(0.5f);
   gameObject.transform.parent.gameObject.transform.GetChild(1).gameObject.GetComponent < TextMesh > ().text = "DONE";
-  if (isLinePart == w)
+  if (isLinePart)
   {
    GameObject.Find("monitorLine").gameObject.GetComponent < monitorLine > ().countPush();
    StartCoroutine(GameObject.Find("monitorLine").gameObject.GetComponent < monitorLine > ().nextMonitor());

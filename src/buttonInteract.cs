@@ -26,10 +26,9 @@ public class buttonInteract : MonoBehaviour
 	
 	public void Start()
 	{
-		System.Boolean isTrue = true;
 		adviceText = GameObject.Find("advice").gameObject.GetComponent<Text>();
 		switchers = ((switcherList) GameObject.Find("fakesButtons").gameObject.GetComponent(typeof(switcherList))).switchers;
-		if (isLight == isTrue)
+		if (isLight)
 		{
 			newMat = new Material(this.gameObject.GetComponent<MeshRenderer>().material);
 			this.gameObject.GetComponent<MeshRenderer>().material = newMat;
@@ -39,13 +38,12 @@ public class buttonInteract : MonoBehaviour
 	
 	public void Update()
 	{
-		System.Boolean isTrue = true;
 		if (!isLight)
 		{
 			buttonInteract button = (buttonInteract)this;
 			button.targetObj = (Collider)Boo.Lang.Runtime.RuntimeServices.Coerce(((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).targetObj, typeof(Collider));
 			distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
-			if (targetObj == this.gameObject.GetComponent<Collider>() && distance <= useDistance && nowAbleUse == isTrue)
+			if (targetObj == this.gameObject.GetComponent<Collider>() && distance <= useDistance && nowAbleUse)
 			{
 				adviceText.text = "E: USE";
 				adviceText.enabled = true;
@@ -64,7 +62,7 @@ public class buttonInteract : MonoBehaviour
 				allowUse = false;
 			}
 
-			if (Input.GetButtonDown("Interact") && allowUse == isTrue)
+			if (Input.GetButtonDown("Interact") && allowUse)
 			{
 				adviceText.enabled = false;
 				StartCoroutine(use());
@@ -75,9 +73,8 @@ public class buttonInteract : MonoBehaviour
 	
 	public IEnumerator use()
 	{
-		System.Boolean isTrue = true;
 		allowUse = false;
-		if (nowAbleUse == isTrue)
+		if (nowAbleUse)
 		{
 			nowAbleUse = false;
 			System.Int32 startPoint = default(System.Int32);

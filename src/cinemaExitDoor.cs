@@ -21,7 +21,6 @@ public class cinemaExitDoor : MonoBehaviour
 	}
 	
     public virtual void  Update() {
-        bool cmz = true;
         distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
         target = mainScript.target;
         if (object.Equals(target, gameObject.name) && !opened && distance <= 2.3f) {
@@ -33,7 +32,7 @@ public class cinemaExitDoor : MonoBehaviour
             ableOpen = false;
             adviceText.enabled = false;
         }
-        if (Input.GetButtonDown("Interact") && ableOpen == cmz && !opened) {
+        if (Input.GetButtonDown("Interact") && ableOpen && !opened) {
             adviceText.enabled = false;
             opened = true;
             nowDoor = target;
@@ -43,17 +42,17 @@ public class cinemaExitDoor : MonoBehaviour
             else
                 openDoor = true;
         }
-        if (openDoor == cmz)
+        if (openDoor)
             if (GameObject.Find((string)nowDoor).gameObject.transform.rotation.z > -0.5f)
                 GameObject.Find((string)nowDoor).gameObject.transform.Rotate(0, 0, Time.deltaTime * -100);
-        if (openDoor == cmz && GameObject.Find((string)nowDoor).gameObject.transform.rotation.z <= -0.5f) {
+        if (openDoor && GameObject.Find((string)nowDoor).gameObject.transform.rotation.z <= -0.5f) {
             doorIsClosed = true;
             openDoor = false;
         }
-        if (openLibDoor == cmz)
+        if (openLibDoor)
             if (GameObject.Find((string)nowDoor).gameObject.transform.rotation.z < 0.5f)
                 GameObject.Find((string)nowDoor).gameObject.transform.Rotate(0, 0, Time.deltaTime * 100);
-        if (openLibDoor == cmz && GameObject.Find((string)nowDoor).gameObject.transform.rotation.z >= 0.5f) {
+        if (openLibDoor && GameObject.Find((string)nowDoor).gameObject.transform.rotation.z >= 0.5f) {
             doorIsClosed = true;
             openLibDoor = false;
         }

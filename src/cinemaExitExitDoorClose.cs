@@ -29,8 +29,7 @@ public class cinemaExitExitDoorClose : MonoBehaviour
 	
 	public virtual void  Update () 
 	{
-		bool bito = true;
-		if(ableClose == bito)
+		if(ableClose)
 		if(nowDoor.gameObject.transform.rotation.z < 0)
 		{
 			nowDoor.gameObject.transform.Rotate (0, 0, Time.deltaTime * 100);

@@ -26,7 +26,6 @@ public class cinemaStart : MonoBehaviour {
 
 	// Update is called once per frame
 	public void Update () {
-		bool condition = true;
 		distance = Vector3.Distance (GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 
 		target = mainScript.target;
@@ -39,7 +38,7 @@ public class cinemaStart : MonoBehaviour {
 			adviceText.enabled = false;
 		}
 
-		if (Input.GetButtonDown("Interact") && ableSet == condition && isSet == false) {
+		if (Input.GetButtonDown("Interact") && ableSet && isSet == false) {
 			adviceText.enabled = false;
 			isSet = true;
 			placedMovie = collectedFilm;

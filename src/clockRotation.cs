@@ -11,8 +11,7 @@ public class clockRotation : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-		bool condition = true;
-		if (ableTimeLaps == condition)
+		if (ableTimeLaps)
 			gameObject.transform.GetChild (0).gameObject.transform.Rotate (0, 0, Time.deltaTime * speed);
 	}
 }

@@ -11,8 +11,7 @@ public class closeSecondFloorDoor : MonoBehaviour {
 
 	public void OnTriggerEnter (Collider other)
 	{
-		bool condition = true;
-		if (other.gameObject.name == "Player" && !closed && (GameObject.Find ("doorSecondFloorActiveCollision").gameObject.GetComponent (typeof(secondFloorDoor)) as secondFloorDoor).gotKeys == condition) {
+		if (other.gameObject.name == "Player" && !closed && (GameObject.Find ("doorSecondFloorActiveCollision").gameObject.GetComponent (typeof(secondFloorDoor)) as secondFloorDoor).gotKeys) {
 			(GameObject.Find ("doorSecondFloorFirstActive").gameObject.GetComponent (typeof(doorClose)) as doorClose).closeDoor ();
 			closed = true;
 			Destroy (GameObject.Find ("classroom").gameObject);

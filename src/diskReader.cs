@@ -40,7 +40,6 @@ public class diskReader : MonoBehaviour
 
     public virtual void Update()
     {
-        bool yes = true;
         bool offered = false;
         distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
         target = mainScript.target;
@@ -92,19 +91,19 @@ public class diskReader : MonoBehaviour
                 }
             }
         }
-        if (Input.GetButtonDown("Interact") && allowPut == yes && !working)
+        if (Input.GetButtonDown("Interact") && allowPut && !working)
         {
             adviceText.enabled = false;
             working = true;
             StartCoroutine(startOS());
         }
-        if (openWarDoors == yes)
+        if (openWarDoors)
             if (!(GameObject.Find("door1ToWar").gameObject.transform.rotation.eulerAngles.y >= 110))
             {
                 GameObject.Find("door1ToWar").gameObject.transform.Rotate(0, Time.deltaTime * 100, 0);
                 GameObject.Find("door2ToWar").gameObject.transform.Rotate(0, Time.deltaTime * -100, 0);
             }
-        if (openWarDoors == yes)
+        if (openWarDoors)
             if (!(GameObject.Find("door1ToWar").gameObject.transform.rotation.eulerAngles.y < 110))
                 openWarDoors = false;
     }

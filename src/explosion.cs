@@ -15,7 +15,6 @@ public class explosion : MonoBehaviour {
 	public bool explode;
 
 	void Start () {
-		var ns = true;
 		sounds = Resources.LoadAll("Explosions");
 
 		if(!preMade && !explodeOnTrigger) {
@@ -30,7 +29,7 @@ public class explosion : MonoBehaviour {
 		if(Time.timeScale < 1)
 			gameObject.GetComponent<AudioSource>().pitch = gameObject.GetComponent<AudioSource>().pitch/2;
 
-		if(GameObject.Find("flagOfWarCollider").gameObject.GetComponent<flagConquer>().confused == ns) {
+		if(GameObject.Find("flagOfWarCollider").gameObject.GetComponent<flagConquer>().confused) {
 			gameObject.GetComponent<AudioSource>().volume = gameObject.GetComponent<AudioSource>().volume/8;
 			gameObject.GetComponent<AudioSource>().pitch = gameObject.GetComponent<AudioSource>().pitch/1.2f;
 		}

@@ -21,7 +21,6 @@ public class medRoomExit : MonoBehaviour
 
     public virtual void Update ()
     {
-        var isTrue = true;
         distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
         target = (mainScript.target);
         if ( distance <= 1.4f && target != null && (GameObject.Find((string)target).gameObject.name) == (gameObject.name) && !opened )
@@ -39,9 +38,9 @@ public class medRoomExit : MonoBehaviour
             }
         }
 
-        if(Input.GetButtonDown ("Interact") && !opened && allowOpen == isTrue)
+        if(Input.GetButtonDown ("Interact") && !opened && allowOpen)
         {
-            if(ableOpen == isTrue) open();
+            if(ableOpen) open();
             else openSkip();
             adviceText.enabled = false;
             StartCoroutine(res());

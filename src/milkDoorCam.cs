@@ -50,8 +50,7 @@ public class milkDoorCam : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		bool flag = true;
-		if (other.gameObject.name == "Player" && !teleported && ((doorOut)doorWithTeleport.gameObject.GetComponent(typeof(doorOut))).ableTeleport == flag)
+		if (other.gameObject.name == "Player" && !teleported && ((doorOut)doorWithTeleport.gameObject.GetComponent(typeof(doorOut))).ableTeleport)
 		{
 			IEnumerator enumerator;
 			IEnumerator enumerator2;
@@ -66,7 +65,7 @@ public class milkDoorCam : MonoBehaviour
 			player.gameObject.transform.position = position4;
 			teleported = true;
 			((milkDoorCam)portalEnd.gameObject.GetComponent(typeof(milkDoorCam))).teleported = true;
-			if (toWhite == flag)
+			if (toWhite)
 			{
 				enumerator = UnityRuntimeServices.GetEnumerator(walls.gameObject.transform);
 				while (enumerator.MoveNext())

@@ -18,8 +18,7 @@ public class pushMenuOptionsButton : MonoBehaviour
     }
     public virtual void exit()
     {
-        bool flag = true;
-        if (ableInterract == flag)
+        if (ableInterract)
         {
             Application.Quit();
         }

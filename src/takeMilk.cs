@@ -50,7 +50,6 @@ public class takeMilk : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 		object target = ((mainScript)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).targetObj;
 		if (!(target is Collider))
@@ -58,7 +57,7 @@ public class takeMilk : MonoBehaviour
 			target = RuntimeServices.Coerce(target, typeof(Collider));
 		}
 		targetObj = (Collider)target;
-		if (!(distance > pushDestance) && targetObj == gameObject.GetComponent<Collider>() && ableOpen == flag)
+		if (!(distance > pushDestance) && targetObj == gameObject.GetComponent<Collider>() && ableOpen)
 		{
 			adviceText.text = "F: TAKE";
 			adviceText.enabled = true;
@@ -69,7 +68,7 @@ public class takeMilk : MonoBehaviour
 			adviceText.enabled = false;
 			allowUse = false;
 		}
-		if (Input.GetButtonDown("InteractF") && allowUse == flag)
+		if (Input.GetButtonDown("InteractF") && allowUse)
 		{
 			ableOpen = false;
 			allowUse = false;

@@ -24,8 +24,7 @@ public class takingKeys : MonoBehaviour {
 	}
 
 	public void  OnTriggerStay ( Collider other  ){
-		bool nowState =true;
-		if(other.gameObject.name== "Player"&&!taken&&(GameObject.Find("doorSecondFloorActiveCollision").gameObject.GetComponent(typeof(secondFloorDoor)) as secondFloorDoor).shownMes==nowState){
+		if(other.gameObject.name== "Player"&&!taken&&(GameObject.Find("doorSecondFloorActiveCollision").gameObject.GetComponent(typeof(secondFloorDoor)) as secondFloorDoor).shownMes){
 			nowCollider=this.gameObject.name;
 			nowColliderChild=this.gameObject.transform.GetChild(0).gameObject.name;
 			if(object.Equals(this.gameObject.name, nowCollider)&&object.Equals(target, nowColliderChild)){
@@ -47,9 +46,8 @@ public class takingKeys : MonoBehaviour {
 	}
 
 	public void  Update(){
-		bool nowState =true;
 		target=mainScript.target;
-		if(Input.GetButtonDown("Interact")&&object.Equals(allow, true)&&!taken&&(GameObject.Find("doorSecondFloorActiveCollision").gameObject.GetComponent(typeof(secondFloorDoor)) as secondFloorDoor).shownMes==nowState){
+		if(Input.GetButtonDown("Interact")&&object.Equals(allow, true)&&!taken&&(GameObject.Find("doorSecondFloorActiveCollision").gameObject.GetComponent(typeof(secondFloorDoor)) as secondFloorDoor).shownMes){
 			if(!preLoad) take();
 			Destroy(GameObject.Find("keysFirstFloor").gameObject);
 			(GameObject.Find("doorSecondFloorActiveCollision").gameObject.GetComponent(typeof(secondFloorDoor)) as secondFloorDoor).gotKeys=true;
