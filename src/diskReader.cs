@@ -45,10 +45,7 @@ public class diskReader : MonoBehaviour
         target = mainScript.target;
         if (!(distance > 0.8f))
         {
-            object nearName = target;
-            if (!((nearName is System.String)))
-                nearName = RuntimeServices.Coerce(nearName, typeof(string));
-            if (target != null && GameObject.Find((string)nearName).gameObject.name == this.gameObject.name && !working && disk_name != string.Empty)
+            if (target != null && GameObject.Find((string)target).gameObject.name == this.gameObject.name && !working && disk_name != string.Empty)
             {
                 adviceText.text = "E: INSERT DISK";
                 adviceText.enabled = true;
@@ -62,11 +59,8 @@ public class diskReader : MonoBehaviour
                 allowPut = false;
             else
             {
-                object targetName = target;
-                if (!((targetName is System.String)))
-                    targetName = RuntimeServices.Coerce(targetName, typeof(string));
                 bool hideAdvice = true;
-                if (!(GameObject.Find((string)targetName).gameObject.GetComponent<attributes>() == null))
+                if (!(GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null))
                 {
                     if (distance <= 1.2f)
                     {
@@ -74,10 +68,7 @@ public class diskReader : MonoBehaviour
                     }
                     else
                     {
-                        object lookName = target;
-                        if (!((lookName is System.String)))
-                            lookName = RuntimeServices.Coerce(lookName, typeof(string));
-                        if (!(GameObject.Find((string)lookName).gameObject.name == this.gameObject.name))
+                        if (!(GameObject.Find((string)target).gameObject.name == this.gameObject.name))
                         {
                             hideAdvice = false;
                         }
