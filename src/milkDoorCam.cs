@@ -32,10 +32,6 @@ public class milkDoorCam : MonoBehaviour
 
 	public GameObject doorWithTeleport;
 
-	public milkDoorCam()
-	{
-	}
-
 	public virtual void Start()
 	{
 		player = GameObject.Find("Player").gameObject;
