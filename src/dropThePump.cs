@@ -20,9 +20,9 @@ public class dropThePump
 			}
 			else if(gameObject.transform.localPosition.y <= finalY)
 			{
-				Vector3 _ = gameObject.transform.localPosition;
-				_.y = finalY;
-				gameObject.transform.localPosition = _;
+				Vector3 position = gameObject.transform.localPosition;
+				position.y = finalY;
+				gameObject.transform.localPosition = position;
 				ableDrop = false;
 				StartCoroutine(afterDrop());
 			}

@@ -40,9 +40,9 @@ public class exitCollider : MonoBehaviour
 
             teleported.transform.parent = gameObject.transform.parent.transform;
             teleported.transform.localPosition = new Vector3(13.9f,0,4.67f);
-            var nq = teleported.transform.localRotation;
-            nq.y = 0;
-            teleported.transform.localRotation = nq;
+            var rotation = teleported.transform.localRotation;
+            rotation.y = 0;
+            teleported.transform.localRotation = rotation;
             teleported.transform.parent = (GameObject.Find("medRoom").gameObject.transform);
         }
     }

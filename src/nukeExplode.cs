@@ -30,10 +30,10 @@ public class nukeExplode : MonoBehaviour {
 	public void Update () {
 		if(ableWhite == true) {
 			if(!(whiteScreen.color.a > 1)) {
-				var a = whiteScreen.color.a + 0.3f * Time.deltaTime;
-				var b = whiteScreen.color;
-				b.a = a;
-				whiteScreen.color = b;
+				var alpha = whiteScreen.color.a + 0.3f * Time.deltaTime;
+				var color = whiteScreen.color;
+				color.a = alpha;
+				whiteScreen.color = color;
 			}
 		}
 		

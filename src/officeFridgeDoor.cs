@@ -60,10 +60,10 @@ public class officeFridgeDoor : MonoBehaviour {
 		}
 		if (ableBlack == true) {
 			if (blackScreen.color.a > 0) {
-				float lal = blackScreen.color.a - 0.1f * Time.deltaTime;
-				Color lolol = blackScreen.color;
-				lolol.a = lal;
-				blackScreen.color = lolol;
+				float alpha = blackScreen.color.a - 0.1f * Time.deltaTime;
+				Color color = blackScreen.color;
+				color.a = alpha;
+				blackScreen.color = color;
 			}
 		}
 	}

@@ -109,9 +109,9 @@ public class pieces_count : MonoBehaviour
             newObj.transform.parent = (GameObject.Find("teleport_medRoom").gameObject.transform);
             newObj.transform.localPosition = new Vector3(-13.9f,0,-4.67f);
             print(newObj.transform.localRotation.y);
-            var nf = newObj.transform.localRotation;
-            nf.y = 0;
-            newObj.transform.localRotation = nf;
+            var rotation = newObj.transform.localRotation;
+            rotation.y = 0;
+            newObj.transform.localRotation = rotation;
             ((create_element)newObj.GetComponent(typeof(create_element))).plannedOne = 2;
             ((create_element)newObj.GetComponent(typeof(create_element))).plannedTwo = -1;
             newObj.transform.parent = (GameObject.Find("allPieces").gameObject.transform);
@@ -142,9 +142,9 @@ public class pieces_count : MonoBehaviour
             GameObject newObj = Object.Instantiate(((spawn_element_list)gameObject.GetComponent(typeof(spawn_element_list))).piece[rand], new Vector3(0,0,0), new Quaternion(0,0,0,0));
             newObj.transform.parent = (GameObject.Find("teleport_medRoom").gameObject.transform);
             newObj.transform.localPosition = new Vector3(-13.9f,0,-4.67f);
-            var nf = newObj.transform.localRotation;
-            nf.y = 0;
-            newObj.transform.localRotation = nf;
+            var rotation = newObj.transform.localRotation;
+            rotation.y = 0;
+            newObj.transform.localRotation = rotation;
             newObj.transform.parent = (GameObject.Find("allPieces").gameObject.transform);
             (newObj.name) = "element_start";
             ((create_element)newObj.GetComponent(typeof(create_element))).startPropsType = rand;
