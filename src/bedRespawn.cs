@@ -33,9 +33,8 @@ public class bedRespawn : MonoBehaviour
 		Destroy(disableObject);
 		Destroy(disableObject2);
 		GameObject.Find ("Player").gameObject.transform.position = new Vector3 (112.23f, 3.78f, -19.64f);
-		int y = 270;
 		Vector3 euler = GameObject.Find ("Player").gameObject.transform.eulerAngles;
-		euler.y = y;
+		euler.y = 270;
 		GameObject.Find ("Player").gameObject.transform.eulerAngles = euler;
 		StartCoroutine(animate());
 		yield return new WaitForSeconds(3);
@@ -51,17 +50,15 @@ public class bedRespawn : MonoBehaviour
 	public IEnumerator animate () {
 		GameObject.Find ("Player").gameObject.GetComponent<Animator> ().enabled = true;
 		controller.noRotateView = true;
-		int x = 0;
 		Vector3 euler = GameObject.Find ("FirstPersonCharacter").gameObject.transform.eulerAngles;
-		euler.x = x;
+		euler.x = 0;
 		GameObject.Find ("FirstPersonCharacter").gameObject.transform.eulerAngles = euler;
 		GameObject.Find("Player").gameObject.GetComponent<mainScript>().disableMovement(false);
 		GameObject.Find ("Player").gameObject.transform.position = new Vector3 (112.23f, 3.78f, -19.64f);
 		GameObject.Find ("Player").gameObject.GetComponent<Animator> ().Play ("bedRespawn");
 		yield return new WaitForSeconds(16);
-		x = 0;
 		euler = GameObject.Find ("FirstPersonCharacter").gameObject.transform.eulerAngles;
-		euler.x = x;
+		euler.x = 0;
 		GameObject.Find ("FirstPersonCharacter").gameObject.transform.eulerAngles = euler;
 		controller.m_MouseLook.Init (GameObject.Find ("Player").gameObject.transform, GameObject.Find ("FirstPersonCharacter").gameObject.transform);
 		controller.noRotateView = false;

@@ -76,9 +76,8 @@ public class nukeExplode : MonoBehaviour {
 		disable.active = false;
 		whiteScreen.color = Color.black;
 		whiteScreenObj.active = true;
-		var alpha = 0;
 		var color = whiteScreen.color;
-		color.a = alpha;
+		color.a = 0;
 		whiteScreen.color = color;
 		ableWhite = true;
 		yield return new WaitForSeconds(5);

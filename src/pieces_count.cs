@@ -123,8 +123,7 @@ public class pieces_count : MonoBehaviour
     public virtual void getNewStart ()
     {
         tries += 2;
-        var tries_2 = (Random.Range(0,10));
-        if ((tries_2 + tries) > 8) restart();
+        if ((Random.Range(0,10) + tries) > 8) restart();
         else randomStart();
     }
 

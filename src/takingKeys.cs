@@ -66,8 +66,7 @@ public class takingKeys : MonoBehaviour {
 		localPos.x = 29.202f;
 		GameObject.Find("teleportedCoridor").gameObject.transform.localPosition = localPos;
 		Vector3 doorPos =GameObject.Find("doorEmptyOpen").gameObject.transform.localPosition;
-		int openPost = 0;
-		doorPos.x = openPost;
+		doorPos.x = 0;
 		GameObject.Find("doorEmptyOpen").gameObject.transform.localPosition=doorPos;
 	}
 
