@@ -24,7 +24,7 @@ public class doorUnderFloor : MonoBehaviour
 	
 	public void Start()
 	{
-		blackScreen = ((GameObject) GameObject.Find("blackScreen").gameObject);
+		blackScreen = GameObject.Find("blackScreen").gameObject;
 	}
 	
 	public void Update()
@@ -39,19 +39,19 @@ public class doorUnderFloor : MonoBehaviour
 		{
 			isPushing = false;
 		}
-		if (isPushing == isTrue && ((holderPull)holder.gameObject.GetComponent(typeof(holderPull))).isHolding == isTrue && ((Component) this).transform.localRotation.y < 0.8f)
+		if (isPushing == isTrue && ((holderPull)holder.gameObject.GetComponent(typeof(holderPull))).isHolding == isTrue && this.transform.localRotation.y < 0.8f)
 		{
-			if (((Component) this).gameObject.GetComponent<AudioSource>().volume < 0.2f)
+			if (this.gameObject.GetComponent<AudioSource>().volume < 0.2f)
 			{
-				((Component) this).gameObject.GetComponent<AudioSource>().volume = ((Component) this).gameObject.GetComponent<AudioSource>().volume + 0.05f * Time.deltaTime;
+				this.gameObject.GetComponent<AudioSource>().volume = this.gameObject.GetComponent<AudioSource>().volume + 0.05f * Time.deltaTime;
 			}
-			((Component) this).transform.Rotate(new Vector3(0, 3, 0) * Time.deltaTime);
+			this.transform.Rotate(new Vector3(0, 3, 0) * Time.deltaTime);
 		}
-		else if(((Component) this).gameObject.GetComponent<AudioSource>().volume > 0)
+		else if(this.gameObject.GetComponent<AudioSource>().volume > 0)
 		{
-			((Component) this).gameObject.GetComponent<AudioSource>().volume = ((Component) this).gameObject.GetComponent<AudioSource>().volume - 0.5f * Time.deltaTime;
+			this.gameObject.GetComponent<AudioSource>().volume = this.gameObject.GetComponent<AudioSource>().volume - 0.5f * Time.deltaTime;
 		}
-		if (((Component) this).transform.localRotation.y > 0.1f)
+		if (this.transform.localRotation.y > 0.1f)
 		{
 			zeroPos = false;
 		}
@@ -59,7 +59,7 @@ public class doorUnderFloor : MonoBehaviour
 	
 	public void OnTriggerStay(Collider other)
 	{
-		if (((UnityEngine.Object) other.gameObject).name == "Player")
+		if (other.gameObject.name == "Player")
 		{
 			ableUse = true;
 		}
@@ -67,7 +67,7 @@ public class doorUnderFloor : MonoBehaviour
 	
 	public void OnTriggerExit(Collider other)
 	{
-		if (((UnityEngine.Object) other.gameObject).name == "Player")
+		if (other.gameObject.name == "Player")
 		{
 			ableUse = false;
 		}
@@ -76,12 +76,12 @@ public class doorUnderFloor : MonoBehaviour
 	public IEnumerator sayEnd()
 	{
 		System.Boolean isTrue = true;
-		closeTries = (int)closeTries + (int)1;
+		closeTries = closeTries + 1;
 		if (closeTries >= 20 && zeroPos == isTrue && !firstSay)
 		{
 			firstSay = true;
 			yield return new WaitForSeconds((float).5);
-			((UnityEngine.UI.Image) blackScreen.GetComponent<UnityEngine.UI.Image>()).enabled = true;
+			blackScreen.GetComponent<UnityEngine.UI.Image>().enabled = true;
 			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).disableMovement(false);
 			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).isText = true;
 			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("I think it\'s a metaphor.", 3);
@@ -94,7 +94,7 @@ public class doorUnderFloor : MonoBehaviour
 			yield return new WaitForSeconds((float)4);
 			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("That\'s what the creator of\nthis room wanted to say.", 4);
 			yield return new WaitForSeconds((float)4);
-			((UnityEngine.UI.Image) blackScreen.GetComponent<UnityEngine.UI.Image>()).enabled = false;
+			blackScreen.GetComponent<UnityEngine.UI.Image>().enabled = false;
 			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).disableMovement(true);
 			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).isText = false;
 		}
@@ -102,7 +102,7 @@ public class doorUnderFloor : MonoBehaviour
 		{
 			zeroPos = false;
 			yield return new WaitForSeconds((float).5);
-			((UnityEngine.UI.Image) blackScreen.GetComponent<UnityEngine.UI.Image>()).enabled = true;
+			blackScreen.GetComponent<UnityEngine.UI.Image>().enabled = true;
 			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).disableMovement(false);
 			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).isText = true;
 			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("If it were a game,\nI would restart it.", 4);
@@ -111,7 +111,7 @@ public class doorUnderFloor : MonoBehaviour
 			yield return new WaitForSeconds((float)5);
 			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("And there is definitely no\nsecret ending behind this door.", 4);
 			yield return new WaitForSeconds((float)4);
-			((UnityEngine.UI.Image) blackScreen.GetComponent<UnityEngine.UI.Image>()).enabled = false;
+			blackScreen.GetComponent<UnityEngine.UI.Image>().enabled = false;
 			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).disableMovement(true);
 			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).isText = false;
 		}
