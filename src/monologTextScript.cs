@@ -38,7 +38,7 @@ public class monologTextScript : MonoBehaviour
 		System.Boolean isTrue = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
 		target = mainScript.target;
-		if (target != null && ((UnityEngine.Object) GameObject.Find((string)Boo.Lang.Runtime.RuntimeServices.Coerce(target, typeof(string))).gameObject).name == ((UnityEngine.Object) this.gameObject).name && distance <= (float)2.2)
+		if (target != null && GameObject.Find((string)Boo.Lang.Runtime.RuntimeServices.Coerce(target, typeof(string))).gameObject.name == this.gameObject.name && distance <= (float)2.2)
 		{
 			if (firstPhrase == isTrue)
 			{
@@ -61,7 +61,7 @@ public class monologTextScript : MonoBehaviour
 		{
 			watching = false;
 			watchedOnce = false;
-			waitingTime = (float)waitingTime - (float)watchTime;
+			waitingTime = waitingTime - watchTime;
 			watchTime = 0;
 			abortedAction = true;
 		}
@@ -72,9 +72,9 @@ public class monologTextScript : MonoBehaviour
 			watchTime = Time.time - startWatchingTime;
 		}
 
-		if (ableCount == isTrue && watchTime >= (float)waitingTime)
+		if (ableCount == isTrue && watchTime >= waitingTime)
 		{
-			numPhrase = (int)numPhrase + (int)1;
+			numPhrase = numPhrase + 1;
 			nextPhrase(numPhrase);
 			ableCount = false;
 		}
@@ -82,9 +82,9 @@ public class monologTextScript : MonoBehaviour
 	
 	public IEnumerator say(System.Object text, System.Object time)
 	{
-		phraseNum = (int)phraseNum + (int)1;
-		((Component) this).gameObject.GetComponent<AudioSource>().clip = violinSounds[(int)phraseNum - (int)1];
-		((Component) this).gameObject.GetComponent<AudioSource>().Play();
+		phraseNum = phraseNum + 1;
+		this.gameObject.GetComponent<AudioSource>().clip = violinSounds[phraseNum - 1];
+		this.gameObject.GetComponent<AudioSource>().Play();
 		GameObject.Find("monologText").gameObject.GetComponent<Animator>().Play("monologTextAnimation2");
 		yield return new WaitForSeconds((float)1);
 		((TextMesh) GameObject.Find("monologText").gameObject.GetComponent(typeof(TextMesh))).text = (string)RuntimeServices.Coerce(text, typeof(string));
@@ -124,8 +124,8 @@ public class monologTextScript : MonoBehaviour
 		}
 		else if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(num, 7))
 		{
-			((Component) this).gameObject.GetComponent<AudioSource>().clip = endViolin;
-			((Component) this).gameObject.GetComponent<AudioSource>().Play();
+			this.gameObject.GetComponent<AudioSource>().clip = endViolin;
+			this.gameObject.GetComponent<AudioSource>().Play();
 			GameObject.Find("ticketMilk").gameObject.GetComponent<Animator>().Play("ticketShow");
 			GameObject.Find("ticketExit").gameObject.GetComponent<Animator>().Play("ticketShow2");
 			ableHideTickets = true;
