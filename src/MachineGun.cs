@@ -92,7 +92,7 @@ public class MachineGun : MonoBehaviour
         string  targetTag = GameObject . Find ( ( ( target is string ) ? (string) target : ( (string) Boo . Lang . Runtime . RuntimeServices . Coerce ( target , typeof ( string ) ) ) ) ) . gameObject . tag ;
         if ( targetTag == "Terrain" )
         {
-            GameObject  affectTerrainClone = ( GameObject ) GameObject . Instantiate ( affectTerrain , targetHit , rotation ) ;
+            GameObject  affectTerrainClone = GameObject . Instantiate ( affectTerrain , targetHit , rotation ) ;
             object  impactSound = impactSoundsWalls [ UnityEngine.Random.Range ( 0 , impactSoundsWalls . Length ) ] ;
             affectTerrainClone . gameObject . GetComponent < AudioSource > (  ) . clip = ( ( impactSound is AudioClip ) ? ( AudioClip ) impactSound : ( (AudioClip) Boo . Lang . Runtime . RuntimeServices . Coerce ( impactSound , typeof ( AudioClip ) ) ) ) ;
             affectTerrainClone . gameObject . GetComponent < AudioSource > (  ) . Play (  ) ;
@@ -102,7 +102,7 @@ public class MachineGun : MonoBehaviour
             if ( targetTag == "metal" )
             {
                 Quaternion  inverseRotation = GameObject . Find ( "Player" ) . gameObject . transform . rotation ;
-                GameObject  affectMetalClone = ( GameObject ) GameObject . Instantiate ( affectMetal , targetHit , inverseRotation ) ;
+                GameObject  affectMetalClone = GameObject . Instantiate ( affectMetal , targetHit , inverseRotation ) ;
                 object  impactSound = impactSoundsMetal [ UnityEngine.Random.Range ( 0 , impactSoundsMetal . Length ) ] ;
                 affectMetalClone . gameObject . GetComponent < AudioSource > (  ) . clip = ( ( impactSound is AudioClip ) ? ( AudioClip ) impactSound : ( (AudioClip) Boo . Lang . Runtime . RuntimeServices . Coerce ( impactSound , typeof ( AudioClip ) ) ) ) ;
                 affectMetalClone . gameObject . GetComponent < AudioSource > (  ) . Play (  ) ;
@@ -113,7 +113,7 @@ public class MachineGun : MonoBehaviour
                 {
                     Quaternion  inverseRotation = GameObject . Find ( "Player" ) . gameObject . transform . rotation ;
                     inverseRotation = new Quaternion ( inverseRotation . x , inverseRotation . y , inverseRotation . z , inverseRotation . w * -1 ) ;
-                    GameObject  affectStoneClone = ( GameObject ) GameObject . Instantiate ( affectStone , targetHit , inverseRotation ) ;
+                    GameObject  affectStoneClone = GameObject . Instantiate ( affectStone , targetHit , inverseRotation ) ;
                     object  impactSound = impactSoundsWalls [ UnityEngine.Random.Range ( 0 , impactSoundsWalls . Length ) ] ;
                     affectStoneClone . gameObject . GetComponent < AudioSource > (  ) . clip = ( ( impactSound is AudioClip ) ? ( AudioClip ) impactSound : ( (AudioClip) Boo . Lang . Runtime . RuntimeServices . Coerce ( impactSound , typeof ( AudioClip ) ) ) ) ;
                     affectStoneClone . gameObject . GetComponent < AudioSource > (  ) . Play (  ) ;
@@ -123,7 +123,7 @@ public class MachineGun : MonoBehaviour
                     if ( targetTag == "wood" )
                     {
                         Quaternion  inverseRotation = GameObject . Find ( "Player" ) . gameObject . transform . rotation ;
-                        GameObject  affectWoodClone = ( GameObject ) GameObject . Instantiate ( affectWood , targetHit , inverseRotation ) ;
+                        GameObject  affectWoodClone = GameObject . Instantiate ( affectWood , targetHit , inverseRotation ) ;
                         object  impactSound = impactSoundsWalls [ UnityEngine.Random.Range ( 0 , impactSoundsWalls . Length ) ] ;
                         affectWoodClone . gameObject . GetComponent < AudioSource > (  ) . clip = ( ( impactSound is AudioClip ) ? ( AudioClip ) impactSound : ( (AudioClip) Boo . Lang . Runtime . RuntimeServices . Coerce ( impactSound , typeof ( AudioClip ) ) ) ) ;
                         affectWoodClone . gameObject . GetComponent < AudioSource > (  ) . Play (  ) ;
