@@ -43,7 +43,6 @@ public class cinemaChair : MonoBehaviour
 
 	public virtual void  Update () 
 	{
-		bool bito = true;
 		placedMovie = GameObject.Find("colliderProjector").gameObject.GetComponent<cinemaStart>().placedMovie;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 		target = mainScript.target;
@@ -57,7 +56,7 @@ public class cinemaChair : MonoBehaviour
 			ableSeat = false;
 			adviceText.enabled = false;
 		}
-		if(Input.GetButtonDown("Interact") && ableSeat == bito && !inPlace)
+		if(Input.GetButtonDown("Interact") && ableSeat && !inPlace)
 		{
 			cinemaCamera.gameObject.SetActive(true);
 			GameObject.Find("Player").gameObject.GetComponent<AudioSource>().mute = true;
@@ -78,9 +77,9 @@ public class cinemaChair : MonoBehaviour
 			}else if(object.Equals(placedMovie, "TopHat"))
 			gameMovieIntro();
 		}
-		if(inPlace == bito)
+		if(inPlace)
 		GameObject.Find("Player").gameObject.transform.position = (Vector3)playerNearChair;
-		if(Input.GetButtonDown("Interact") && ableStand == bito)
+		if(Input.GetButtonDown("Interact") && ableStand)
 		{
 			inPlace = false;
 			ableStand = false;
@@ -136,9 +135,8 @@ public class cinemaChair : MonoBehaviour
 
 	public virtual void  moveCamera () 
 	{
-		bool yee = true;
 		Invoke("moveCamera", 0.08F);
-		if(moveCam == yee)
+		if(moveCam)
 		if(GameObject.Find("cameraChairCinema").gameObject.transform.localPosition.z < 1.3f)
 		{
 			float newZ;

@@ -26,8 +26,7 @@ public class cinemaMilkExitDoorClose : MonoBehaviour {
 
 	// Update is called once per frame
 	public void Update () {
-		bool condition = true;
-		if (ableClose == condition) {
+		if (ableClose) {
 			if (nowDoor.gameObject.transform.rotation.z < 0)
 				nowDoor.gameObject.transform.Rotate (0, 0, Time.deltaTime * 100);
 		}

@@ -17,16 +17,14 @@ public class closeSecretRoom : MonoBehaviour {
 
 	public void OnTriggerEnter (Collider other)
 	{
-		bool condition = true;
-		if (other.gameObject.name == "Player" && (GameObject.Find ("secretButton").gameObject.GetComponent (typeof(secretButtonPush)) as secretButtonPush).secretRoomOpen == condition)
+		if (other.gameObject.name == "Player" && (GameObject.Find ("secretButton").gameObject.GetComponent (typeof(secretButtonPush)) as secretButtonPush).secretRoomOpen)
 			ableClose = true;
 	}
 
 	
 	// Update is called once per frame
 	public void Update () {
-		bool condition = true;
-		if (ableClose == condition) {
+		if (ableClose) {
 			if (GameObject.Find ("secretFloorMove").transform.localPosition.x < 0) {
 				GameObject.Find ("secretFloorMove").gameObject.transform.Translate ( Vector3.right * Time.deltaTime);
 				if (!musicOn) {

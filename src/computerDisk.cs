@@ -18,11 +18,10 @@ public class computerDisk : MonoBehaviour {
 
 	// Use this for initialization
 	public void Start () {
-		bool condition = true;
 		adviceText = GameObject.Find ("advice").gameObject.GetComponent<Text>();
 		if (((saveSystem)GameObject.Find ("Player").gameObject.GetComponent (typeof(saveSystem))).read ("med_root_girl") == "yes" || ((saveSystem)GameObject.Find ("Player").gameObject.GetComponent (typeof(saveSystem))).read ("med_root_milk") == "yes")
 			oneSkip = true;
-		if (gameObject.name == "school_OS_disk" && oneSkip == condition) {
+		if (gameObject.name == "school_OS_disk" && oneSkip) {
 			warDisk.active = true;
 			Destroy (gameObject);
 		}

@@ -20,9 +20,8 @@ public class docScript : MonoBehaviour
 
  public virtual void Update()
  {
-  var w = true;
   target = mainScript.target;
-  if (target != null && GameObject.Find(System.Convert.ToString(target)).gameObject.name == gameObject.name && ableUse == w)
+  if (target != null && GameObject.Find(System.Convert.ToString(target)).gameObject.name == gameObject.name && ableUse)
   {
    if (GameObject.Find("workingPlace").gameObject.GetComponent < workingPlace > ().visitStage != 5) adviceText.text = "E: STAMP"; else if (GameObject.Find("workingPlace").gameObject.GetComponent < workingPlace > ().docsMount < 7) adviceText.text = "F: STAMP"; else adviceText.text = "F: END IT";
    adviceText.enabled = true;
@@ -32,7 +31,7 @@ public class docScript : MonoBehaviour
    if (target == null || GameObject.Find(System.Convert.ToString(target)).gameObject.GetComponent("attributes") == null && (GameObject.Find(System.Convert.ToString(target)).gameObject.name != gameObject.name)) allowUse = false;
   }
 
-  if (Input.GetButtonDown("Interact") && allowUse == w && GameObject.Find("workingPlace").gameObject.GetComponent < workingPlace > ().visitStage != 5)
+  if (Input.GetButtonDown("Interact") && allowUse && GameObject.Find("workingPlace").gameObject.GetComponent < workingPlace > ().visitStage != 5)
   {
    ableUse = false;
    allowUse = false;
@@ -40,7 +39,7 @@ public class docScript : MonoBehaviour
    StartCoroutine(mark());
   }
 
-  if (Input.GetButtonDown("InteractF") && allowUse == w && GameObject.Find("workingPlace").gameObject.GetComponent < workingPlace > ().visitStage == 5)
+  if (Input.GetButtonDown("InteractF") && allowUse && GameObject.Find("workingPlace").gameObject.GetComponent < workingPlace > ().visitStage == 5)
   {
    ableUse = false;
    allowUse = false;

@@ -29,9 +29,8 @@ public class doorUnderFloor : MonoBehaviour
 	
 	public void Update()
 	{
-		System.Boolean isTrue = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
-		if (Input.GetButtonDown("Vertical") && ableUse == isTrue)
+		if (Input.GetButtonDown("Vertical") && ableUse)
 		{
 			isPushing = true;
 		}
@@ -39,7 +38,7 @@ public class doorUnderFloor : MonoBehaviour
 		{
 			isPushing = false;
 		}
-		if (isPushing == isTrue && ((holderPull)holder.gameObject.GetComponent(typeof(holderPull))).isHolding == isTrue && this.transform.localRotation.y < 0.8f)
+		if (isPushing && ((holderPull)holder.gameObject.GetComponent(typeof(holderPull))).isHolding && this.transform.localRotation.y < 0.8f)
 		{
 			if (this.gameObject.GetComponent<AudioSource>().volume < 0.2f)
 			{
@@ -75,9 +74,8 @@ public class doorUnderFloor : MonoBehaviour
 	
 	public IEnumerator sayEnd()
 	{
-		System.Boolean isTrue = true;
 		closeTries = closeTries + 1;
-		if (closeTries >= 20 && zeroPos == isTrue && !firstSay)
+		if (closeTries >= 20 && zeroPos && !firstSay)
 		{
 			firstSay = true;
 			yield return new WaitForSeconds((float).5);
@@ -98,7 +96,7 @@ public class doorUnderFloor : MonoBehaviour
 			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).disableMovement(true);
 			((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).isText = false;
 		}
-		if (closeTries >= 40 && zeroPos == isTrue)
+		if (closeTries >= 40 && zeroPos)
 		{
 			zeroPos = false;
 			yield return new WaitForSeconds((float).5);

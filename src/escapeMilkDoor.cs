@@ -28,12 +28,11 @@ public class escapeMilkDoor : MonoBehaviour {
 	}
 
 	void Update () {
-		var ns = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 
 		target = mainScript.target;
 
-		if(Equals(target, gameObject.name) && distance <= 1.5f && ableInterract == ns) {
+		if(Equals(target, gameObject.name) && distance <= 1.5f && ableInterract) {
 			ableClose = true;
 			adviceText.text = "E: CLOSE";
 			adviceText.enabled = true;
@@ -44,7 +43,7 @@ public class escapeMilkDoor : MonoBehaviour {
 			adviceText.enabled = false;
 		}
 
-		if(Input.GetButtonDown("Interact") && ableClose == ns) {
+		if(Input.GetButtonDown("Interact") && ableClose) {
 			ableClose = false;
 			gameObject.GetComponent<Collider>().isTrigger = false;
 			GameObject.Find("OfficeDoor").gameObject.GetComponent<Animator>().Play("officeDoorClose");
@@ -53,7 +52,7 @@ public class escapeMilkDoor : MonoBehaviour {
 			ableInterract = false;
 		}
 
-		if(ableBlack == ns) {
+		if(ableBlack) {
 			if(blackScreen.color.a > 0) {
 				var value = blackScreen.color.a - 0.1f * Time.deltaTime;
 				var cacheColor = blackScreen.color;

@@ -14,14 +14,12 @@ public class escapeMilkOffice : MonoBehaviour {
 	}
 
 	public void OnTriggerStay(Collider other) {
-		var ns = true;
-		if(other.gameObject.name == "Player" && ableInterract == ns)
-			GameObject.Find("escapeDoorCollider").gameObject.GetComponent<escapeMilkDoor>().ableInterract = ns;
+		if(other.gameObject.name == "Player" && ableInterract)
+			GameObject.Find("escapeDoorCollider").gameObject.GetComponent<escapeMilkDoor>().ableInterract = true;
 	}
 
 	public void OnTriggerExit(Collider other) {
-		var ns = true;
-		if(other.gameObject.name == "Player" && ableInterract == ns) {
+		if(other.gameObject.name == "Player" && ableInterract) {
 			var door = GameObject.Find("escapeDoorCollider").gameObject.GetComponent<escapeMilkDoor>();
 			door.ableInterract = door.ableClose = false;
 			adviceText.enabled = false;

@@ -27,10 +27,9 @@ public class medScript : MonoBehaviour
 
     public virtual void OnTriggerEnter ( Collider other )
     {
-        bool isTrue = true;
         if((other.gameObject.name) == "Player")
         {
-            if (isLeft == isTrue)
+            if (isLeft)
             {
                 leftCor.active = true;
                 rightCor.active = false;

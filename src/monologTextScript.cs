@@ -35,12 +35,11 @@ public class monologTextScript : MonoBehaviour
 	
 	public void Update()
 	{
-		System.Boolean isTrue = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
 		target = mainScript.target;
 		if (target != null && GameObject.Find((string)Boo.Lang.Runtime.RuntimeServices.Coerce(target, typeof(string))).gameObject.name == this.gameObject.name && distance <= (float)2.2)
 		{
-			if (firstPhrase == isTrue)
+			if (firstPhrase)
 			{
 				StartCoroutine(say("Greetings, dear visitor!", 3));
 				firstPhrase = false;
@@ -66,13 +65,13 @@ public class monologTextScript : MonoBehaviour
 			abortedAction = true;
 		}
 
-		if (watching == isTrue)
+		if (watching)
 		{
 			watching = false;
 			watchTime = Time.time - startWatchingTime;
 		}
 
-		if (ableCount == isTrue && watchTime >= waitingTime)
+		if (ableCount && watchTime >= waitingTime)
 		{
 			numPhrase = numPhrase + 1;
 			nextPhrase(numPhrase);

@@ -15,8 +15,7 @@ public class pushMenuCredits : MonoBehaviour
     }
     public virtual void showCredits()
     {
-        bool flag = true;
-        if (ableInterract == flag)
+        if (ableInterract)
         {
             ((creditsMenuButton)gameObject.GetComponent(typeof(creditsMenuButton))).ableInterract = false;
             ((pushMenuCredits)gameObject.GetComponent(typeof(pushMenuCredits))).ableInterract = false;

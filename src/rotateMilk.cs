@@ -8,8 +8,7 @@ public class rotateMilk : MonoBehaviour {
     public virtual void Start() {}
 
     public virtual void Update() {
-		bool acceptableMove = true;
-		if (moveMilkAble == acceptableMove)
+		if (moveMilkAble)
 		GameObject.Find("milkTruth").transform.Rotate(0, Time.deltaTime * 10, 0);
 	}
 }

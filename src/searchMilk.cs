@@ -41,13 +41,12 @@ public class searchMilk : MonoBehaviour {
 	}
 
     public virtual void Update() {
-		bool acceptableMove = true;
 		target = mainScript.target;
 
-		if (Input.GetButtonDown("Interact") && allow == acceptableMove && !searched) { adviceText.enabled = false; searched = true;
-			if (GameObject.Find("deskEventCollider").gameObject.GetComponent<searchMilk>().searched == acceptableMove &&
-			GameObject.Find("counterEventCollider").gameObject.GetComponent<searchMilk>().searched == acceptableMove &&
-			GameObject.Find("shelfEventCollider").gameObject.GetComponent<searchMilk>().searched == acceptableMove)
+		if (Input.GetButtonDown("Interact") && allow && !searched) { adviceText.enabled = false; searched = true;
+			if (GameObject.Find("deskEventCollider").gameObject.GetComponent<searchMilk>().searched &&
+			GameObject.Find("counterEventCollider").gameObject.GetComponent<searchMilk>().searched &&
+			GameObject.Find("shelfEventCollider").gameObject.GetComponent<searchMilk>().searched)
 			Invoke("showBlack", 1); //All milk searched? If yes, go next.
 			if (RuntimeServices.EqualityOperator(nowCollider, "counterEventCollider")) openCounterAble = true;
 			if (RuntimeServices.EqualityOperator(nowCollider, "shelfEventCollider")) moveEraserAble = true;
@@ -55,19 +54,19 @@ public class searchMilk : MonoBehaviour {
 		}
 
 		//Activate door
-		if (openCounterAble == acceptableMove)
+		if (openCounterAble)
 		if (!(GameObject.Find("counterDoorOpen").transform.localPosition.x < -0.52f)) {
 			GameObject.Find("counterDoorOpen").transform.Translate(new Vector3(-2, 0, 0) * Time.deltaTime);
 			playSoundCounter();
 		}
 		//Activate eraser
-		if (moveEraserAble == acceptableMove)
+		if (moveEraserAble)
 		if (!(GameObject.Find("eraserMove").transform.rotation.eulerAngles.y >= 34)) {
 			GameObject.Find("eraserMove").transform.Rotate(0, Time.deltaTime * 70, 0);
 			playSoundEraser();
 		}
 		//Activate bag
-		if (moveBagAble == acceptableMove)
+		if (moveBagAble)
 		if (!(GameObject.Find("bagActiveSound").transform.rotation.eulerAngles.y >= 190)) {
 			playSoundBag();
 			GameObject.Find("bagActiveSound").transform.Rotate(0, Time.deltaTime * 70, 0);

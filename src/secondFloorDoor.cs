@@ -24,13 +24,12 @@ public class secondFloorDoor : MonoBehaviour {
     public virtual void Start() {}
 
     public virtual void OnTriggerStay(Collider other) {
-		bool acceptableMove = true;
 		if (other.gameObject.name == "Player" && !opened) {
 			nowCollider = gameObject.name; nowColliderChild = gameObject.transform.GetChild(0).gameObject.name;
 
 			if (RuntimeServices.EqualityOperator(gameObject.name, nowCollider) && RuntimeServices.EqualityOperator(target, nowColliderChild)) {
 			adviceText.text = "E: OPEN";
-			if (f == acceptableMove) adviceText.enabled = true; allow = true;
+			if (f) adviceText.enabled = true; allow = true;
 		} else {
 			allow = false;
 			adviceText.enabled = false;
@@ -43,7 +42,6 @@ public class secondFloorDoor : MonoBehaviour {
 	}
 
     public virtual void Update() {
-		bool clear = true;
 		target = mainScript.target;
 
 		if (Input.GetButtonDown("Interact")) {
@@ -93,7 +91,7 @@ public class secondFloorDoor : MonoBehaviour {
 				}
 				if (RuntimeServices.EqualityOperator(allow, true))
 				if (!opened)
-				if (gotKeys == clear) {
+				if (gotKeys) {
 					//Save it
 					GameObject.Find("Player").gameObject.GetComponent<saveSystem>().save("start_keys", "yes");
 					GameObject.Find("doorSecondFloorActive").gameObject.GetComponent<doorOpen>().openDoor();

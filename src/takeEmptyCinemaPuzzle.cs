@@ -21,24 +21,23 @@ public class takeEmptyCinemaPuzzle : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool isTrue = true;
 		target = mainScript.target;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
-		if(Holder1 == isTrue){
-			if(Holder1_helmet.active == isTrue || Holder1_tie.active == isTrue){
+		if(Holder1){
+			if(Holder1_helmet.active || Holder1_tie.active){
 				showAdvise = false;
 			}else{
 				showAdvise = true;
 			}
 		}
 		if(!Holder1){
-			if(Holder2_helmet.active == isTrue || Holder2_tie.active == isTrue){
+			if(Holder2_helmet.active || Holder2_tie.active){
 				showAdvise = false;
 			}else{
 				showAdvise = true;
 			}
 		}
-		if(object.Equals(target, gameObject.name) && distance <= 2 && showAdvise == isTrue){
+		if(object.Equals(target, gameObject.name) && distance <= 2 && showAdvise){
 			adviceText.text = "E: PUT";
 			adviceText.enabled = true;
 			ableTake = true;

@@ -15,8 +15,7 @@ public class takeMachineLoot : MonoBehaviour {
 	}
 	
 	void OnTriggerStay(Collider other){
-		bool isTrue = true;
-		if(other.gameObject.name == "Player" && allow == isTrue){
+		if(other.gameObject.name == "Player" && allow){
 			nowCollider = gameObject.name;
 			if(object.Equals(gameObject.name, nowCollider) && object.Equals(target, "barFall")){//если игрок нацелен на pritch в конкретном автомате
 				adviceText.text = "E: TAKE";
@@ -45,15 +44,14 @@ public class takeMachineLoot : MonoBehaviour {
 		}
 	}
 	void Update () {
-		bool isTrue = true;
 		target = mainScript.target;
 		if(Input.GetButtonDown("Interact")){
-			if(allowTake1 == isTrue){
+			if(allowTake1){
 				Destroy(GameObject.Find("barFall").gameObject);
 				GameObject.Find("takeVendingCollision").gameObject.GetComponent<AudioSource>().Play();
 				Invoke("comment1", 0.45f);
 			}
-			if(allowTake2 == isTrue){
+			if(allowTake2){
 				Destroy(GameObject.Find("bottleFall").gameObject);
 				GameObject.Find("takeVendingCollision").gameObject.GetComponent<AudioSource>().Play();
 				Invoke("comment2", 0.45f);
