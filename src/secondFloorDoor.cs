@@ -56,9 +56,8 @@ public class secondFloorDoor : MonoBehaviour {
 					GameObject.Find("Player").gameObject.GetComponent<mainScript>().showBlackText("I forgot my universal keys.", 2.5f);
 					
 					//Make the door of second floor unvisible
-					float test = 0.5f;
 					GameObject.Find("doorWithKeys").gameObject.transform.localPosition = new Vector3(
-					test = 0.5f,
+					0.5f,
 					GameObject.Find("doorWithKeys").gameObject.transform.localPosition.y,
 					GameObject.Find("doorWithKeys").gameObject.transform.localPosition.z);
 					
@@ -73,7 +72,7 @@ public class secondFloorDoor : MonoBehaviour {
 						GameObject.Find("crosshairEventKey").gameObject.GetComponent<BoxCollider>().enabled = false;
 						GameObject.Find("counterEventKey").gameObject.GetComponent<BoxCollider>().enabled = false;
 						GameObject.Find("secondDoorKey").gameObject.transform.localPosition = new Vector3(
-						test = -0.0135f,
+						-0.0135f,
 						GameObject.Find("secondDoorKey").gameObject.transform.localPosition.y,
 						GameObject.Find("secondDoorKey").gameObject.transform.localPosition.z);
 					}
