@@ -160,9 +160,8 @@
 		}
 		
 		public void growColumn () {
-			var z = 0.0002f;
 			Vector3 pos = docColumn.gameObject.transform.localPosition;
-			pos.z = pos.z + z;
+			pos.z = pos.z + 0.0002f;
 			docColumn.gameObject.transform.localPosition = pos;
 		}
 		
