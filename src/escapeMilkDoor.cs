@@ -57,12 +57,9 @@ public class escapeMilkDoor : MonoBehaviour {
 				var value = blackScreen.color.a - 0.1f * Time.deltaTime;
 				var cacheColor = blackScreen.color;
 
-				var newValue = value;
-				cacheColor.a = newValue;
+				cacheColor.a = value;
 
-				var cachecackeColor = cacheColor;
-
-				blackScreen.color = cachecackeColor;
+				blackScreen.color = cacheColor;
 			}
 		}
 	}
