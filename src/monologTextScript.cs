@@ -37,7 +37,7 @@ public class monologTextScript : MonoBehaviour
 	{
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
 		target = mainScript.target;
-		if (target != null && GameObject.Find((string)Boo.Lang.Runtime.RuntimeServices.Coerce(target, typeof(string))).gameObject.name == this.gameObject.name && distance <= (float)2.2)
+		if (target != null && GameObject.Find((string)target).gameObject.name == this.gameObject.name && distance <= (float)2.2)
 		{
 			if (firstPhrase)
 			{
