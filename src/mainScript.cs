@@ -195,7 +195,7 @@ public class mainScript : MonoBehaviour {
 		} catch (System.Exception) {
 		}
 
-		gameObject.GetComponents<AudioSource>()[2].Play();
+		deskBellSound.Play();
 		blackText.text = (string)text;
 		(GetComponent("FirstPersonController") as MonoBehaviour).enabled = false;
 		Camera.main.cullingMask = blackCullingMask;
@@ -210,7 +210,7 @@ public class mainScript : MonoBehaviour {
 		blackText.enabled = true;
 		Cursor.visible = false;
 
-		gameObject.GetComponents<AudioSource>()[2].Play();
+		deskBellSound.Play();
 		blackText.text = (string)text;
 		(GetComponent("FirstPersonController") as MonoBehaviour).enabled = false;
 		Camera.main.backgroundColor = Color.white;
@@ -227,7 +227,7 @@ public class mainScript : MonoBehaviour {
 		retroText.enabled = true;
 		Cursor.visible = false;
 
-		gameObject.GetComponents<AudioSource>()[2].Play();
+		deskBellSound.Play();
 		retroText.text = (string)text;
 		(GetComponent("FirstPersonController") as MonoBehaviour).enabled = false;
 		Camera.main.cullingMask = blackCullingMask;
@@ -248,7 +248,7 @@ public class mainScript : MonoBehaviour {
 		blackText.color = Color.white;
 		Camera.main.backgroundColor = Color.black;
 		if (discardCamera == false) {
-			Camera.main.cullingMask = ~(1 << 30);
+			Camera.main.cullingMask = everythingCullingMask;
 			crosshair.enabled = true;
 			Camera.main.clearFlags = (CameraClearFlags)prevFlag;
 			try {
