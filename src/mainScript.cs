@@ -282,10 +282,10 @@ public class mainScript : MonoBehaviour {
 		creditsText.text = (string)text;
 
 		while (creditsText.color.a < 1) {
-			float x = creditsText.color.a + 0.01f;
-			Color y = creditsText.color;
-			y.a = x;
-			creditsText.color = y;
+			float alpha = creditsText.color.a + 0.01f;
+			Color color = creditsText.color;
+			color.a = alpha;
+			creditsText.color = color;
 			yield return new WaitForSeconds(0.02f);
 		}
 
@@ -298,10 +298,10 @@ public class mainScript : MonoBehaviour {
 		creditsText.text = (string)text;
 
 		while (creditsText.color.a < 1) {
-			float x = creditsText.color.a + 0.01f;
-			Color y = creditsText.color;
-			y.a = x;
-			creditsText.color = y;
+			float alpha = creditsText.color.a + 0.01f;
+			Color color = creditsText.color;
+			color.a = alpha;
+			creditsText.color = color;
 			yield return new WaitForSeconds(0.02f);
 		}
 
@@ -311,10 +311,10 @@ public class mainScript : MonoBehaviour {
 
 	public IEnumerator hideCredits() {
 		while (creditsText.color.a > 0) {
-			float x = creditsText.color.a - 0.01f;
-			Color y = creditsText.color;
-			y.a = x;
-			creditsText.color = y;
+			float alpha = creditsText.color.a - 0.01f;
+			Color color = creditsText.color;
+			color.a = alpha;
+			creditsText.color = color;
 			yield return new WaitForSeconds(0.02f);
 		}
 	}
@@ -375,10 +375,10 @@ public class mainScript : MonoBehaviour {
 
 	public IEnumerator blackTextHide() {
 		while (blackText.color.a > 0) {
-			float x = blackText.color.a - 0.01f;
-			Color y = blackText.color;
-			y.a = x;
-			blackText.color = y;
+			float alpha = blackText.color.a - 0.01f;
+			Color color = blackText.color;
+			color.a = alpha;
+			blackText.color = color;
 			yield return new WaitForSeconds(0.02f);
 		}
 	}
@@ -412,10 +412,10 @@ public class mainScript : MonoBehaviour {
 		creditsText.text = (string)text;
 
 		while (creditsText.color.a < 1) {
-			float x = creditsText.color.a + 0.01f;
-			Color y = creditsText.color;
-			y.a = x;
-			creditsText.color = y;
+			float alpha = creditsText.color.a + 0.01f;
+			Color color = creditsText.color;
+			color.a = alpha;
+			creditsText.color = color;
 			yield return new WaitForSeconds(0.02f);
 		}
 
@@ -428,10 +428,10 @@ public class mainScript : MonoBehaviour {
 		creditsText.text = (string)text;
 
 		while (creditsText.color.a < 1) {
-			float x = creditsText.color.a + 0.01f;
-			Color y = creditsText.color;
-			y.a = x;
-			creditsText.color = y;
+			float alpha = creditsText.color.a + 0.01f;
+			Color color = creditsText.color;
+			color.a = alpha;
+			creditsText.color = color;
 			yield return new WaitForSeconds(0.02f);
 		}
 
