@@ -53,9 +53,9 @@
 					((wanderZone)GameObject.Find("wanderZone").gameObject.GetComponent(typeof(wanderZone))).phoneFixed(4.5f);
 					visitStage++;
 					GameObject.Find("stampObj").gameObject.GetComponent<Animator>().enabled = false;
-					var z = GameObject.Find("stampObj").gameObject.transform.localPosition;
-					z.y = 2.5f;
-					GameObject.Find("stampObj").gameObject.transform.localPosition = z;
+					var stampPosition = GameObject.Find("stampObj").gameObject.transform.localPosition;
+					stampPosition.y = 2.5f;
+					GameObject.Find("stampObj").gameObject.transform.localPosition = stampPosition;
 					GameObject.Find("stampObj").gameObject.GetComponent<Animator>().enabled = true;
 					gameObject.active = false;
 				}
@@ -72,9 +72,9 @@
 					((wanderZone)GameObject.Find("wanderZone").gameObject.GetComponent(typeof(wanderZone))).phoneFixed(5.5f);
 					visitStage++;
 					GameObject.Find("stampObj").gameObject.GetComponent<Animator>().enabled = false;
-					var z2 = GameObject.Find("stampObj").gameObject.transform.localPosition;
-					z2.y = 2.5f;
-					GameObject.Find("stampObj").gameObject.transform.localPosition = z2;
+					var stampPosition = GameObject.Find("stampObj").gameObject.transform.localPosition;
+					stampPosition.y = 2.5f;
+					GameObject.Find("stampObj").gameObject.transform.localPosition = stampPosition;
 					GameObject.Find("stampObj").gameObject.GetComponent<Animator>().enabled = true;
 					gameObject.active = false;					
 				}
@@ -91,9 +91,9 @@
 					((wanderZone)GameObject.Find("wanderZone").gameObject.GetComponent(typeof(wanderZone))).phoneFixed(6.5f);
 					visitStage++;
 					GameObject.Find("stampObj").gameObject.GetComponent<Animator>().enabled = false;
-					var z3 = GameObject.Find("stampObj").gameObject.transform.localPosition;
-					z3.y = 2.5f;
-					GameObject.Find("stampObj").gameObject.transform.localPosition = z3;
+					var stampPosition = GameObject.Find("stampObj").gameObject.transform.localPosition;
+					stampPosition.y = 2.5f;
+					GameObject.Find("stampObj").gameObject.transform.localPosition = stampPosition;
 					GameObject.Find("stampObj").gameObject.GetComponent<Animator>().enabled = true;
 					gameObject.active = false;					
 					yield break;
@@ -111,9 +111,9 @@
 					((wanderZone)GameObject.Find("wanderZone").gameObject.GetComponent(typeof(wanderZone))).lastDialog();
 					visitStage++;
 					GameObject.Find("stampObj").gameObject.GetComponent<Animator>().enabled = false;
-					var z4 = GameObject.Find("stampObj").gameObject.transform.localPosition;
-					z4.y = 2.5f;
-					GameObject.Find("stampObj").gameObject.transform.localPosition = z4;
+					var stampPosition = GameObject.Find("stampObj").gameObject.transform.localPosition;
+					stampPosition.y = 2.5f;
+					GameObject.Find("stampObj").gameObject.transform.localPosition = stampPosition;
 					GameObject.Find("stampObj").gameObject.GetComponent<Animator>().enabled = true;
 					gameObject.active = false;					
 					yield break;
