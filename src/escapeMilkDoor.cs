@@ -54,10 +54,10 @@ public class escapeMilkDoor : MonoBehaviour {
 
 		if(ableBlack) {
 			if(blackScreen.color.a > 0) {
-				var value = blackScreen.color.a - 0.1f * Time.deltaTime;
+				var alpha = blackScreen.color.a - 0.1f * Time.deltaTime;
 				var cacheColor = blackScreen.color;
 
-				cacheColor.a = value;
+				cacheColor.a = alpha;
 
 				blackScreen.color = cacheColor;
 			}
