@@ -101,8 +101,8 @@ public class MachineGun : MonoBehaviour
         {
             if ( targetTag == "metal" )
             {
-                Quaternion  inverseRotation = GameObject . Find ( "Player" ) . gameObject . transform . rotation ;
-                GameObject  affectMetalClone = GameObject . Instantiate ( affectMetal , targetHit , inverseRotation ) ;
+                Quaternion  playerRotation = GameObject . Find ( "Player" ) . gameObject . transform . rotation ;
+                GameObject  affectMetalClone = GameObject . Instantiate ( affectMetal , targetHit , playerRotation ) ;
                 object  impactSound = impactSoundsMetal [ UnityEngine.Random.Range ( 0 , impactSoundsMetal . Length ) ] ;
                 affectMetalClone . gameObject . GetComponent < AudioSource > (  ) . clip = ( ( impactSound is AudioClip ) ? ( AudioClip ) impactSound : ( (AudioClip) Boo . Lang . Runtime . RuntimeServices . Coerce ( impactSound , typeof ( AudioClip ) ) ) ) ;
                 affectMetalClone . gameObject . GetComponent < AudioSource > (  ) . Play (  ) ;
@@ -122,8 +122,8 @@ public class MachineGun : MonoBehaviour
                 {
                     if ( targetTag == "wood" )
                     {
-                        Quaternion  inverseRotation = GameObject . Find ( "Player" ) . gameObject . transform . rotation ;
-                        GameObject  affectWoodClone = GameObject . Instantiate ( affectWood , targetHit , inverseRotation ) ;
+                        Quaternion  playerRotation = GameObject . Find ( "Player" ) . gameObject . transform . rotation ;
+                        GameObject  affectWoodClone = GameObject . Instantiate ( affectWood , targetHit , playerRotation ) ;
                         object  impactSound = impactSoundsWalls [ UnityEngine.Random.Range ( 0 , impactSoundsWalls . Length ) ] ;
                         affectWoodClone . gameObject . GetComponent < AudioSource > (  ) . clip = ( ( impactSound is AudioClip ) ? ( AudioClip ) impactSound : ( (AudioClip) Boo . Lang . Runtime . RuntimeServices . Coerce ( impactSound , typeof ( AudioClip ) ) ) ) ;
                         affectWoodClone . gameObject . GetComponent < AudioSource > (  ) . Play (  ) ;
