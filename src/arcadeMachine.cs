@@ -25,6 +25,6 @@ public class arcadeMachine : MonoBehaviour
 	
 	public void playMusic()
 	{
-		((Component) this).gameObject.GetComponent<AudioSource>().Play();
+		this.gameObject.GetComponent<AudioSource>().Play();
 	}
 }

@@ -65,7 +65,7 @@ public class create_element : MonoBehaviour
 };
         if(planned == -1) planned = Random.Range(0,3);
         else script = (((pieces_count)GameObject.Find("note2ch").gameObject.GetComponent(typeof(pieces_count))).getScript());
-        GameObject newObj = ((GameObject)Object.Instantiate(piece[planned], new Vector3(0,0,0), new Quaternion(0,0,0,0)));
+        GameObject newObj = Object.Instantiate(piece[planned], new Vector3(0,0,0), new Quaternion(0,0,0,0));
         newObj.transform.parent = transform;
         newObj.transform.localPosition = pos;
         float ur = (gameObject.transform.eulerAngles.y + 90*angle);
@@ -99,7 +99,7 @@ public class create_element : MonoBehaviour
             case 4:
                 return; 
         }
-        GameObject newObj = ((GameObject)Object.Instantiate(local, new Vector3(0,0,0), new Quaternion(0,0,0,0)));
+        GameObject newObj = Object.Instantiate(local, new Vector3(0,0,0), new Quaternion(0,0,0,0));
         newObj.transform.parent = path_one.transform;
         newObj.transform.localPosition = new Vector3(0,0,0);
         var ng = newObj.transform.localRotation;

@@ -61,7 +61,7 @@ public class deskCommonEnding : MonoBehaviour
 		{
 			object a = target;
 			if (!(a is string)) a = Boo.Lang.Runtime.RuntimeServices.Coerce(a, typeof(string));
-			if (target == null || ((attributes)(object)GameObject.Find((string)a).gameObject.GetComponent(typeof(attributes)) == null || !(distance <= 1.2f) && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, gameObject.name)))
+			if (target == null || ((attributes)GameObject.Find((string)a).gameObject.GetComponent(typeof(attributes)) == null || !(distance <= 1.2f) && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, gameObject.name)))
 			{
 				ableSeat = false;
 				adviceText.enabled = false;
@@ -71,7 +71,7 @@ public class deskCommonEnding : MonoBehaviour
 		if (Input.GetButtonDown("Interact") && ableSeat == flag)
 		{
 			StartCoroutine(seat());
-			((mainScript)(object)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("Lesson is about to begin.", 3);
+			((mainScript)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("Lesson is about to begin.", 3);
 			adviceText.enabled = false;
 			ableAdvice = false;
 			ableSeat = false;
@@ -81,13 +81,13 @@ public class deskCommonEnding : MonoBehaviour
 	public virtual IEnumerator seat()
 	{
 		Application.LoadLevelAdditiveAsync(2);
-		StartCoroutine(((mainScript)(object)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).muteMusic());
+		StartCoroutine(((mainScript)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).muteMusic());
 		yield return new WaitForSeconds(2.5f);
 		controller.noRotateView = true;
 		controller.m_WalkSpeed = 0;
-		((CharacterController)(object)GameObject.Find("Player").gameObject.GetComponent(typeof(CharacterController))).enabled = false;
-		((Animator)GameObject.Find("Player").gameObject.GetComponent<Animator>()).enabled = true;
-		((mainScript)(object)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).disableMovement(false);
+		((CharacterController)GameObject.Find("Player").gameObject.GetComponent(typeof(CharacterController))).enabled = false;
+		GameObject.Find("Player").gameObject.GetComponent<Animator>().enabled = true;
+		((mainScript)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).disableMovement(false);
 		GameObject.Find("Player").gameObject.GetComponent<Animator>().Play("seatDownDesk");
 		yield return new WaitForSeconds(3);
 		StartCoroutine(timelaps());
@@ -95,13 +95,13 @@ public class deskCommonEnding : MonoBehaviour
 
 	public virtual IEnumerator timelaps()
 	{
-		((Behaviour)((mainScript)(object)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).crosshair).enabled = false;
-		((clockRotation)(object)GameObject.Find("clock1").gameObject.GetComponent(typeof(clockRotation))).ableTimeLaps = true;
-		((Animator)GameObject.Find("Player").gameObject.GetComponent<Animator>()).enabled = true;
+		((mainScript)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).crosshair.enabled = false;
+		((clockRotation)GameObject.Find("clock1").gameObject.GetComponent(typeof(clockRotation))).ableTimeLaps = true;
+		GameObject.Find("Player").gameObject.GetComponent<Animator>().enabled = true;
 		GameObject.Find("Player").gameObject.GetComponent<Animator>().Play("moveToBoard");
 		GameObject.Find("classLight").gameObject.GetComponent<Animator>().Play("classSun");
 		GameObject.Find("mainLight").gameObject.GetComponent<Animator>().Play("classSunMain");
-		((mainScript)(object)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).playBgMusic(timeLapsMusic, 0.4f);
+		((mainScript)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).playBgMusic(timeLapsMusic, 0.4f);
 		GameObject.Find("Player").GetComponents<AudioSource>()[1].loop = false;
 		StartCoroutine(timeLapsBoard());
 		yield return new WaitForSeconds(43);

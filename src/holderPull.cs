@@ -15,7 +15,7 @@ public class holderPull : MonoBehaviour {
 	public bool unHold = true;
 
 	public virtual void Start () {
-		adviceText = ((Text) GameObject.Find("advice").gameObject.GetComponent<Text>());
+		adviceText = GameObject.Find("advice").gameObject.GetComponent<Text>();
 
 	}
 

@@ -154,20 +154,20 @@ public class iphone : MonoBehaviour
 		{
 			gameObject.GetComponent<Rigidbody>().AddForce(
 				new Vector3(UnityEngine.Random.Range(-5, 5), 5, -5) * 30);
-			((camShake)(object)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake)))
+			((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake)))
 				.min = -0.005f;
-			((camShake)(object)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake)))
+			((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake)))
 				.max = 0.005f;
-			((camShake)(object)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake)))
+			((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake)))
 				.start(1);
 		}
 		else if (ablePunch == false)
 		{
-			((camShake)(object)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake)))
+			((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake)))
 				.min = -0.005f;
-			((camShake)(object)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake)))
+			((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake)))
 				.max = 0.005f;
-			((camShake)(object)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake)))
+			((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake)))
 				.start(1);
 			gameObject.GetComponent<Rigidbody>().isKinematic = true;
 			StartCoroutine(getAnswer(dropNum));
@@ -213,7 +213,7 @@ public class iphone : MonoBehaviour
 		newMes.gameObject.transform.localRotation = Quaternion.Euler(90, 0, 0);
 		newMes.gameObject.transform.localPosition = new Vector3(
 			coordX, 0.0085f - mesCount * 0.005f, 0.0012f);
-		((TextMesh)(object)newMes.gameObject.transform.GetChild(0).gameObject
+		((TextMesh)newMes.gameObject.transform.GetChild(0).gameObject
 			.GetComponent(typeof(TextMesh))).text = text;
 		if (text.Length >= 24)
 		{
@@ -266,9 +266,9 @@ public class iphone : MonoBehaviour
 			yield return new WaitForSeconds(2);
 			StartCoroutine(sendMes("her", "Then continue your\nstupid wandering"));
 			ableAnswer = false;
-			((wanderZone)(object)GameObject.Find("wanderZone").gameObject
+			((wanderZone)GameObject.Find("wanderZone").gameObject
 				.GetComponent(typeof(wanderZone))).inStage = false;
-			((wanderZone)(object)GameObject.Find("wanderZone").gameObject
+			((wanderZone)GameObject.Find("wanderZone").gameObject
 				.GetComponent(typeof(wanderZone))).wandering();
 		}
 		else if (num2 == 2.5f)
@@ -286,7 +286,7 @@ public class iphone : MonoBehaviour
 			StartCoroutine(sendMes("her", "No one cares"));
 			ableAnswer = false;
 			yield return new WaitForSeconds(2);
-			((wanderZone)(object)GameObject.Find("wanderZone").gameObject
+			((wanderZone)GameObject.Find("wanderZone").gameObject
 				.GetComponent(typeof(wanderZone))).workTeleport();
 		}
 		else if (num2 == 3.5f)
@@ -305,7 +305,7 @@ public class iphone : MonoBehaviour
 			StartCoroutine(sendMes("her", "Of course you will"));
 			ableAnswer = false;
 			yield return new WaitForSeconds(3);
-			((wanderZone)(object)GameObject.Find("wanderZone").gameObject
+			((wanderZone)GameObject.Find("wanderZone").gameObject
 				.GetComponent(typeof(wanderZone))).departamentTeleport();
 		}
 		else if (num2 == 4.5f)
@@ -318,7 +318,7 @@ public class iphone : MonoBehaviour
 		else if (num2 == 5.0)
 		{
 			yield return new WaitForSeconds(1);
-			((wanderZone)(object)GameObject.Find("wanderZone").gameObject
+			((wanderZone)GameObject.Find("wanderZone").gameObject
 				.GetComponent(typeof(wanderZone))).departamentTeleport();
 			ableAnswer = false;
 		}
@@ -332,7 +332,7 @@ public class iphone : MonoBehaviour
 		else if (num2 == 6.0)
 		{
 			yield return new WaitForSeconds(1);
-			((wanderZone)(object)GameObject.Find("wanderZone").gameObject
+			((wanderZone)GameObject.Find("wanderZone").gameObject
 				.GetComponent(typeof(wanderZone))).departamentTeleport();
 			ableAnswer = false;
 		}
@@ -346,7 +346,7 @@ public class iphone : MonoBehaviour
 		else if (num2 == 7.0)
 		{
 			yield return new WaitForSeconds(1);
-			((wanderZone)(object)GameObject.Find("wanderZone").gameObject
+			((wanderZone)GameObject.Find("wanderZone").gameObject
 				.GetComponent(typeof(wanderZone))).departamentTeleport();
 			ableAnswer = false;
 		}
@@ -417,7 +417,7 @@ public class iphone : MonoBehaviour
 	public virtual IEnumerator sendPlayer()
 	{
 		yield return new WaitForSeconds(4);
-		((wanderZone)(object)GameObject.Find("wanderZone").gameObject
+		((wanderZone)GameObject.Find("wanderZone").gameObject
 			.GetComponent(typeof(wanderZone))).departamentTeleport();
 	}
 

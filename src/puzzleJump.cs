@@ -26,7 +26,7 @@ public class puzzleJump : MonoBehaviour
     }
     public virtual void OnTriggerEnter(Collider other)
     {
-        if (((Object)other.gameObject).name == "Player")
+        if (other.gameObject.name == "Player")
         {
             jumpAble = true;
             inCollision = true;
@@ -34,7 +34,7 @@ public class puzzleJump : MonoBehaviour
     }
     public virtual void OnTriggerExit(Collider other)
     {
-        if (((Object)other.gameObject).name == "Player")
+        if (other.gameObject.name == "Player")
         {
             jumpAble = false;
             inCollision = false;
@@ -59,7 +59,7 @@ public class puzzleJump : MonoBehaviour
                 SceneManager.LoadSceneAsync(5, LoadSceneMode.Additive);
                 StartCoroutine(((mainScript)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).muteMusic());
             }
-            ((Component)((Transform)GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0)).gameObject.transform.GetChild(1)).gameObject.transform.Translate(new Vector3(0.9f, 0, 0) * Time.deltaTime);
+            GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0).gameObject.transform.GetChild(1).gameObject.transform.Translate(new Vector3(0.9f, 0, 0) * Time.deltaTime);
         }
         if ((((fall == 2) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow == flag)))
         {
@@ -68,16 +68,16 @@ public class puzzleJump : MonoBehaviour
         if ((((fall == 3) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow == flag)))
         {
             GameObject.Find("elevatorPuzzleCabin").gameObject.transform.Translate(new Vector3(0, 0, -0.8f) * Time.deltaTime);
-            ((Component)((Transform)GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0)).gameObject.transform.GetChild(1)).gameObject.transform.Translate(new Vector3(0.3f, 0, 0) * Time.deltaTime);
-            ((Component)((Transform)GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0)).gameObject.transform.GetChild(0)).gameObject.transform.Translate(new Vector3(0.4f, 0, 0) * Time.deltaTime);
+            GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0).gameObject.transform.GetChild(1).gameObject.transform.Translate(new Vector3(0.3f, 0, 0) * Time.deltaTime);
+            GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0).gameObject.transform.GetChild(0).gameObject.transform.Translate(new Vector3(0.4f, 0, 0) * Time.deltaTime);
         }
         if ((((fall >= 4) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow == flag)))
         {
             if ((((GameObject.Find("elevatorPuzzleCabin").gameObject.transform.localPosition.y > -45.6f))))
             {
                 GameObject.Find("elevatorPuzzleCabin").gameObject.transform.Translate(new Vector3(0, 0, -9) * Time.deltaTime);
-                ((Component)((Transform)GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0)).gameObject.transform.GetChild(1)).gameObject.transform.Translate(new Vector3(-0.05f, 0, 0) * Time.deltaTime);
-                ((Component)((Transform)GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0)).gameObject.transform.GetChild(0)).gameObject.transform.Translate(new Vector3(-0.02f, 0, 0) * Time.deltaTime);
+                GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0).gameObject.transform.GetChild(1).gameObject.transform.Translate(new Vector3(-0.05f, 0, 0) * Time.deltaTime);
+                GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0).gameObject.transform.GetChild(0).gameObject.transform.Translate(new Vector3(-0.02f, 0, 0) * Time.deltaTime);
             }
         }
         if ((((elevatorLended == flag) && !(GameObject.Find("elevatorPuzzleCabin").gameObject.transform.localEulerAngles.x >= 272))))
@@ -147,7 +147,7 @@ public class puzzleJump : MonoBehaviour
     {
         GameObject.Find("Player").gameObject.transform.parent = GameObject.Find("caveBunker").gameObject.transform;
         GameObject.Find("Player").gameObject.transform.parent = null;
-        ((Component)((Transform)GameObject.Find("caveRoofSmallPlate").gameObject.transform.GetChild(0)).gameObject.transform.GetChild(0)).gameObject.active = true;
+        GameObject.Find("caveRoofSmallPlate").gameObject.transform.GetChild(0).gameObject.transform.GetChild(0).gameObject.active = true;
         GameObject.Find("caveFloor").gameObject.GetComponent<AudioSource>().Play();
         GameObject.Find("caveRoof").gameObject.GetComponent<AudioSource>().Play();
     }

@@ -24,9 +24,9 @@ public class read : MonoBehaviour
     public virtual void Update()
     {
         bool flag = true;
-        distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, ((Component)this).gameObject.transform.position);
+        distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
         target = mainScript.target;
-        if ((Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, ((Object)this.gameObject).name)
+        if ((Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, this.gameObject.name)
             && !(this.aby) 
             && !(distance > 1.5f)))
         {
@@ -36,7 +36,7 @@ public class read : MonoBehaviour
         }
         else
         {
-            if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, ((Object)this.gameObject).name))
+            if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, this.gameObject.name))
             {
                 allow = false;
             }
@@ -44,7 +44,7 @@ public class read : MonoBehaviour
             {
                 if (((attributes)GameObject.Find((string)Boo.Lang.Runtime.RuntimeServices.Coerce(target, typeof(string))).gameObject.GetComponent(typeof(attributes)) == null 
                     || !(distance <= 1.5f) 
-                    && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, ((Object)this.gameObject).name)))
+                    && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, this.gameObject.name)))
                 {
                     allow = false;
                     adviceText.enabled = false;
