@@ -11,8 +11,7 @@ public class blackRoomOut : MonoBehaviour
 	}
 	
 	public void OnTriggerEnter (Collider other) {
-		bool isTrue = true;
-		if (other.gameObject.name == "Player" && GameObject.Find("enterRoomCollider").gameObject.GetComponent<chatGod>().escape == isTrue && !played) {
+		if (other.gameObject.name == "Player" && GameObject.Find("enterRoomCollider").gameObject.GetComponent<chatGod>().escape && !played) {
 			GameObject.Find("Player").gameObject.GetComponent<mainScript>().showBlackText("Weird.", 2.5f);
 			GameObject.Find("Player").gameObject.GetComponent<mainScript>().playBgMusic(newBackground, 0.03f);
 			played = true;

@@ -50,8 +50,7 @@ public class chatGod : MonoBehaviour
 
     public void OnTriggerStay(Collider other)
     {
-        bool as1 = true;
-        if (other.gameObject.name == "Player" && canPush == as1)
+        if (other.gameObject.name == "Player" && canPush)
         {
             if (object.Equals(target, "red_button"))
             {
@@ -77,11 +76,10 @@ public class chatGod : MonoBehaviour
     // Update is called once per frame
     public void Update ()
     {
-        bool as2 = true;
         target = mainScript.target;
 		if (Input.GetButtonDown("Interact"))//button press
         {
-			if (allowPushRed == as2 && canPush == as2)
+			if (allowPushRed && canPush)
             {
                 adviceText.enabled = false;
                 allowPushRed = false;
@@ -94,7 +92,7 @@ public class chatGod : MonoBehaviour
                 Invoke("getAnswer", 1);                
             }
 
-            if (allowPushBlue == as2 && canPush == as2)
+            if (allowPushBlue && canPush)
             {
                 adviceText.enabled = false;
                 allowPushRed = false;
@@ -109,33 +107,33 @@ public class chatGod : MonoBehaviour
 
         }
                 
-        if (pushRed == as2 && !(GameObject.Find("red_button").gameObject.transform.localPosition.y < 0.26f))
+        if (pushRed && !(GameObject.Find("red_button").gameObject.transform.localPosition.y < 0.26f))
         {
             GameObject.Find("red_button").gameObject.transform.Translate(new Vector3(0, -0.4f, 0) * Time.deltaTime);
             GameObject.Find("red_button").gameObject.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.black);
             GameObject.Find("blue_button").gameObject.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.black);
         }
-        else if (pushRed == as2) pushRed = false;
+        else if (pushRed) pushRed = false;
 
-        if (unPushRed == as2 && !(GameObject.Find("red_button").gameObject.transform.localPosition.y >= 0.35f))
+        if (unPushRed && !(GameObject.Find("red_button").gameObject.transform.localPosition.y >= 0.35f))
         {
             GameObject.Find("red_button").gameObject.transform.Translate(new Vector3(0, 0.4f, 0) * Time.deltaTime);
         }
-        else if (unPushRed == as2) unPushRed = false;
+        else if (unPushRed) unPushRed = false;
 
-        if (pushBlue == as2 && !(GameObject.Find("blue_button").gameObject.transform.localPosition.y < 0.26f))
+        if (pushBlue && !(GameObject.Find("blue_button").gameObject.transform.localPosition.y < 0.26f))
         {
             GameObject.Find("blue_button").gameObject.transform.Translate(new Vector3(0, -0.4f, 0) * Time.deltaTime);
             GameObject.Find("red_button").gameObject.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.black);
             GameObject.Find("blue_button").gameObject.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.black);
         }
-        else if (pushBlue == as2) pushBlue = false;
+        else if (pushBlue) pushBlue = false;
 
-        if (unPushBlue == as2 && !(GameObject.Find("blue_button").gameObject.transform.localPosition.y >= 0.35f))
+        if (unPushBlue && !(GameObject.Find("blue_button").gameObject.transform.localPosition.y >= 0.35f))
         {
             GameObject.Find("blue_button").gameObject.transform.Translate(new Vector3(0, 0.4f, 0) * Time.deltaTime);
         }
-        else if (unPushBlue == as2) unPushBlue = false;
+        else if (unPushBlue) unPushBlue = false;
 
         if (object.Equals(hideButtons, true) && !(GameObject.Find("stand1").gameObject.transform.localPosition.y < -3.2f))
         {

@@ -22,10 +22,9 @@ public class cinemaLevelBox : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		var ye = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 		target = mainScript.target;
-		if(target != null && GameObject.Find((string)target).gameObject.transform.parent.ToString() == "shoesMovie (UnityEngine.Transform)" && !(distance > 2) && ableAdvice == ye)
+		if(target != null && GameObject.Find((string)target).gameObject.transform.parent.ToString() == "shoesMovie (UnityEngine.Transform)" && !(distance > 2) && ableAdvice)
 		{
 			ableClean = true;
 			adviceText.text = "E: CLEAN";
@@ -38,7 +37,7 @@ public class cinemaLevelBox : MonoBehaviour
 			adviceText.enabled = false;
 		}
 		
-		if(Input.GetButtonDown("Interact") && ableClean == ye && !findSame(cleanedShoesArray, target))
+		if(Input.GetButtonDown("Interact") && ableClean && !findSame(cleanedShoesArray, target))
 		{
 			cleanedShoesArray.Add((string)target);
 			Destroy(GameObject.Find((string)target).gameObject.GetComponent<Renderer>().materials[1]);

@@ -21,10 +21,9 @@ public class cinemaLevelMenuAd : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		var ye = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 		target = mainScript.target;
-		if(object.Equals(target, gameObject.name) && !(distance > 1.3f) && afterWait == ye)
+		if(object.Equals(target, gameObject.name) && !(distance > 1.3f) && afterWait)
 		{
 			ableChange = true;
 			adviceText.text = "E: CHANGE";
@@ -36,14 +35,14 @@ public class cinemaLevelMenuAd : MonoBehaviour
 			adviceText.enabled = false;
 		}
 		
-		if(Input.GetButtonDown("Interact") && ableChange == ye && afterWait == ye)
+		if(Input.GetButtonDown("Interact") && ableChange && afterWait)
 		{
 			gameObject.GetComponent<Renderer>().material = newAd;
 			afterWait = false;
 			ableRotate = true;
 		}
 		
-		if(object.Equals(target, "rotateTriggerBox") && ableRotate == ye)
+		if(object.Equals(target, "rotateTriggerBox") && ableRotate)
 		{
 			StartCoroutine(dropShoes());
 			Destroy(GameObject.Find("rotateTriggerBox").gameObject);

@@ -26,12 +26,11 @@ public class closeLibraryDoor : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-		bool condition = true;
-		if (ableClose == condition) {
+		if (ableClose) {
 			if (GameObject.Find ("Door_Lib").gameObject.transform.rotation.z > 0)
 				GameObject.Find ("Door_Lib").gameObject.transform.Rotate (0, 0, Time.deltaTime * -100);
 		}
-		if (GameObject.Find ("Door_Lib").gameObject.transform.rotation.z <= 0 && ableClose == condition) {
+		if (GameObject.Find ("Door_Lib").gameObject.transform.rotation.z <= 0 && ableClose) {
 			ableClose = false;
 			try {
 				if (!SceneManager.UnloadScene (3))

@@ -13,12 +13,11 @@ public class creditsMenuButton : MonoBehaviour {
 
 	// Update is called once per frame
 	public void Update () {
-		bool condition = true;
-		if (ableSlideRight == condition)
+		if (ableSlideRight)
 			if (gameObject.transform.localPosition.x < 630) {
 				gameObject.transform.Translate (Vector3.right * 2 * Time.deltaTime * 150);
 			}
-		if (ableSlideLeft == condition)
+		if (ableSlideLeft)
 			if (gameObject.transform.localPosition.x > 610) {
 				gameObject.transform.Translate (Vector3.left * 2 * Time.deltaTime * 150);
 			}
@@ -35,8 +34,7 @@ public class creditsMenuButton : MonoBehaviour {
 	}
 
 	public void mouseIn () {
-		bool condition = true;
-		if (ableInterract == condition) {
+		if (ableInterract) {
 			ableSlideRight = false;
 			ableSlideLeft = true;
 			GameObject.Find ("Buttons").gameObject.GetComponent<AudioSource> ().Play ();
@@ -44,8 +42,7 @@ public class creditsMenuButton : MonoBehaviour {
 	}
 
 	public void mouseOut () {
-		bool condition = true;
-		if (ableInterract == condition) {
+		if (ableInterract) {
 			ableSlideLeft = false;
 			ableSlideRight = true;
 		}

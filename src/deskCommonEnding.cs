@@ -48,10 +48,9 @@ public class deskCommonEnding : MonoBehaviour
 
 	public virtual void Update()
 	{
-		var flag = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 		target = mainScript.target;
-		if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, gameObject.name) && !(distance > 1.2f) && ableAdvice == flag)
+		if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, gameObject.name) && !(distance > 1.2f) && ableAdvice)
 		{
 			ableSeat = true;
 			adviceText.text = "E: STAY IN CLASS";
@@ -68,7 +67,7 @@ public class deskCommonEnding : MonoBehaviour
 			}
 		}
 
-		if (Input.GetButtonDown("Interact") && ableSeat == flag)
+		if (Input.GetButtonDown("Interact") && ableSeat)
 		{
 			StartCoroutine(seat());
 			((mainScript)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).showBlackText("Lesson is about to begin.", 3);

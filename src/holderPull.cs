@@ -20,7 +20,6 @@ public class holderPull : MonoBehaviour {
 	}
 
 	public virtual void Update () {
-		var showText = true;
 
 
 
@@ -45,7 +44,7 @@ public class holderPull : MonoBehaviour {
 			}
 		}
 
-		if (Input.GetButtonDown("Interact") && allowUse == showText) {
+		if (Input.GetButtonDown("Interact") && allowUse) {
 			adviceText.enabled = false;
 			isHolding = true;
 			allowUse = false;
@@ -63,16 +62,15 @@ public class holderPull : MonoBehaviour {
 	}
 
 	public virtual void hold(bool state) {
-		var showText = true;
 		float t;
 		t = gameObject.GetComponent<Animator>()
 			.GetCurrentAnimatorStateInfo(0).normalizedTime;
-		if (firstPull == showText) {
+		if (firstPull) {
 			t = 0;
 			firstPull = false;
 		}
 		
-		if (state == showText) {
+		if (state) {
 			gameObject.GetComponent<AudioSource>().Play();
 			gameObject.GetComponent<Animator>().SetFloat("mult", 1);
 
@@ -119,10 +117,9 @@ public class ladder : MonoBehaviour {
 	}
 
 	public virtual void Update () {
-		var showText = true;
 		targetObj = (Collider) ((mainScript) player.gameObject.GetComponent(typeof(mainScript))).targetObj;
 
-		if (Input.GetButton("Vertical") && ableUse == showText) {
+		if (Input.GetButton("Vertical") && ableUse) {
 			if (!(Input.GetAxis("Vertical") <= 0)) {
 				controller.m_GravityMultiplier = 0;
 				controller.m_StickToGroundForce = 0;
@@ -133,8 +130,7 @@ public class ladder : MonoBehaviour {
 	}
 
 	public virtual void OnTriggerStay (Collider other) {
-		var showText = true;
-		if (other.gameObject.name == "Player" && ((diskReader) GameObject.Find("FloppyDrive").gameObject.GetComponent(typeof(diskReader))).skiped == showText && targetObj == meshObj.gameObject.GetComponent<Collider>())
+		if (other.gameObject.name == "Player" && ((diskReader) GameObject.Find("FloppyDrive").gameObject.GetComponent(typeof(diskReader))).skiped && targetObj == meshObj.gameObject.GetComponent<Collider>())
 			ableUse = true;
 	}
 

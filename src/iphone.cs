@@ -48,7 +48,6 @@ public class iphone : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		bool shown = false;
 		distance = Vector3.Distance(
 			GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
@@ -66,7 +65,7 @@ public class iphone : MonoBehaviour
 			if (!(a is string))
 				a = RuntimeServices.Coerce(a, typeof(string));
 			if (target != null && GameObject.Find((string)a).gameObject.name == gameObject.gameObject.name
-				&& ableAnswer == flag)
+				&& ableAnswer)
 			{
 				if (!answerModeF)
 					adviceText.text = "E: ANSWER";
@@ -96,7 +95,7 @@ public class iphone : MonoBehaviour
 				allowUse = false;
 			}
 		}
-		if (Input.GetButtonDown("Interact") && allowUse == flag && !answerModeF)
+		if (Input.GetButtonDown("Interact") && allowUse && !answerModeF)
 		{
 			playerMesNum++;
 			ableAnswer = false;
@@ -105,9 +104,9 @@ public class iphone : MonoBehaviour
 			StartCoroutine(sendMes("player", getPhrase(playerMesNum)));
 			StartCoroutine(getAnswer(playerMesNum));
 		}
-		if (!Input.GetButtonDown("InteractF") || allowUse != flag || answerModeF != flag)
+		if (!Input.GetButtonDown("InteractF") || !allowUse || !answerModeF)
 			return;
-		if (ablePunch == flag)
+		if (ablePunch)
 		{
 			gameObject.GetComponent<Rigidbody>().isKinematic = false;
 			gameObject.GetComponent<Rigidbody>().AddForce(

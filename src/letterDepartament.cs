@@ -19,10 +19,9 @@ public class letterDepartament : MonoBehaviour {
   }
   
   public virtual void Update() {
-    var b = true;
     distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
     target = mainScript.target;
-    if (((distance <= 1.8f) && (target != null) && ((GameObject.Find(((string)(target))).gameObject.name == this.gameObject.name) && (ableOpen == b)))) {
+    if (((distance <= 1.8f) && (target != null) && ((GameObject.Find(((string)(target))).gameObject.name == this.gameObject.name) && ableOpen))) {
       adviceText.text = "E: TAKE";
       adviceText.enabled = true;
       allowUse = true;
@@ -32,7 +31,7 @@ public class letterDepartament : MonoBehaviour {
         allowUse = false;
       }
     }
-    if ((Input.GetButtonDown("Interact") && (allowUse == b))) {
+    if ((Input.GetButtonDown("Interact") && allowUse)) {
       StartCoroutine(departament());
       ableOpen = false;
       allowUse = false;

@@ -15,8 +15,7 @@ public class pushForgetMenuButton : MonoBehaviour
     }
     public virtual void askWindow()
     {
-        bool flag = true;
-        if (ableInterract == flag)
+        if (ableInterract)
         {
             clearWindow.gameObject.GetComponent<Animator>().Play("clearWindowIn");
             ((pushForgetMenuButton)gameObject.GetComponent(typeof(pushForgetMenuButton))).ableInterract = false;

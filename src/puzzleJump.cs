@@ -42,14 +42,13 @@ public class puzzleJump : MonoBehaviour
     }
     public virtual void Update()
     {
-        bool flag = true;
         if (Input.GetButtonDown("Jump") && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(jumpAble, true))
         {
             jumpAble = false;
             Invoke("fallShake", 0.3f);
             Invoke("ableJump", 0.6f);
         }
-        if ((((fall == 1) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow == flag)))
+        if ((((fall == 1) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow)))
         {
             GameObject.Find("elevatorPuzzleCabin").gameObject.transform.Translate(new Vector3(0, 0, -0.5f) * Time.deltaTime);
             blockerObject.active = true;
@@ -61,17 +60,17 @@ public class puzzleJump : MonoBehaviour
             }
             GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0).gameObject.transform.GetChild(1).gameObject.transform.Translate(new Vector3(0.9f, 0, 0) * Time.deltaTime);
         }
-        if ((((fall == 2) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow == flag)))
+        if ((((fall == 2) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow)))
         {
             GameObject.Find("elevatorPuzzleCabin").gameObject.transform.Translate(new Vector3(0, 0, -0.7f) * Time.deltaTime);
         }
-        if ((((fall == 3) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow == flag)))
+        if ((((fall == 3) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow)))
         {
             GameObject.Find("elevatorPuzzleCabin").gameObject.transform.Translate(new Vector3(0, 0, -0.8f) * Time.deltaTime);
             GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0).gameObject.transform.GetChild(1).gameObject.transform.Translate(new Vector3(0.3f, 0, 0) * Time.deltaTime);
             GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0).gameObject.transform.GetChild(0).gameObject.transform.Translate(new Vector3(0.4f, 0, 0) * Time.deltaTime);
         }
-        if ((((fall >= 4) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow == flag)))
+        if ((((fall >= 4) && ((camShake)GameObject.Find("FirstPersonCharacter").gameObject.GetComponent(typeof(camShake))).allow)))
         {
             if ((((GameObject.Find("elevatorPuzzleCabin").gameObject.transform.localPosition.y > -45.6f))))
             {
@@ -80,15 +79,14 @@ public class puzzleJump : MonoBehaviour
                 GameObject.Find("ElevatorPuzzle").gameObject.transform.GetChild(0).gameObject.transform.GetChild(0).gameObject.transform.Translate(new Vector3(-0.02f, 0, 0) * Time.deltaTime);
             }
         }
-        if ((((elevatorLended == flag) && !(GameObject.Find("elevatorPuzzleCabin").gameObject.transform.localEulerAngles.x >= 272))))
+        if (((elevatorLended && !(GameObject.Find("elevatorPuzzleCabin").gameObject.transform.localEulerAngles.x >= 272))))
         {
             GameObject.Find("elevatorPuzzleCabin").gameObject.transform.Rotate(0, Time.deltaTime*(-50), 0);
         }
     }
     public virtual void fallShake()
     {
-        bool flag = true;
-        if (inCollision == flag)
+        if (inCollision)
         {
             fall++;
             if (fall < 4)

@@ -23,7 +23,6 @@ public class read : MonoBehaviour
     }
     public virtual void Update()
     {
-        bool flag = true;
         distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
         target = mainScript.target;
         if ((Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, this.gameObject.name)
@@ -51,7 +50,7 @@ public class read : MonoBehaviour
                 }
             }
         }
-        if((Input.GetButtonDown("Interact") == true) && (allow == flag) && !(this.aby))
+        if((Input.GetButtonDown("Interact") == true) && allow && !(this.aby))
         {
             adviceText.enabled = false;
             this.aby = true;

@@ -21,7 +21,6 @@ public class secretButtonPush : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		bool isTrue = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 		target = mainScript.target;
 		if(object.Equals(target, gameObject.name) && pressed == false && distance <= 1.4f){
@@ -32,7 +31,7 @@ public class secretButtonPush : MonoBehaviour {
 			allow = false;
 			adviceText.enabled = false;
 		}
-		if(Input.GetButtonDown("Interact") && allow == isTrue && pressed == false){
+		if(Input.GetButtonDown("Interact") && allow && pressed == false){
 			adviceText.enabled = false;
 			pressed = true;
 
@@ -48,10 +47,10 @@ public class secretButtonPush : MonoBehaviour {
 			GameObject.Find("secretFloorMove").gameObject.GetComponent<AudioSource>().Play();
 			gameObject.GetComponent<Renderer>().material.SetColor("_EmissionColor",Color.black);
 		}
-		if(pressAble == isTrue && gameObject.transform.localPosition.y > 0.25f){
+		if(pressAble && gameObject.transform.localPosition.y > 0.25f){
 			transform.Translate (new Vector3(0,-0.15f,0) * Time.deltaTime);
 		}
-		if(pressAble == isTrue && GameObject.Find("secretFloorMove").transform.localPosition.x > -4.3f){
+		if(pressAble && GameObject.Find("secretFloorMove").transform.localPosition.x > -4.3f){
 			GameObject.Find("secretFloorMove").gameObject.transform.Translate (new Vector3(-1,0,0) * Time.deltaTime);
 		}else
 		if(GameObject.Find("secretFloorMove").transform.localPosition.x <= -4.3f){

@@ -19,14 +19,13 @@ public class spawnBombArea : MonoBehaviour {
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 	}
 	public virtual IEnumerator  prepareSpawning (){
-		bool isTrue = true;
 		if(Random.Range(0,3) == 0){
 			GameObject spawnedSound = Instantiate(soundBomb) as GameObject;
 			spawnedSound.GetComponent<AudioSource>().pitch = Random.Range(0.8f , 1.2f);
 			if(Time.timeScale < 1){
 				spawnedSound.GetComponent<AudioSource>().pitch = spawnedSound.GetComponent<AudioSource>().pitch / 2f;
 			}
-			if(GameObject.Find("flagOfWarCollider").gameObject.GetComponent<flagConquer>().confused == isTrue){
+			if(GameObject.Find("flagOfWarCollider").gameObject.GetComponent<flagConquer>().confused){
 				spawnedSound.GetComponent<AudioSource>().volume = spawnedSound.GetComponent<AudioSource>().volume / 8f;
 				spawnedSound.GetComponent<AudioSource>().pitch = spawnedSound.GetComponent<AudioSource>().pitch / 1.2f;
 			}
