@@ -58,9 +58,7 @@ public class deskCommonEnding : MonoBehaviour
 		}
 		else
 		{
-			object a = target;
-			if (!(a is string)) a = Boo.Lang.Runtime.RuntimeServices.Coerce(a, typeof(string));
-			if (target == null || ((attributes)GameObject.Find((string)a).gameObject.GetComponent(typeof(attributes)) == null || !(distance <= 1.2f) && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, gameObject.name)))
+			if (target == null || ((attributes)GameObject.Find((string)target).gameObject.GetComponent(typeof(attributes)) == null || !(distance <= 1.2f) && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, gameObject.name)))
 			{
 				ableSeat = false;
 				adviceText.enabled = false;

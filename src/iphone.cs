@@ -61,10 +61,7 @@ public class iphone : MonoBehaviour
 			targetGround = null;
 		if (!(distance > 2.5f))
 		{
-			object a = target;
-			if (!(a is string))
-				a = RuntimeServices.Coerce(a, typeof(string));
-			if (target != null && GameObject.Find((string)a).gameObject.name == gameObject.gameObject.name
+			if (target != null && GameObject.Find((string)target).gameObject.name == gameObject.gameObject.name
 				&& ableAnswer)
 			{
 				if (!answerModeF)
@@ -78,16 +75,10 @@ public class iphone : MonoBehaviour
 		}
 		if (!shown)
 		{
-			object b = target;
-			if (!(b is string))
-				b = RuntimeServices.Coerce(b, typeof(string));
-			bool hide = target == null || GameObject.Find((string)b).gameObject.GetComponent(typeof(attributes)) == null;
+			bool hide = target == null || GameObject.Find((string)target).gameObject.GetComponent(typeof(attributes)) == null;
 			if (!hide && !(distance <= 2.5f))
 			{
-				object c = target;
-				if (!(c is string))
-					c = RuntimeServices.Coerce(c, typeof(string));
-				hide = GameObject.Find((string)c).gameObject.name == gameObject.gameObject.name;
+				hide = GameObject.Find((string)target).gameObject.name == gameObject.gameObject.name;
 			}
 			if (hide)
 			{

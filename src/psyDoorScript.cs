@@ -11,11 +11,7 @@ public class psyDoorScript : UnityEngine.MonoBehaviour {
         target = mainScript.target;
         bool inReach = false;
         if (!(distance > 1.4f)) {
-            object targetName = target;
-            if (!(targetName is string)) {
-                targetName = Boo.Lang.Runtime.RuntimeServices.Coerce(targetName, typeof(string));
-            }
-            if (target != null && UnityEngine.GameObject.Find((string)targetName).gameObject.name == gameObject.name && !opened) {
+            if (target != null && UnityEngine.GameObject.Find((string)target).gameObject.name == gameObject.name && !opened) {
                 adviceText.text = "E: KNOCK THE DOOR";
                 adviceText.enabled = true;
                 allowOpen = true;
@@ -23,17 +19,9 @@ public class psyDoorScript : UnityEngine.MonoBehaviour {
             }
         }
         if (!inReach) {
-            object lookedAtName = target;
-            if (!(lookedAtName is string)) {
-                lookedAtName = Boo.Lang.Runtime.RuntimeServices.Coerce(lookedAtName, typeof(string));
-            }
-            bool hide = target == null || UnityEngine.GameObject.Find((string)lookedAtName).gameObject.GetComponent<attributes>() == null;
+            bool hide = target == null || UnityEngine.GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null;
             if (!hide && !(distance <= 1.4f)) {
-                object currentName = target;
-                if (!(currentName is string)) {
-                    currentName = Boo.Lang.Runtime.RuntimeServices.Coerce(currentName, typeof(string));
-                }
-                hide = UnityEngine.GameObject.Find((string)currentName).gameObject.name == gameObject.name;
+                hide = UnityEngine.GameObject.Find((string)target).gameObject.name == gameObject.name;
             }
             if (hide) {
                 adviceText.enabled = false;
