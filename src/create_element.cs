@@ -68,10 +68,10 @@ public class create_element : MonoBehaviour
         GameObject newObj = Object.Instantiate(piece[planned], new Vector3(0,0,0), new Quaternion(0,0,0,0));
         newObj.transform.parent = transform;
         newObj.transform.localPosition = pos;
-        float ur = (gameObject.transform.eulerAngles.y + 90*angle);
-        var ng = newObj.transform.eulerAngles;
-        ng.y = ur;
-        newObj.transform.eulerAngles = ng;
+        float yAngle = (gameObject.transform.eulerAngles.y + 90*angle);
+        var angles = newObj.transform.eulerAngles;
+        angles.y = yAngle;
+        newObj.transform.eulerAngles = angles;
         (newObj.name) = ((gameObject.name) + "Child");
         newObj.transform.parent = (GameObject.Find("allPieces").gameObject.transform);
         ((create_element)newObj.GetComponent(typeof(create_element))).plannedOne = script[0];
@@ -102,9 +102,9 @@ public class create_element : MonoBehaviour
         GameObject newObj = Object.Instantiate(local, new Vector3(0,0,0), new Quaternion(0,0,0,0));
         newObj.transform.parent = path_one.transform;
         newObj.transform.localPosition = new Vector3(0,0,0);
-        var ng = newObj.transform.localRotation;
-        ng.y = 0;
-        newObj.transform.localRotation = ng;
+        var rotation = newObj.transform.localRotation;
+        rotation.y = 0;
+        newObj.transform.localRotation = rotation;
     }
 
 }

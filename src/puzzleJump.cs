@@ -116,18 +116,18 @@ public class puzzleJump : MonoBehaviour
     public virtual void largeFallEnd()
     {
         elevatorLended = true;
-        var oj = GameObject.Find("lampCenterCave1").gameObject.transform.GetChild(0).gameObject.transform.localPosition;
-        oj.z = 0.5f;
-        GameObject.Find("lampCenterCave1").gameObject.transform.GetChild(0).gameObject.transform.localPosition = oj;
-        var wd = GameObject.Find("lampCenterCave2").gameObject.transform.GetChild(0).gameObject.transform.localPosition;
-        wd.z = -0.5f;
-        GameObject.Find("lampCenterCave2").gameObject.transform.GetChild(0).gameObject.transform.localPosition = wd;
-        var gg = GameObject.Find("lampCenterCave3").gameObject.transform.GetChild(0).gameObject.transform.localPosition;
-        gg.z = 0.5f;
-        GameObject.Find("lampCenterCave3").gameObject.transform.GetChild(0).gameObject.transform.localPosition = gg;
-        var jj = GameObject.Find("elevatorPuzzleCabin").gameObject.transform.localPosition;
-        jj.y = -45.6f;
-        GameObject.Find("elevatorPuzzleCabin").gameObject.transform.localPosition = jj;
+        var lamp1Position = GameObject.Find("lampCenterCave1").gameObject.transform.GetChild(0).gameObject.transform.localPosition;
+        lamp1Position.z = 0.5f;
+        GameObject.Find("lampCenterCave1").gameObject.transform.GetChild(0).gameObject.transform.localPosition = lamp1Position;
+        var lamp2Position = GameObject.Find("lampCenterCave2").gameObject.transform.GetChild(0).gameObject.transform.localPosition;
+        lamp2Position.z = -0.5f;
+        GameObject.Find("lampCenterCave2").gameObject.transform.GetChild(0).gameObject.transform.localPosition = lamp2Position;
+        var lamp3Position = GameObject.Find("lampCenterCave3").gameObject.transform.GetChild(0).gameObject.transform.localPosition;
+        lamp3Position.z = 0.5f;
+        GameObject.Find("lampCenterCave3").gameObject.transform.GetChild(0).gameObject.transform.localPosition = lamp3Position;
+        var cabinPosition = GameObject.Find("elevatorPuzzleCabin").gameObject.transform.localPosition;
+        cabinPosition.y = -45.6f;
+        GameObject.Find("elevatorPuzzleCabin").gameObject.transform.localPosition = cabinPosition;
         GameObject.Find("jumpCillider").gameObject.GetComponents<AudioSource>()[1].Play();
         blockerObject.active = false;
         Invoke("parentNull", 0.2f);
