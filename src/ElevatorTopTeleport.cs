@@ -113,8 +113,4 @@ public class ElevatorTopTeleport : MonoBehaviour
     public virtual void  Main ( )
     {
     }
-
-    public ElevatorTopTeleport ( )
-    {
-    }
 }

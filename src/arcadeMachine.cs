@@ -6,10 +6,6 @@ using System;
 public class arcadeMachine : MonoBehaviour
 {
 	
-	public arcadeMachine()
-	{
-	}
-	
 	public IEnumerator Start()
 	{
 		while (true)

@@ -12,11 +12,6 @@ public class read : MonoBehaviour
     public float distance;
     public string text;
 
-    public read()
-    {
-
-    }
-
     public virtual void Start()
     {
         adviceText = GameObject.Find("advice").gameObject.GetComponent<Text>();
