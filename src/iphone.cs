@@ -207,10 +207,9 @@ public class iphone : MonoBehaviour
 			.GetComponent(typeof(TextMesh))).text = text;
 		if (text.Length >= 24)
 		{
-			float num2 = -4.5f;
 			Vector3 localPosition = newMes.gameObject.transform.GetChild(0).gameObject.transform
 				.localPosition;
-			localPosition.z = num2;
+			localPosition.z = -4.5f;
 			newMes.gameObject.transform.GetChild(0).gameObject.transform.localPosition = localPosition;
 		}
 		newMes.gameObject.GetComponent<Animator>().Play("show");
