@@ -9,57 +9,51 @@ using UnityStandardAssets.Characters.FirstPerson;
 [Serializable]
 public partial class psyMan : MonoBehaviour
 {
-	public float distance = default(float);
+	public float distance;
 
-	public bool rotated = default(bool);
+	public bool rotated;
 
-	public AudioClip[] psySounds = default(AudioClip[]);
+	public AudioClip[] psySounds;
 
-	public AudioClip longPsySound = default(AudioClip);
+	public AudioClip longPsySound;
 
-	public AudioClip deskBell = default(AudioClip);
+	public AudioClip deskBell;
 
-	public GameObject other = default(GameObject);
+	public GameObject other;
 
-	public GameObject other2 = default(GameObject);
+	public GameObject other2;
 
-	public GameObject whiteRoom = default(GameObject);
+	public GameObject whiteRoom;
 
-	public GameObject trainFab = default(GameObject);
+	public GameObject trainFab;
 
-	public Material newSky = default(Material);
+	public Material newSky;
 
-	public FirstPersonController controller = default(FirstPersonController);
+	public FirstPersonController controller;
 
-	public bool ableAfterTask = default(bool);
+	public bool ableAfterTask;
 
-	public Material reelMat1 = default(Material);
+	public Material reelMat1;
 
-	public Material reelMat2 = default(Material);
+	public Material reelMat2;
 
-	public GameObject blackScreen = default(GameObject);
+	public GameObject blackScreen;
 
-	public AudioClip loveBackground = default(AudioClip);
+	public AudioClip loveBackground;
 
-	public GameObject crosshair = default(GameObject);
+	public GameObject crosshair;
 
-	public GameObject leavesTellingPF = default(GameObject);
+	public GameObject leavesTellingPF;
 
 	public LayerMask everythingCullingMask = (LayerMask)(-1073741825);
 
 	public LayerMask blackCullingMask = (LayerMask)256;
 
-	public GameObject memoryArea = default(GameObject);
+	public GameObject memoryArea;
 
-	public Texture[] leavesTextures = default(Texture[]);
+	public Texture[] leavesTextures;
 
-	public bool finalPsySay = default(bool);
-
-	public psyMan()
-	{
-		this.everythingCullingMask = (LayerMask)(-1073741825);
-		this.blackCullingMask = (LayerMask)256;
-	}
+	public bool finalPsySay;
 
 	public virtual void Start()
 	{
