@@ -285,7 +285,7 @@ public partial class psyMan : MonoBehaviour
 		if (time != 0f)
 		{
 			yield return new WaitForSeconds(time);
-			Camera.main.cullingMask = -1073741825;
+			Camera.main.cullingMask = everythingCullingMask;
 			GameObject.Find("LeavesText").gameObject.GetComponent<TextMesh>().text = string.Empty;
 		}
 	}
