@@ -15,8 +15,7 @@ public class brokeLamp : MonoBehaviour
 	
 	public void Update()
 	{
-		System.Boolean isTrue = true;
-		if (closWarDoors == isTrue)
+		if (closWarDoors)
 		{
 			if (GameObject.Find("door1ToWar").gameObject.transform.rotation.y > (float)0)
 			{
@@ -25,7 +24,7 @@ public class brokeLamp : MonoBehaviour
 			}
 		}
 
-		if (closWarDoors == isTrue)
+		if (closWarDoors)
 		{
 			if (GameObject.Find("door1ToWar").gameObject.transform.rotation.y <= (float)0)
 			{

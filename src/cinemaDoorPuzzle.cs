@@ -24,7 +24,6 @@ public class cinemaDoorPuzzle : MonoBehaviour
 
 	public virtual void  Update () 
 	{
-		bool eea = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 		target = mainScript.target;
 		if(object.Equals(target, gameObject.name) && !opened && distance <= 1.5f && deleteHall == false  && playerWear == "tie" && opened == false)
@@ -37,13 +36,13 @@ public class cinemaDoorPuzzle : MonoBehaviour
 			ableOpen = false;
 			adviceText.enabled = false;
 		}
-		if(Input.GetButtonDown("Interact") && ableOpen == eea && !opened)
+		if(Input.GetButtonDown("Interact") && ableOpen && !opened)
 		{
 			adviceText.enabled = false;
 			opened = true;
 			openDoor = true;
 			playSound();
-		}if(openDoor == eea)
+		}if(openDoor)
 		if(GameObject.Find("door2CinemaPuzzle").gameObject.transform.rotation.eulerAngles.y <80)
 		{
 			GameObject.Find("door2CinemaPuzzle").gameObject.transform.Rotate (0, Time.deltaTime * 80, 0);
@@ -52,7 +51,7 @@ public class cinemaDoorPuzzle : MonoBehaviour
 		if(GameObject.Find("door2CinemaPuzzle").gameObject.transform.rotation.eulerAngles.y >=80 && !strictNo)
 		{
 			openDoor = false;
-			if(distance>4 && GameObject.Find("cinemaCollider").gameObject.GetComponent<cinemaMusicOff>().inCinema == eea)
+			if(distance>4 && GameObject.Find("cinemaCollider").gameObject.GetComponent<cinemaMusicOff>().inCinema)
 			ableClose = true;
 		}
 		if(GameObject.Find("door2CinemaPuzzle").gameObject.transform.rotation.eulerAngles.y > 180)
@@ -77,10 +76,10 @@ public class cinemaDoorPuzzle : MonoBehaviour
 			door1Euler.y = door1Angle;
 			door1Rotation.eulerAngles = door1Euler;
 			GameObject.Find("door1CinemaPuzzle").gameObject.transform.rotation = door1Rotation;
-			if(GameObject.Find("cinemaCollider").gameObject.GetComponent<cinemaMusicOff>().inCinema == eea)
+			if(GameObject.Find("cinemaCollider").gameObject.GetComponent<cinemaMusicOff>().inCinema)
 			deleteHall = true;
 		}
-		if(ableClose == eea)
+		if(ableClose)
 		{
 			GameObject.Find("door2CinemaPuzzle").gameObject.transform.Rotate (0, Time.deltaTime * -80, 0);
 			GameObject.Find("door1CinemaPuzzle").gameObject.transform.Rotate (0, Time.deltaTime * 80, 0);

@@ -27,7 +27,6 @@ public class cinemaLevelBook : MonoBehaviour
 
 	public virtual void  Update () 
 	{
-		bool ns = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 		target = mainScript.target;
 		if(object.Equals(target, gameObject.name) && distance <= 1 && showMes == false)
@@ -45,9 +44,9 @@ public class cinemaLevelBook : MonoBehaviour
 		}
 		if(Input.GetButtonDown("Interact"))
 		{
-			if(ableBuy == ns && state == 1)
+			if(ableBuy && state == 1)
 			StartCoroutine(bookArguments());
-			if(ableBuy == ns && state == 2)
+			if(ableBuy && state == 2)
 			StartCoroutine(bookBought());
 		}
 	}

@@ -30,7 +30,6 @@ public partial class cinemaLevelHat : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		var ye = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 		target = mainScript.target;
 		if(object.Equals(target, gameObject.name) && !(distance > 1) && !showMes)
@@ -58,17 +57,17 @@ public partial class cinemaLevelHat : MonoBehaviour
 		
 		if(Input.GetButtonDown("Interact"))
 		{
-			if(ableBuy == ye && !money && state == 1)
+			if(ableBuy && !money && state == 1)
 			{
 				StartCoroutine(noMoney());
 			}
 			
-			if(ableBuy == ye && money == ye && state == 2)
+			if(ableBuy && money && state == 2)
 			{
 				StartCoroutine(hatArguments());
 			}
 			
-			if(ableBuy == ye && money == ye && state == 3)
+			if(ableBuy && money && state == 3)
 			{
 				StartCoroutine(hatBought());
 			}

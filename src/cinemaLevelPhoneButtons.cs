@@ -16,7 +16,6 @@ public class cinemaLevelPhoneButtons : MonoBehaviour {
 		
 	// Update is called once per frame
 	public void Update () {
-		bool condition = true;
 		distance = Vector3.Distance (GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 
 		target = mainScript.target;
@@ -32,7 +31,7 @@ public class cinemaLevelPhoneButtons : MonoBehaviour {
 			adviceText.enabled = false;
 		}
 
-		if (Input.GetButtonDown("Interact") && ablePress == condition)
+		if (Input.GetButtonDown("Interact") && ablePress)
 			StartCoroutine((GameObject.Find ("phoneCinema").gameObject.GetComponent (typeof(cinemaLevelPhone)) as cinemaLevelPhone).input(variable));
 	}
 }

@@ -28,8 +28,7 @@ public class cinemaMusicOff : MonoBehaviour {
 	}
 
 	public void Update () {
-		bool condition = true;
-		if ((GameObject.Find ("doorCinemaPuzzleEvent").gameObject.GetComponent (typeof(cinemaDoorPuzzle)) as cinemaDoorPuzzle).deleteHall == condition && !muted)
+		if ((GameObject.Find ("doorCinemaPuzzleEvent").gameObject.GetComponent (typeof(cinemaDoorPuzzle)) as cinemaDoorPuzzle).deleteHall && !muted)
 			StartCoroutine (muteRecord ());
 	}
 

@@ -20,7 +20,6 @@ public class cinemaReel : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-		bool condition = true;
 		distance = Vector3.Distance (GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 
 		target = mainScript.target;
@@ -39,7 +38,7 @@ public class cinemaReel : MonoBehaviour {
 			adviceText.enabled = false;
 		}
 
-		if (Input.GetButtonDown("Interact") && abletake == condition && taken == false) {
+		if (Input.GetButtonDown("Interact") && abletake && taken == false) {
 			adviceText.enabled = false;
 			taken = true;
 			GameObject.Find ("tableWithReels").gameObject.GetComponent<AudioSource> ().Play ();

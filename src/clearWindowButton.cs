@@ -31,8 +31,7 @@ public class clearWindowButton : MonoBehaviour {
 	}
 
 	public void pushYes () {
-		bool condition = true;
-		if (ableuse == condition) {
+		if (ableuse) {
 			(saveSystemObj.gameObject.GetComponent (typeof(saveSystem)) as saveSystem).clear ();
 			(blackScreen.gameObject.GetComponent<Animator> ()).enabled = true;
 			blackScreen.gameObject.GetComponent<Animator> ().SetTrigger ("smooth");
@@ -43,8 +42,7 @@ public class clearWindowButton : MonoBehaviour {
 
 
 	public void pushNo () {
-		bool condition = true;
-		if (ableuse == condition) {
+		if (ableuse) {
 			gameObject.transform.parent.gameObject.GetComponent<Animator> ().Play ("clearWindowOut");
 			(GameObject.Find ("ButtonCredits").gameObject.GetComponent (typeof(pushMenuCredits)) as pushMenuCredits).ableInterract = true;
 			(GameObject.Find ("ButtonCredits").gameObject.GetComponent (typeof(creditsMenuButton)) as creditsMenuButton).ableInterract = true;

@@ -18,8 +18,7 @@ public class computerTimeLaps : MonoBehaviour {
 	}
 	
 	public IEnumerator timeLaps () {
-		bool condition = true;
-		while (ableLaps == condition) {
+		while (ableLaps) {
 			gameObject.GetComponent<Renderer> ().material.mainTexture = frames [Random.Range (0, frames.Length)];
 			yield return new WaitForSeconds (interval);
 		}

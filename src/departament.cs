@@ -39,14 +39,13 @@ public class departament : MonoBehaviour
 
  public virtual IEnumerator turnAllMonitors()
  {
-  var w = true;
-  while (check() == w)
+  while (check())
   {
    var num = Random.Range(0, gameObject.transform.GetChild(0).gameObject.transform.childCount);
    if (gameObject.transform.GetChild(0).gameObject.transform.GetChild(num).gameObject.transform.GetChild(2).gameObject.GetComponent < MeshRenderer > ().materials[1].color == Color.black) willChange = true; else willChange = false;
    gameObject.transform.GetChild(0).gameObject.transform.GetChild(num).gameObject.transform.GetChild(2).gameObject.GetComponent < MeshRenderer > ().materials[1].color = new Color(0.4f, 0.4f, 0.4f, 1);
    gameObject.transform.GetChild(0).gameObject.transform.GetChild(num).gameObject.transform.GetChild(3).gameObject.GetComponent < MeshRenderer > ().material.color = new Color(0.5f, 0, 0, 1);
-   if (willChange == w)
+   if (willChange)
    {
     gameObject.transform.GetChild(0).gameObject.transform.GetChild(num).gameObject.GetComponent < AudioSource > ().Play();
     yield return new WaitForSeconds(0.02f);

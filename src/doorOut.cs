@@ -26,10 +26,9 @@ public class doorOut : MonoBehaviour {
   }
   
   public virtual void Update() {
-    var b = true;
     distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
     targetObj = ((Collider)(((mainScript)(GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript)))).targetObj));
-    if (((distance <= pushDestance) && (targetObj == this.gameObject.GetComponent<Collider>()) && (ableOpen == b))) {
+    if (((distance <= pushDestance) && (targetObj == this.gameObject.GetComponent<Collider>()) && (ableOpen))) {
       if (!(fMode)) {
         adviceText.text = "E: KNOCK";
       } else {
@@ -43,13 +42,13 @@ public class doorOut : MonoBehaviour {
         allowUse = false;
       }
     }
-    if ((Input.GetButtonDown("Interact") && (allowUse == b) && (fMode == false))) {
+    if ((Input.GetButtonDown("Interact") && (allowUse) && (fMode == false))) {
       ableOpen = false;
       allowUse = false;
       adviceText.enabled = false;
       StartCoroutine(knock());
     }
-    if ((Input.GetButtonDown("InteractF") && (allowUse == b) && (fMode == b))) {
+    if ((Input.GetButtonDown("InteractF") && (allowUse) && (fMode))) {
       ableOpen = false;
       allowUse = false;
       adviceText.enabled = false;

@@ -269,8 +269,7 @@ public partial class flagConquer : MonoBehaviour
 	}
 
 	public void slowMo(){
-		bool isTrue = true;
-		if (isChanging == isTrue) {
+		if (isChanging) {
 			Time.timeScale = 0.5f;
 			GameObject.Find ("TerrainWar").gameObject.GetComponent<AudioSource> ().pitch = 0.5f;
 			GameObject.Find ("TerrainWar").gameObject.GetComponent<AudioSource> ().volume = 0.04f;
@@ -285,16 +284,14 @@ public partial class flagConquer : MonoBehaviour
 	}
 
 	public void flagUp(){
-		bool isTrue = true;
-		if (isChanging == isTrue) {
+		if (isChanging) {
 			GameObject.Find ("flagChange").gameObject.GetComponent<Renderer> ().material.mainTexture = ourTexture;
 			ableFlagDown = false;
 			Invoke ("flagUp2", 1);
 		}
 	}
 	public void flagUp2(){
-		bool isTrue = true;
-		if (isChanging == isTrue) {
+		if (isChanging) {
 			ableTankCamEnter = true;
 			ableFlagUp = true;
 		}

@@ -49,7 +49,6 @@ public class lampOff : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 		object target = ((mainScript)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).targetObj;
 		if (!(target is Collider))
@@ -57,7 +56,7 @@ public class lampOff : MonoBehaviour
 			target = RuntimeServices.Coerce(target, typeof(Collider));
 		}
 		targetObj = (Collider)target;
-		if (!(distance > pushDestance) && targetObj == gameObject.GetComponent<Collider>() && ableOpen == flag)
+		if (!(distance > pushDestance) && targetObj == gameObject.GetComponent<Collider>() && ableOpen)
 		{
 			adviceText.text = "F: TURN OFF";
 			adviceText.enabled = true;
@@ -68,7 +67,7 @@ public class lampOff : MonoBehaviour
 			adviceText.enabled = false;
 			allowUse = false;
 		}
-		if (Input.GetButtonDown("InteractF") && allowUse == flag)
+		if (Input.GetButtonDown("InteractF") && allowUse)
 		{
 			ableOpen = false;
 			allowUse = false;

@@ -13,10 +13,9 @@ public class mailbox : MonoBehaviour {
   }
   
   public virtual void Update() {
-    var b = true;
     distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
     target = mainScript.target;
-    if (((distance <= 1.8f) && (target != null) && ((GameObject.Find(((string)(target))).gameObject.name == this.gameObject.name) && (ableOpen == b)))) {
+    if (((distance <= 1.8f) && (target != null) && ((GameObject.Find(((string)(target))).gameObject.name == this.gameObject.name) && (ableOpen)))) {
       adviceText.text = "E: OPEN";
       adviceText.enabled = true;
       allowUse = true;
@@ -26,7 +25,7 @@ public class mailbox : MonoBehaviour {
         allowUse = false;
       }
     }
-    if ((Input.GetButtonDown("Interact") && (allowUse == b))) {
+    if ((Input.GetButtonDown("Interact") && (allowUse))) {
       this.gameObject.GetComponent<Animator>().Play("openDoor");
       this.gameObject.GetComponents<AudioSource>()[0].Play();
       ableOpen = false;

@@ -200,17 +200,16 @@ public partial class psyMan : MonoBehaviour
 
 	public virtual IEnumerator afterTask(object chose)
 	{
-		bool touchedState = true;
 		yield return new WaitForSeconds(8f);
 		if (RuntimeServices.EqualityOperator(chose, 0) && !((leverTrain)GameObject.Find("Lever").gameObject.GetComponent(typeof(leverTrain))).touched)
 		{
 			StartCoroutine(stayAway());
 		}
-		else if (RuntimeServices.EqualityOperator(chose, 0) && ((leverTrain)GameObject.Find("Lever").gameObject.GetComponent(typeof(leverTrain))).touched == touchedState)
+		else if (RuntimeServices.EqualityOperator(chose, 0) && ((leverTrain)GameObject.Find("Lever").gameObject.GetComponent(typeof(leverTrain))).touched)
 		{
 			StartCoroutine(monster());
 		}
-		else if (RuntimeServices.EqualityOperator(chose, 1) && ((leverTrain)GameObject.Find("Lever").gameObject.GetComponent(typeof(leverTrain))).touched == touchedState)
+		else if (RuntimeServices.EqualityOperator(chose, 1) && ((leverTrain)GameObject.Find("Lever").gameObject.GetComponent(typeof(leverTrain))).touched)
 		{
 			StartCoroutine(allHate());
 		}

@@ -14,8 +14,7 @@ public class pushCreditsBackMenuButton : MonoBehaviour
     }
     public virtual void showCredits()
     {
-        bool flag = true;
-        if (ableInterract == flag)
+        if (ableInterract)
         {
             ((creditsBackMenuButton)gameObject.GetComponent(typeof(creditsBackMenuButton))).ableInterract = false;
             ((pushCreditsBackMenuButton)gameObject.GetComponent(typeof(pushCreditsBackMenuButton))).ableInterract = false;

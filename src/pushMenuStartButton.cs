@@ -58,8 +58,7 @@ public class pushMenuStartButton : MonoBehaviour
     }
     public virtual void load()
     {
-        bool flag = true;
-        if (ableInterract == flag)
+        if (ableInterract)
         {
             ableInterract = false;
             StartCoroutine(loadingScreen());

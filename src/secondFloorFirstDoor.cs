@@ -20,13 +20,12 @@ public class secondFloorFirstDoor : MonoBehaviour {
     public virtual void Start() {}
 
     public virtual void OnTriggerStay(Collider other) {
-		bool clear = true;
 		if (other.gameObject.name == "Player" && !opened) {
 			nowCollider = gameObject.name; nowColliderChild = gameObject.transform.GetChild(0).gameObject.name;
 
 			if (RuntimeServices.EqualityOperator(gameObject.name, nowCollider) && RuntimeServices.EqualityOperator(target, nowColliderChild)) {
 			adviceText.text = "E: OPEN";
-			if (f == clear) adviceText.enabled = true; allow = true;
+			if (f) adviceText.enabled = true; allow = true;
 		} else {
 			allow = false;
 			adviceText.enabled = false;
@@ -39,7 +38,6 @@ public class secondFloorFirstDoor : MonoBehaviour {
 	}
 
     public virtual void Update() {
-		bool acceptableMove = true;
 		target = mainScript.target;
 
 		if (Input.GetButtonDown("Interact")) {
@@ -51,7 +49,7 @@ public class secondFloorFirstDoor : MonoBehaviour {
 				}
 			if (RuntimeServices.EqualityOperator(allow, true))
 				if (!opened)
-				if (gotKeys == acceptableMove) {
+				if (gotKeys) {
 					GameObject.Find("doorSecondFloorFirstActive").gameObject.GetComponent<doorOpen>().openDoor();
 					adviceText.enabled = false;
 					opened = true;

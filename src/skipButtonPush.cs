@@ -19,10 +19,9 @@ public class skipButtonPush : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool isTrue = true;
 		targetObj = (Collider)GameObject.Find("Player").gameObject.GetComponent<mainScript>().targetObj;
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
-		if(targetObj == gameObject.GetComponent<Collider>() && distance <= useDistance && nowAbleUse == isTrue){
+		if(targetObj == gameObject.GetComponent<Collider>() && distance <= useDistance && nowAbleUse){
 			adviceText.text = "E: SKIP";
 			adviceText.enabled = true;
 			allowUse = true;
@@ -32,7 +31,7 @@ public class skipButtonPush : MonoBehaviour {
 		if(targetObj != gameObject.GetComponent<Collider>()){
 			allowUse = false;
 		}
-		if(Input.GetButtonDown("Interact") && allowUse == isTrue && used == false){
+		if(Input.GetButtonDown("Interact") && allowUse && used == false){
 			adviceText.enabled = false;
 			use();
 		}

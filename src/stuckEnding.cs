@@ -8,8 +8,7 @@ public class stuckEnding : MonoBehaviour {
 	}
 	
 	void OnTriggerStay (Collider other) {
-		bool isTrue = true;
-		if(other.gameObject.name == "Player"  && GameObject.Find("caveDoor").gameObject.GetComponent<openCaveDoor>().doorIsClosed == isTrue && endStart == false){
+		if(other.gameObject.name == "Player"  && GameObject.Find("caveDoor").gameObject.GetComponent<openCaveDoor>().doorIsClosed && endStart == false){
 			Invoke("end", 10f);
 			endStart = true;
 		}
