@@ -19,11 +19,7 @@ public class leverTrain : UnityEngine.MonoBehaviour {
         target = mainScript.target;
         bool inReach = false;
         if (!(distance > 1.5f)) {
-            object targetName = target;
-            if (!(targetName is string)) {
-                targetName = Boo.Lang.Runtime.RuntimeServices.Coerce(targetName, typeof(string));
-            }
-            if (target != null && UnityEngine.GameObject.Find((string)targetName).gameObject.name == gameObject.name && ableUse) {
+            if (target != null && UnityEngine.GameObject.Find((string)target).gameObject.name == gameObject.name && ableUse) {
                 adviceText.text = "E: PULL";
                 adviceText.enabled = true;
                 allowSwitch = true;
@@ -31,17 +27,9 @@ public class leverTrain : UnityEngine.MonoBehaviour {
             }
         }
         if (!inReach) {
-            object lookedAtName = target;
-            if (!(lookedAtName is string)) {
-                lookedAtName = Boo.Lang.Runtime.RuntimeServices.Coerce(lookedAtName, typeof(string));
-            }
-            bool hide = target == null || UnityEngine.GameObject.Find((string)lookedAtName).gameObject.GetComponent<attributes>() == null;
+            bool hide = target == null || UnityEngine.GameObject.Find((string)target).gameObject.GetComponent<attributes>() == null;
             if (!hide && !(distance <= 1.5f)) {
-                object currentName = target;
-                if (!(currentName is string)) {
-                    currentName = Boo.Lang.Runtime.RuntimeServices.Coerce(currentName, typeof(string));
-                }
-                hide = UnityEngine.GameObject.Find((string)currentName).gameObject.name == gameObject.name;
+                hide = UnityEngine.GameObject.Find((string)target).gameObject.name == gameObject.name;
             }
             if (hide) {
                 adviceText.enabled = false;
