@@ -23,7 +23,7 @@ public class areaArrow : MonoBehaviour
 
     public virtual void spawn ()
     {
-        GameObject newObj = ((GameObject)Object.Instantiate(arrow, new Vector3(0,0,0), new Quaternion(0,0,0,0)));
+        GameObject newObj = Object.Instantiate(arrow, new Vector3(0,0,0), new Quaternion(0,0,0,0));
         newObj.gameObject.transform.localRotation = Quaternion.Euler(((float)(Random.Range(-10,10))),((float)(Random.Range(0,360))),((float)(Random.Range(-10,10))));
         newObj.gameObject.transform.parent = gameObject.transform;
         newObj.gameObject.transform.localPosition = new Vector3((Random.Range(-0.5f,0.5f)),0.001f,(Random.Range(-0.5f,0.5f)));
@@ -42,7 +42,7 @@ arrowNum++;
 
     public virtual void spawnRuin ()
     {
-        GameObject newObj = ((GameObject)Object.Instantiate(ruins[Random.Range(0,ruins.Length)], new Vector3(0,0,0), new Quaternion(0,0,0,0)));
+        GameObject newObj = Object.Instantiate(ruins[Random.Range(0,ruins.Length)], new Vector3(0,0,0), new Quaternion(0,0,0,0));
         newObj.gameObject.transform.localRotation = Quaternion.Euler(((float)(Random.Range(-75,-105))),((float)(Random.Range(-10,10))),((float)(Random.Range(0,360))));
         newObj.gameObject.transform.parent = gameObject.transform;
         newObj.gameObject.transform.localPosition = new Vector3((Random.Range(-0.5f,0.5f)),-0.002f,(Random.Range(-0.5f,0.5f)));

@@ -9,8 +9,8 @@ public class brokeLamp : MonoBehaviour
 	
 	public void Start()
 	{
-		Material oldMat = ((Renderer) ((Component) this).gameObject.GetComponent<MeshRenderer>()).material;
-		((Renderer) ((Component) this).gameObject.GetComponent<MeshRenderer>()).material = new Material(oldMat);
+		Material oldMat = this.gameObject.GetComponent<MeshRenderer>().material;
+		this.gameObject.GetComponent<MeshRenderer>().material = new Material(oldMat);
 	}
 	
 	public void Update()
@@ -38,7 +38,7 @@ public class brokeLamp : MonoBehaviour
 	
 	public void OnTriggerEnter(Collider other)
 	{
-		if (((UnityEngine.Object) other.gameObject).name == "Player" && !broken)
+		if (other.gameObject.name == "Player" && !broken)
 		{
 			broken = true;
 			breakIt();
@@ -49,8 +49,8 @@ public class brokeLamp : MonoBehaviour
 	public void breakIt()
 	{
 		this.gameObject.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.black);
-		((Component) ((Component) this).gameObject.transform.GetChild((int)0)).gameObject.active = true;
-		((Component) ((Component) this).gameObject.transform.GetChild((int)1)).gameObject.active = false;
-		((Component) this).gameObject.GetComponent<AudioSource>().Play();
+		this.gameObject.transform.GetChild(0).gameObject.active = true;
+		this.gameObject.transform.GetChild(1).gameObject.active = false;
+		this.gameObject.GetComponent<AudioSource>().Play();
 	}
 }

@@ -51,7 +51,7 @@ public class oneMonitorLine : MonoBehaviour
 			allowUse = false;
 			adviceText.enabled = false;
 			turnOffMonitor();
-			((GameObject)gameObject.transform.GetChild(1).gameObject).active = true;
+			gameObject.transform.GetChild(1).gameObject.active = true;
 			gameObject.GetComponent<AudioSource>().Play();
 			(GameObject.Find("monitorLine").gameObject.GetComponent(typeof(monitorLine)) as monitorLine).nextCount();
 

@@ -9,6 +9,6 @@ public class recordRoll : MonoBehaviour
     }
     public virtual void Update()
     {
-        ((Component)this).gameObject.transform.Rotate(0, Time.deltaTime*30, 0);
+        this.gameObject.transform.Rotate(0, Time.deltaTime*30, 0);
     }
 }
