@@ -19,19 +19,13 @@ public class pushMenuStartButton : MonoBehaviour
         print("stage1");
         while (((Image)loadingSheet.GetComponent(typeof(Image))).color.a <= 1)
         {
-            var oj = ((ParticleSystem)GameObject.Find("Leaves").gameObject.GetComponent(typeof(ParticleSystem))).main;
-            oj.simulationSpeed = ((ParticleSystem)GameObject.Find("Leaves").gameObject.GetComponent(typeof(ParticleSystem))).main.simulationSpeed - 0.002f;
+            var leavesMain = ((ParticleSystem)GameObject.Find("Leaves").gameObject.GetComponent(typeof(ParticleSystem))).main;
+            leavesMain.simulationSpeed = ((ParticleSystem)GameObject.Find("Leaves").gameObject.GetComponent(typeof(ParticleSystem))).main.simulationSpeed - 0.002f;
             
-            float my;
-            float numq;
-            numq = ((Image)loadingSheet.GetComponent(typeof(Image))).color.a + 0.005f;
-            Color mya;
-            Color meh;
-            meh = ((Image)loadingSheet.GetComponent(typeof(Image))).color;
-            my = numq;
-            meh.a = my;
-            mya = meh;
-            ((Image)loadingSheet.GetComponent(typeof(Image))).color = mya;
+            float alpha = ((Image)loadingSheet.GetComponent(typeof(Image))).color.a + 0.005f;
+            Color color = ((Image)loadingSheet.GetComponent(typeof(Image))).color;
+            color.a = alpha;
+            ((Image)loadingSheet.GetComponent(typeof(Image))).color = color;
             GameObject.Find("whiteCube").gameObject.GetComponent<AudioSource>().volume = GameObject.Find("whiteCube").gameObject.GetComponent<AudioSource>().volume - 0.002f;
             yield return new WaitForSeconds(0.01f);
         }
