@@ -25,10 +25,9 @@ public class menuOptionsButton : MonoBehaviour {
 			ableSlideLeft = false;
 			
 		if(!ableSlideLeft && !ableSlideRight) {
-			var a = -50;
-			var b = GameObject.Find("ButtonOptions").gameObject.transform.localPosition;
-			b.x = a;
-			GameObject.Find("ButtonOptions").gameObject.transform.localPosition = b;
+			var position = GameObject.Find("ButtonOptions").gameObject.transform.localPosition;
+			position.x = -50;
+			GameObject.Find("ButtonOptions").gameObject.transform.localPosition = position;
 		}
 	}
 	

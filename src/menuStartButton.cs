@@ -33,10 +33,9 @@ public class menuStartButton : MonoBehaviour {
 			ableSlideLeft = false;
 			
 		if(!ableSlideLeft && !ableSlideRight) {
-			var a = -50;
-			var b = GameObject.Find("ButtonStart").gameObject.transform.localPosition;
-			b.x = a;
-			GameObject.Find("ButtonStart").gameObject.transform.localPosition = b;
+			var position = GameObject.Find("ButtonStart").gameObject.transform.localPosition;
+			position.x = -50;
+			GameObject.Find("ButtonStart").gameObject.transform.localPosition = position;
 		}
 	}
 
