@@ -103,8 +103,4 @@ public class ElevatorBunkerTeleport : MonoBehaviour
     public virtual void  Main ( )
     {
     }
-
-    public ElevatorBunkerTeleport ( )
-    {
-    }
 }
