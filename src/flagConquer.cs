@@ -123,15 +123,15 @@ public partial class flagConquer : MonoBehaviour
 
 		//Camera
 		if (Time.timeScale == 0 && flagCam != null && flagCam.active == true) {
-			int flagConvPosZ = 1300;
-			Vector3 flagMoveZ = flagCam.gameObject.transform.localPosition;
-			flagMoveZ.x = flagConvPosZ;
-			flagCam.gameObject.transform.localPosition = flagMoveZ;
+			int flagCamX = 1300;
+			Vector3 flagCamPosition = flagCam.gameObject.transform.localPosition;
+			flagCamPosition.x = flagCamX;
+			flagCam.gameObject.transform.localPosition = flagCamPosition;
 
-			int tankConvPosZ = -1300;
-			Vector3 tankMoveZ = tankCam.gameObject.transform.localPosition;
-			tankMoveZ.x = tankConvPosZ;
-			tankCam.gameObject.transform.localPosition = tankMoveZ;
+			int tankCamX = -1300;
+			Vector3 tankCamPosition = tankCam.gameObject.transform.localPosition;
+			tankCamPosition.x = tankCamX;
+			tankCam.gameObject.transform.localPosition = tankCamPosition;
 
 			flagCam.active = false;
 			tankCam.active = false;
@@ -342,30 +342,30 @@ public partial class flagConquer : MonoBehaviour
 	{
 		GameObject.Find("Player").gameObject.GetComponent<Animator>().enabled = true;
 		controller.noRotateView = true;
-		int flagConvPosX = 0;
-		Vector3 flagMove = GameObject.Find("FirstPersonCharacter").gameObject.transform.eulerAngles;
-		flagMove.x = flagConvPosX;
-		GameObject.Find("FirstPersonCharacter").gameObject.transform.eulerAngles = flagMove;
+		int cameraPitch = 0;
+		Vector3 cameraAngles = GameObject.Find("FirstPersonCharacter").gameObject.transform.eulerAngles;
+		cameraAngles.x = cameraPitch;
+		GameObject.Find("FirstPersonCharacter").gameObject.transform.eulerAngles = cameraAngles;
 
-		int tankConvPosX = 52;
-		Vector3 tankMove = GameObject.Find("Player").gameObject.transform.eulerAngles;
-		tankMove.y = tankConvPosX;
-		GameObject.Find("Player").gameObject.transform.eulerAngles = tankMove;
+		int playerYaw = 52;
+		Vector3 playerAngles = GameObject.Find("Player").gameObject.transform.eulerAngles;
+		playerAngles.y = playerYaw;
+		GameObject.Find("Player").gameObject.transform.eulerAngles = playerAngles;
 
 		GameObject.Find("Player").gameObject.GetComponent<mainScript>().disableMovement(false);
 
 		GameObject.Find("Player").gameObject.GetComponent<Animator>().Play("standingUp");
 		yield return new WaitForSeconds (10);
 
-		int flagConvPosX2 = 0;
-		Vector3 flagMove2 = GameObject.Find("FirstPersonCharacter").gameObject.transform.eulerAngles;
-		flagMove2.x = flagConvPosX2;
-		GameObject.Find("FirstPersonCharacter").gameObject.transform.eulerAngles = flagMove2;
+		int cameraPitch2 = 0;
+		Vector3 cameraAngles2 = GameObject.Find("FirstPersonCharacter").gameObject.transform.eulerAngles;
+		cameraAngles2.x = cameraPitch2;
+		GameObject.Find("FirstPersonCharacter").gameObject.transform.eulerAngles = cameraAngles2;
 
-		int tankConvPosX2 = 52;
-		Vector3 tankMove2 = GameObject.Find("Player").gameObject.transform.eulerAngles;
-		tankMove2.y = tankConvPosX2;
-		GameObject.Find("Player").gameObject.transform.eulerAngles = tankMove2;
+		int playerYaw2 = 52;
+		Vector3 playerAngles2 = GameObject.Find("Player").gameObject.transform.eulerAngles;
+		playerAngles2.y = playerYaw2;
+		GameObject.Find("Player").gameObject.transform.eulerAngles = playerAngles2;
 		controller.m_MouseLook.Init (GameObject.Find("Player").gameObject.transform, GameObject.Find("FirstPersonCharacter").gameObject.transform);
 		controller.noRotateView = false;
 		GameObject.Find("Player").gameObject.GetComponent<mainScript>().disableMovement(true);
