@@ -36,8 +36,7 @@ public class explosion : MonoBehaviour {
 	}
 
 	void Update () {
-		var ns = true;
-		if(preMade == ns) {
+		if(preMade) {
 			distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
 
 			if(!exploded && distance < detonateRange) {
@@ -46,18 +45,18 @@ public class explosion : MonoBehaviour {
 				gameObject.GetComponent<AudioSource>().clip = (AudioClip)sounds[Random.Range(0, sounds.Length)];
 				gameObject.GetComponent<AudioSource>().pitch = Random.Range(1.2f, 1.4f);
 				gameObject.GetComponent<AudioSource>().Play();
-				exploded = ns;
+				exploded = true;
 				Invoke("Destr", 3.5f);
 			}
 		}
 
-		if(explodeOnTrigger == ns && !exploded && explode == ns) {
+		if(explodeOnTrigger && !exploded && explode) {
 			gameObject.GetComponent<ParticleSystem>().Play();
 			StartCoroutine(shake(5));
 			gameObject.GetComponent<AudioSource>().clip = (AudioClip)sounds[Random.Range(0, sounds.Length)];
 			gameObject.GetComponent<AudioSource>().pitch = Random.Range(1.2f, 1.4f);
 			gameObject.GetComponent<AudioSource>().Play();
-			exploded = ns;
+			exploded = true;
 			Invoke("Destr", 3.5f);
 		}
 	}
