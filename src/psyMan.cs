@@ -277,7 +277,7 @@ public partial class psyMan : MonoBehaviour
 
 	public virtual IEnumerator leavesTell(string text, float time)
 	{
-		Camera.main.cullingMask = (int)blackCullingMask;
+		Camera.main.cullingMask = blackCullingMask;
 		crosshair.active = false;
 		GameObject.Find("Player").gameObject.GetComponents<AudioSource>()[2].Play();
 		GameObject.Find("LeavesText").gameObject.GetComponent<TextMesh>().text = text;
