@@ -89,7 +89,7 @@ public class MachineGun : MonoBehaviour
     public virtual void  affectBullet ( object target , Vector3 targetHit )
     {
         affectAnimationIsPlaying = true ;
-        string  targetTag = GameObject . Find ( ( ( target is string ) ? (string) target : ( (string) Boo . Lang . Runtime . RuntimeServices . Coerce ( target , typeof ( string ) ) ) ) ) . gameObject . tag ;
+        string  targetTag = GameObject . Find ( (string) target ) . gameObject . tag ;
         if ( targetTag == "Terrain" )
         {
             GameObject  affectTerrainClone = GameObject . Instantiate ( affectTerrain , targetHit , rotation ) ;

@@ -40,7 +40,7 @@ public class buttonInteract : MonoBehaviour
 	{
 		if (!isLight)
 		{
-			targetObj = (Collider)Boo.Lang.Runtime.RuntimeServices.Coerce(((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).targetObj, typeof(Collider));
+			targetObj = (Collider)((mainScript) GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).targetObj;
 			distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, this.gameObject.transform.position);
 			if (targetObj == this.gameObject.GetComponent<Collider>() && distance <= useDistance && nowAbleUse)
 			{

@@ -36,7 +36,7 @@ public class read : MonoBehaviour
             }
             else
             {
-                if (((attributes)GameObject.Find((string)Boo.Lang.Runtime.RuntimeServices.Coerce(target, typeof(string))).gameObject.GetComponent(typeof(attributes)) == null 
+                if (((attributes)GameObject.Find((string)target).gameObject.GetComponent(typeof(attributes)) == null 
                     || !(distance <= 1.5f) 
                     && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(target, this.gameObject.name)))
                 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityScript.Lang;
@@ -51,12 +50,7 @@ public class takeMilk : MonoBehaviour
 	public virtual void Update()
 	{
 		distance = Vector3.Distance(GameObject.Find("Player").gameObject.transform.position, gameObject.transform.position);
-		object target = ((mainScript)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).targetObj;
-		if (!(target is Collider))
-		{
-			target = RuntimeServices.Coerce(target, typeof(Collider));
-		}
-		targetObj = (Collider)target;
+		targetObj = (Collider)((mainScript)GameObject.Find("Player").gameObject.GetComponent(typeof(mainScript))).targetObj;
 		if (!(distance > pushDestance) && targetObj == gameObject.GetComponent<Collider>() && ableOpen)
 		{
 			adviceText.text = "F: TAKE";
